@@ -1,0 +1,28 @@
+using UnityEngine;
+/// <summary>
+/// A group of wave members with a difficulty range; difficultyValue is overwritten each time a wave
+/// picks this formation.
+/// </summary>
+[System.Serializable]
+public class Formation {
+    public WaveMember[] enemyList;
+    public int minDifficultyValue;
+    public int maxDifficultyValue;
+    public int difficultyValue;
+    public string formationName;
+
+    public int positionOffsetRange;
+
+    /// <summary>
+    /// Not serialized, so it is lost on reload; set whenever a wave selects the formation.
+    /// </summary>
+    private int formationNumber;
+
+    public void SetFormationNumber(int setTo) {
+        formationNumber = setTo;
+    }
+
+    public int GetFormationNumber() {
+        return formationNumber;
+    }
+}

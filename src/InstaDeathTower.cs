@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class InstaDeathTower : MonoBehaviour {
+
+	/// <summary>
+	/// Any trigger contact destroys both objects, whatever its tag.
+	/// </summary>
+	void OnTriggerEnter(Collider Enemy)
+	{
+		Destroy(Enemy.gameObject);
+		Destroy(gameObject);
+	}
+}

@@ -1,0 +1,157 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Splits a wave's total difficulty into randomly chosen formations that share the manager's
+/// formation objects.
+/// </summary>
+[System.Serializable]
+public class NewWave {
+
+    public int totalDifficulty; //set in level
+    public int minDifficultyOfFormation; //min difficulty - so the formations used repeat some
+
+    private ArrayList formations;
+
+    /// <summary>
+    /// formationNumber is 1-based. The shared Formation is modified in place, so every wave that
+    /// holds it sees the new difficultyValue.
+    /// </summary>
+    public void CreateSpecificWave(int formationNumber, int difficulty) {
+        formations = new ArrayList();        
+        Formation tempFormation = NewGameManager.instance.formations[formationNumber - 1];
+        // Clamps up to the formation minimum, e.g. min 3 with requested 2 gives 3, and requested 5
+        // gives 5. The maximum is not checked.
+        if(tempFormation.minDifficultyValue < difficulty) {
+            tempFormation.difficultyValue = difficulty;
+        }
+        else {
+            tempFormation.difficultyValue = tempFormation.minDifficultyValue;
+        }
+
+        formations.Add(tempFormation);
+    }
+
+    /// <summary>
+    /// formationIndex must already exist in the list, because the indexer on ArrayList throws when
+    /// it is out of range.
+    /// </summary>
+    public void SetSpecificFormation(int formationIndex, int formationNumber, int difficulty) {
+        Formation tempFormation = NewGameManager.instance.formations[formationNumber - 1];
+        if(tempFormation.minDifficultyValue < difficulty) {
+            tempFormation.difficultyValue = difficulty;
+        }
+        else {
+            tempFormation.difficultyValue = tempFormation.minDifficultyValue;
+        }
+        tempFormation.SetFormationNumber(formationNumber);
+
+        formations[formationIndex] = tempFormation;
+    }
+
+    /// <summary>
+    /// Adds the formation without changing its difficulty or number, so both keep whatever the last
+    /// wave set.
+    /// </summary>
+    public void AddFormation(int formationNumber) {
+        Formation tempFormation = NewGameManager.instance.formations[formationNumber - 1];
+        formations.Add(tempFormation);
+    }
+
+    /// <summary>
+    /// Does nothing when totalDifficulty is zero or negative, which leaves the formations list null
+    /// and makes NumFormations throw.
+    /// </summary>
+    public void CreateWave(int minDifficultyInLevel) {
+        
+        if(totalDifficulty <= 0) {
+            return;
+        }
+
+        // Caps the per-formation floor so a small wave can still be filled, e.g. total 4 with
+        // minimum 6 gives a floor of 4.
+        if(minDifficultyInLevel > totalDifficulty) {
+            minDifficultyInLevel = totalDifficulty;
+        }
+        formations = new ArrayList();
+        int tempDiffecultyLeft = totalDifficulty;
+
+        // The loop ends only when a fitting formation is picked or the leftover is below the
+        // floor. If no formation fits, it keeps spinning.
+        while(tempDiffecultyLeft > 0) {
+
+            Formation tempFormation;
+
+            if(NewGameManager.instance.repeatSameFormation) {
+                int formationNumber = NewGameManager.instance.formationToRepeat;
+                tempFormation = NewGameManager.instance.formations[formationNumber - 1];
+                tempFormation.SetFormationNumber(formationNumber);
+            }
+            else {
+                // The int Random.Range excludes its max, so the last formation in the array is
+                // never picked and number 23 is skipped.
+                int randomFormation = Random.Range(1, NewGameManager.instance.formations.Length);
+                while(randomFormation == 23) {
+                    randomFormation = Random.Range(1, NewGameManager.instance.formations.Length);
+                }
+                tempFormation = NewGameManager.instance.formations[randomFormation - 1];
+                tempFormation.SetFormationNumber(randomFormation);
+            }
+            
+
+            
+            // Repeat mode accepts the formation even if its range doesn't fit, so difficulty left
+            // can go negative and end the loop.
+            if((tempFormation.minDifficultyValue <= tempDiffecultyLeft && tempFormation.maxDifficultyValue >= tempDiffecultyLeft) || NewGameManager.instance.repeatSameFormation) {
+                int tempValue = 0;
+                
+                // When the whole formation range fits, it rolls within [floor, max]. Otherwise it
+                // rolls up to the difficulty left so the total is not overshot.
+                if(tempFormation.maxDifficultyValue <= tempDiffecultyLeft || NewGameManager.instance.repeatSameFormation) { //formation difficulty between the formation min and the difficulty left
+
+                    // Make sure that the formations are not too weak lol
+                    if(tempFormation.minDifficultyValue < minDifficultyInLevel) {
+                        tempValue = Random.Range(minDifficultyInLevel, tempFormation.maxDifficultyValue + 1); //max value of the formation is exclusive so max value must be incremented
+                    }
+                    else {
+                        tempValue = Random.Range(tempFormation.minDifficultyValue, tempFormation.maxDifficultyValue + 1); //max value of the formation is exclusive so max value must be incremented
+                    }
+                }
+                else { //difficulty in the formation is between min (any) and the difficulty left overall
+                   // Make sure that the formations are not too weak lol
+                    if(tempFormation.minDifficultyValue < minDifficultyInLevel) {
+                        tempValue = Random.Range(minDifficultyInLevel, tempDiffecultyLeft + 1); //max value of the formation is exclusive so max value must be incremented
+                    }
+                    else {
+                        tempValue = Random.Range(tempFormation.minDifficultyValue, tempDiffecultyLeft + 1); //max value of the formation is exclusive so max value must be incremented
+                    }
+                }
+                tempFormation.difficultyValue = tempValue;
+                
+                formations.Add(tempFormation);
+                
+                tempDiffecultyLeft -= tempFormation.difficultyValue;
+                
+            }
+
+            // Move into the next formation if the difficulty left is less than the min required for formation
+            if(tempDiffecultyLeft > 0 && tempDiffecultyLeft < minDifficultyInLevel) {
+                totalDifficulty = totalDifficulty - tempDiffecultyLeft;
+                tempDiffecultyLeft = 0;
+            }
+            
+
+        }
+    }
+
+    public Formation GetFormation(int index) {
+        if(index >= 0 && index < formations.Count) {
+            return (Formation)formations[index];
+        }
+        return null;
+    }
+
+    public int NumFormations() {
+        return formations.Count;
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Enabling this has no effect.
+/// </summary>
+public class SetPosition : MonoBehaviour {
+	
+	void OnEnable(){
+	}
+}

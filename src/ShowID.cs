@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class ShowID : MonoBehaviour 
+{
+	/// <summary>
+	/// Clicks are received but do nothing.
+	/// </summary>
+	void OnClick()
+	{
+
+	}
+}
