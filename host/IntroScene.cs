@@ -1,0 +1,13 @@
+// Scene "Intro": the objects its scripts look up, with the project's real components.
+using UnityEngine;
+
+namespace Host
+{
+	public static class IntroScene
+	{
+		public static void Build()
+		{
+			Common.EncryptionManager();
+		}
+	}
+}

@@ -1,0 +1,181 @@
+// The start: plays Unity's part for the game's scripts. Registers the scenes in build order, loads scene 0 and
+// reads typed commands from standard input (`help` lists them).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+namespace Host
+{
+	public static class Program
+	{
+		const string Help = @"commands, one a line:
+  help                          this list
+  scene                         the current scene
+  show                          active objects with their label texts; GUI texts
+  click <object name>           click an object as NGUI's camera does
+  gui <button text>             press an OnGUI button
+  key <KeyCode>                 key down this frame, up the next
+  hold <KeyCode> / release <KeyCode>
+  tap <object name>             a finger tap on the object's screen point
+  select <object name> <value>  choose a popup list value
+  slide <object name> <value>   set a slider
+  wait <seconds> / frames <n>   run the game
+  load <scene>                  load a scene by name or index
+  set platform|language|reachability <value>
+  prefs                         dump PlayerPrefs
+  quit";
+
+		public static int Main(string[] args)
+		{
+			string data = "data";
+			bool stats = false;
+			for(int i = 0; i < args.Length; i++)
+			{
+				if(args[i] == "--data" && i + 1 < args.Length) data = args[++i];
+				else if(args[i] == "--stats") stats = true;
+			}
+			Start(Path.GetFullPath(data), stats);
+			string line;
+			while(!World.QuitRequested && (line = Console.ReadLine()) != null)
+			{
+				line = line.Trim();
+				if(line.Length == 0 || line.StartsWith("#")) continue;
+				Console.WriteLine("> " + line);
+				if(line == "quit") break;
+				try { Console.Write(Run(line)); }
+				catch(Exception e) { Console.WriteLine("error: " + e.Message); }
+			}
+			return 0;
+		}
+
+		// A fresh world with every scene registered, scene 0 loaded and (when asked) the stats server running.
+		public static void Start(string dataFolder, bool stats)
+		{
+			World.Reset(dataFolder);
+			if(stats)
+			{
+				string address = StatsServer.Start();
+				foreach(string key in new[] { "serverAddressMain", "serverAddressStore", "serverAddressDevice" })
+					PlayerPrefs.SetString(key, address);
+				Console.WriteLine("[stats] server at " + address);
+			}
+			Scenes.Register();
+			if(World.SceneCount > 0) World.LoadScene(0);
+		}
+
+		// Runs one command; returns what it prints.
+		public static string Run(string line)
+		{
+			string[] words = line.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+			string cmd = words[0], arg = words.Length > 1 ? words[1].Trim() : "";
+			switch(cmd)
+			{
+			case "help": return Help + "\n";
+			case "scene": return Application.loadedLevel + " " + Application.loadedLevelName + "\n";
+			case "show": return Show();
+			case "click":
+			{
+				GameObject go = Find(arg);
+				bool done = UICamera.Click(go);
+				if(!done && go.GetComponent<Collider>() != null && go.GetComponent<Collider>().enabled) { World.MouseClick(go); done = true; }
+				if(!done) return arg + " can't be clicked (inactive or no enabled collider)\n";
+				World.Step();
+				return "";
+			}
+			case "gui": World.PressGui(arg); World.Step(2); return "";
+			case "key": World.TapKey(Key(arg)); World.Step(2); return "";
+			case "hold": World.SetKey(Key(arg), true); World.Step(); return "";
+			case "release": World.SetKey(Key(arg), false); World.Step(); return "";
+			case "tap":
+			{
+				GameObject go = Find(arg);
+				Vector3 p = Camera.main.WorldToScreenPoint(go.transform.position);
+				World.SetMouse(p, true);
+				World.Step();
+				World.SetMouse(p, false);
+				World.Step();
+				return "";
+			}
+			case "select":
+			{
+				string[] p = Split(arg);
+				Find(p[0]).GetComponent<UIPopupList>().selection = p[1];
+				World.Step();
+				return "";
+			}
+			case "slide":
+			{
+				string[] p = Split(arg);
+				Find(p[0]).GetComponent<UISlider>().sliderValue = float.Parse(p[1], CultureInfo.InvariantCulture);
+				World.Step();
+				return "";
+			}
+			case "wait": World.Wait(float.Parse(arg, CultureInfo.InvariantCulture)); return "";
+			case "frames": World.Step(int.Parse(arg)); return "";
+			case "load":
+			{
+				int index;
+				if(int.TryParse(arg, out index)) Application.LoadLevel(index); else Application.LoadLevel(arg);
+				World.Step();
+				return "";
+			}
+			case "set":
+			{
+				string[] p = Split(arg);
+				if(p[0] == "platform") Application.platform = Enum<RuntimePlatform>(p[1]);
+				else if(p[0] == "language") Application.systemLanguage = Enum<SystemLanguage>(p[1]);
+				else if(p[0] == "reachability") Application.internetReachability = Enum<NetworkReachability>(p[1]);
+				else return "set platform|language|reachability <value>\n";
+				return "";
+			}
+			case "prefs":
+				return string.Concat(PlayerPrefs.All().OrderBy(kv => kv.Key).Select(kv => kv.Key + " = " + Convert.ToString(kv.Value, CultureInfo.InvariantCulture) + " (" + (kv.Value is int ? "int" : kv.Value is float ? "float" : "string") + ")\n"));
+			default: return "unknown command: " + cmd + " (help lists them)\n";
+			}
+		}
+
+		static string[] Split(string arg)
+		{
+			// The name may hold spaces: the value is the last word.
+			int i = arg.LastIndexOf(' ');
+			if(i < 0) throw new ArgumentException("expected <object name> <value>");
+			return new[] { arg.Substring(0, i), arg.Substring(i + 1) };
+		}
+
+		static KeyCode Key(string name) { return Enum<KeyCode>(name); }
+		static T Enum<T>(string name) where T : struct { return (T)System.Enum.Parse(typeof(T), name, true); }
+
+		// An active object by name or path; failing that, any object of that name (for the error message).
+		public static GameObject Find(string name)
+		{
+			GameObject go = GameObject.Find(name);
+			if(go == null) throw new ArgumentException("no active object named " + name);
+			return go;
+		}
+
+		public static string Show()
+		{
+			System.Text.StringBuilder sb = new System.Text.StringBuilder();
+			foreach(GameObject go in World.AllObjects.Where(g => g.activeInHierarchy))
+			{
+				UILabel label = go.GetComponent<UILabel>();
+				bool clickable = go.GetComponent<Collider>() != null && go.GetComponent<Collider>().enabled;
+				sb.Append(PathOf(go)).Append(clickable ? " [click]" : "");
+				if(label != null && label.enabled) sb.Append(" \"").Append(label.text).Append('"');
+				sb.Append('\n');
+			}
+			foreach(string g in GUI.Drawn) sb.Append("gui ").Append(g).Append('\n');
+			return sb.ToString();
+		}
+
+		static string PathOf(GameObject go)
+		{
+			string p = go.name;
+			for(Transform t = go.transform.parent; t != null; t = t.parent) p = t.name + "/" + p;
+			return p;
+		}
+	}
+}

@@ -1,0 +1,22 @@
+// Stand-in for NGUI's TweenScale (NGUI is not on this machine): scales the local scale from
+// `from` to `to`.
+using UnityEngine;
+
+public class TweenScale : UITweener
+{
+	public Vector3 from = Vector3.one;
+	public Vector3 to = Vector3.one;
+
+	protected override void OnUpdate(float factor, bool isFinished)
+	{
+		transform.localScale = from * (1f - factor) + to * factor;
+	}
+
+	static public TweenScale Begin(GameObject go, float duration, Vector3 scale)
+	{
+		TweenScale comp = UITweener.Begin<TweenScale>(go, duration);
+		comp.from = comp.transform.localScale;
+		comp.to = scale;
+		return comp;
+	}
+}

@@ -1,0 +1,36 @@
+// Stand-in for Unity's engine (UnityEngine is not on this machine): AnimationCurve, evaluated linearly between keys.
+using System;
+
+namespace UnityEngine
+{
+	public struct Keyframe
+	{
+		public float time, value, inTangent, outTangent;
+		public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = outTangent = 0; }
+		public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
+	}
+
+	[Serializable]
+	public class AnimationCurve
+	{
+		public Keyframe[] keys;
+		public AnimationCurve() { keys = new Keyframe[0]; }
+		public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
+		public int length { get { return keys.Length; } }
+		public float Evaluate(float t)
+		{
+			if(keys.Length == 0) return 0f;
+			if(t <= keys[0].time) return keys[0].value;
+			for(int i = 1; i < keys.Length; i++)
+				if(t <= keys[i].time)
+				{
+					Keyframe a = keys[i - 1], b = keys[i];
+					float span = b.time - a.time;
+					return span <= 0 ? b.value : a.value + (b.value - a.value) * (t - a.time) / span;
+				}
+			return keys[keys.Length - 1].value;
+		}
+		public static AnimationCurve Linear(float t0, float v0, float t1, float v1) { return new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1)); }
+		public static AnimationCurve EaseInOut(float t0, float v0, float t1, float v1) { return Linear(t0, v0, t1, v1); }
+	}
+}
