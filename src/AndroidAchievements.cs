@@ -22,6 +22,10 @@ public class AndroidAchievements : MonoBehaviour
     string boardId;
     int ourScore;
 
+    public string m_achievementRevered = "YOUR_ACHIEVEMENT_ID_REVERED";
+    public string m_achievementBaron = "YOUR_ACHIEVEMENT_ID_BARON";
+    public string m_achievementSpendMoney = "YOUR_ACHIEVEMENT_ID_SPEND_MONEY";
+
     void Awake()
     {
         if (instance)

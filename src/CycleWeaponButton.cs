@@ -42,13 +42,13 @@ public class CycleWeaponButton : MonoBehaviour {
 	void Start () {
 	
 		/* Set variables based on guns available. */
-		if (GunManager.instance.GetGunsAvailable((int) GunManager.gunTypes.Shotgun))
+		if (GunManager.instance.GetGunsAvailable((int) PlayerStatus.gunTypes.Shotgun))
 		{
 			shotgunAvailable = true;
 		}
 		
 		/* Set variables based on guns available. */
-		if(GunManager.instance.GetGunsAvailable((int) GunManager.gunTypes.Raygun))
+		if(GunManager.instance.GetGunsAvailable((int) PlayerStatus.gunTypes.Raygun))
 		{
 			raygunAvailable = true;
 		}

@@ -43,7 +43,7 @@ public class DisplayScoreData : MonoBehaviour {
 			else if (type == ScoreDisplayType.Time && PassScoreData.instance)
 			{
 				/* Add time information. */
-				int time = PassScoreData.instance.GetTime();
+				int time = (int)PassScoreData.instance.GetTime();
 				stringToShow = time.ToString();
 			}
 

@@ -249,9 +249,9 @@ public class Dodger : EnemyStatus {
 					if(animations){
 						animations.PlayAnim(walkAnimName);
 					}
-					// Rows do not advance and no dodges start while the Concussor powerup is
+					// Rows do not advance and no dodges start while the Soundwave powerup is
 					// active.
-					if(!NewGameManager.instance.GetPowerupActive() || NewGameManager.instance.GetPowerupType() != Powerup.Concussor){
+					if(!NewGameManager.instance.GetPowerupActive() || NewGameManager.instance.GetPowerupType() != PlayerStatus.consumables.Soundwave){
 						if(currentRow < 7){
 							//if the dodger has moved to the next row
 							if(transform.position.z <= rowPositions[currentRow + 1]){

@@ -336,7 +336,7 @@ public class EnemySpawner : MonoBehaviour
 
 		// If the target lane is occupied the attempt is dropped with no state change, and the same
 		// member is tried again next frame.
-		if( NewGameManager.instance.IsEnemyAtLocation( randomSpawnLocation ) )
+		if( NewGameManager.instance.IsEnemyAtLocation( randomSpawnLocation, 0 ) )
 		{
 			return;
 		}
@@ -353,7 +353,7 @@ public class EnemySpawner : MonoBehaviour
 			{
 				// A splitter needs this lane and the next one free, and counts as two enemies on
 				// the field.
-				if( NewGameManager.instance.IsEnemyAtLocation( randomSpawnLocation + 1 ) )
+				if( NewGameManager.instance.IsEnemyAtLocation( randomSpawnLocation + 1, 0 ) )
 				{
 					added = false;
 				}

@@ -296,7 +296,7 @@ public class EnemyStatus : MonoBehaviour
 			// See if the player has time stopped power up active
 			// In which case prevent unit movement
 			if(!(NewGameManager.instance.GetPowerupActive() && 
-				NewGameManager.instance.GetPowerupType() == NewGameManager.GameplaySavename.POWERUP_TIMESTOP))
+				NewGameManager.instance.GetPowerupType() == PlayerStatus.consumables.CaneTime))
 			{
 				// If the unit has not reached the most forward - but one grid row
 				if(currentRow < 7)

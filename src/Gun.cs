@@ -43,10 +43,10 @@ public class Gun : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		// Tap-to-fire works only in the in-wave, waiting and fanfare states and when not paused.
+		// The "Fire Gun" button fires only in the in-wave, waiting and fanfare states when not paused.
 		if(GameManager.instance.currentState == GameManager.gameState.inWave || GameManager.instance.currentState == GameManager.gameState.WaitingForNextWave || GameManager.instance.currentState == GameManager.gameState.playFanfare){
 			if(!GameManager.instance.GamePaused){
-				if(GameManager.instance.currentStyle == GameManager.gameStyle.tapping){
+				if(GameManager.instance.currentStyle == GameManager.gameStyle.PC_Vita){
 					if(Time.time > reload){
 						if(Input.GetButtonDown("Fire Gun")){
 							Fire();

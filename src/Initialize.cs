@@ -8,11 +8,11 @@ public class Initialize : MonoBehaviour
 		// Only French gets its own table; every other system language uses English.
 		if(Application.systemLanguage == SystemLanguage.French)
 		{
-			Localization.instance.currentLanguage = "French_Localizations";
+			Localization.instance.currentLanguage = "French";
 		}
 		else
 		{
-			Localization.instance.currentLanguage = "English_Localizations";
+			Localization.instance.currentLanguage = "English";
 		}
 	}
 	

@@ -1,5 +1,5 @@
 using UnityEngine;
-using NORTATECScript;
+using Ugs;
 
 public class LeaderboardManager : MonoBehaviour 
 {
@@ -10,7 +10,7 @@ public class LeaderboardManager : MonoBehaviour
     public MainMenuPanelAnimate leaderboardPanel;
 
 	GameObject[] entries;
-	Nortatec.LeaderboardData delayedData;
+	LeaderboardData delayedData;
 	bool checkForDisplay = false;
 
 	void Awake()
@@ -50,7 +50,7 @@ public class LeaderboardManager : MonoBehaviour
 		this.loadLabel.text = setTo;
 	}
 
-	public void SetScoreList(Nortatec.LeaderboardData setTo)
+	public void SetScoreList(LeaderboardData setTo)
 	{
 		// Data that arrives before the panel has finished animating is held, and Update retries it
 		// every frame until the panel reports done.
@@ -82,7 +82,7 @@ public class LeaderboardManager : MonoBehaviour
 
 		for(int i = 0; i < setTo.Scores.Count; ++i)
 		{
-			Nortatec.LeaderboardScore score = setTo.Scores[i];
+			LeaderboardScore score = setTo.Scores[i];
 
 			entries[i] = (GameObject)Instantiate(leaderboardBar, Vector3.zero, Quaternion.identity);
 

@@ -21,7 +21,7 @@ public class PlayerWeapons : MonoBehaviour {
     /// </summary>
 	void Update () {
         // Weapon input is ignored while the menu is open or the game is paused.
-        if (GameManager.instance.currentState == GameManager.GameState.Menu || GameManager.instance.GamePaused)
+        if (GameManager.instance.currentState == GameManager.gameState.StartMessage || GameManager.instance.GamePaused)
         {
             return;
         }

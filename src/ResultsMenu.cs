@@ -1,5 +1,4 @@
 using UnityEngine;
-using NORTATECScript;
 
 public class ResultsMenu : MonoBehaviour {
 

@@ -150,13 +150,13 @@ public class ScoreManager : MonoBehaviour {
                 // else-if means a single jump past several thresholds unlocks only the lowest one
                 // crossed, e.g. 900 to 6000 registers only SCORE_1000.
                 if(temp < 1000 && score >= 1000) {
-                    AndroidAchievements.instance.RegisterAchievementIfNotComplete(SCORE_1000);
+                    AndroidAchievements.instance.RegisterAchievementIfNotComplete(SCORE_1000, 0);
                 }
                 else if(temp < 5000 && score >= 5000) {
-                    AndroidAchievements.instance.RegisterAchievementIfNotComplete(SCORE_5000);
+                    AndroidAchievements.instance.RegisterAchievementIfNotComplete(SCORE_5000, 0);
                 }
                 else if(temp < 20000 && score >= 20000) {
-                    AndroidAchievements.instance.RegisterAchievementIfNotComplete(SCORE_20000);
+                    AndroidAchievements.instance.RegisterAchievementIfNotComplete(SCORE_20000, 0);
                 }
             }
 
@@ -165,7 +165,7 @@ public class ScoreManager : MonoBehaviour {
             if(leaderboardScore > 0 && score > leaderboardScore && !highScoreReported) {
   
                 if(slamTextLabel != null)  {
-                    slamTextLabel.playSlamText(Localization.instance.Get("NewHighScore"));
+                    slamTextLabel.playSlamText(Localization.instance.Get("NewHighScore"), 1, false);
                 }
                 highScoreReported = true;
             }
@@ -177,7 +177,7 @@ public class ScoreManager : MonoBehaviour {
 					if(friendsScores[i] != null && score > friendsScores[i].scoreValue && !friendScoreReported[i] && friendsScores[i].scoreValue > 0) {
 						
 						if(slamTextLabel != null) {
-							slamTextLabel.playSlamText("You beat " + friendsScores[i].userName + "'s score!");
+							slamTextLabel.playSlamText("You beat " + friendsScores[i].userName + "'s score!", 1, false);
 						}
 						friendScoreReported[i] = true;
 					}
@@ -217,7 +217,7 @@ public class ScoreManager : MonoBehaviour {
                         // The achievement fires only when the new level's multiplier is exactly
                         // 10.
                         if(comboLevels[currentLevel].multiplier == 10) {
-                            AndroidAchievements.instance.RegisterAchievementIfNotComplete(MULTIPLIER);
+                            AndroidAchievements.instance.RegisterAchievementIfNotComplete(MULTIPLIER, 0);
                         }
                     }
                 }

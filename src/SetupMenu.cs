@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using NORTATECScript;
 
 /// <summary>
 /// Inspector-set data for one menu pane: its screen position, title and the item prefabs it shows.

@@ -127,7 +127,7 @@ public class Splitter : EnemyStatus
         // still lets rows advance.
         if (!NewGameManager.instance.GetPowerupActive() || (NewGameManager.instance.GetPowerupActive() && 
                                                             NewGameManager.instance.GetPowerupType()
-                                                            != NewGameManager.PowerUpScreenType.CaneTime))
+                                                            != PlayerStatus.consumables.CaneTime))
         {
             // Row 7 is the last row, so the check against row currentRow + 1 never indexes past
             // rowPositions[7].
@@ -483,19 +483,19 @@ public class Splitter : EnemyStatus
                 AndroidAchievements.instance.RegisterAchievementIfNotComplete(FIRST_KILL, 0);
                 PlayerStatus playerScript = NewGameManager.instance.playerScript;
                 string currentWeaponType = playerScript.GetCurrentWeaponType();
-                if (weaponHitBy == (int)CounteringWeapons.WeaponTypes.MUSKET)
+                if (weaponHitBy == (int)PlayerStatus.gunTypes.Musket)
                 {
                     AndroidAchievements.instance.RegisterAchievementIfNotComplete(TANK_MUSKET_1, 1);
                     AndroidAchievements.instance.RegisterAchievementIfNotComplete(TANK_MUSKET_2, 1);
                     AndroidAchievements.instance.RegisterAchievementIfNotComplete(TANK_MUSKET_3, 1);
                 }
-                else if (weaponHitBy == (int)CounteringWeapons.WeaponTypes.SHOTGUN)
+                else if (weaponHitBy == (int)PlayerStatus.gunTypes.Shotgun)
                 {
                     AndroidAchievements.instance.RegisterAchievementIfNotComplete(TANK_SHOTGUN_1, 1);
                     AndroidAchievements.instance.RegisterAchievementIfNotComplete(TANK_SHOTGUN_2, 1);
                     AndroidAchievements.instance.RegisterAchievementIfNotComplete(TANK_SHOTGUN_3, 1);
                 }
-                else if (weaponHitBy == (int)CounteringWeapons.WeaponTypes.RAYGUN)
+                else if (weaponHitBy == (int)PlayerStatus.gunTypes.Raygun)
                 {
                     AndroidAchievements.instance.RegisterAchievementIfNotComplete(TANK_RAYGUN_1, 1);
                     AndroidAchievements.instance.RegisterAchievementIfNotComplete(TANK_RAYGUN_2, 1);
