@@ -115,15 +115,17 @@ namespace UnityEngine
 		internal static void Simulate()
 		{
 			List<Collider> all = Colliders().ToList();
+			Bounds[] bounds = all.Select(c => c.bounds).ToArray();
+			Rigidbody[] bodies = all.Select(c => c.attachedRigidbody).ToArray();
 			HashSet<Tuple<Collider, Collider>> now = new HashSet<Tuple<Collider, Collider>>();
 			for(int i = 0; i < all.Count; i++)
 				for(int j = i + 1; j < all.Count; j++)
 				{
 					Collider a = all[i], b = all[j];
 					if(!(a.isTrigger || b.isTrigger)) continue;
-					if(a.attachedRigidbody == null && b.attachedRigidbody == null) continue;
-					if(a.attachedRigidbody != null && a.attachedRigidbody == b.attachedRigidbody) continue;
-					if(a.bounds.Intersects(b.bounds)) now.Add(Tuple.Create(a, b));
+					if(bodies[i] == null && bodies[j] == null) continue;
+					if(bodies[i] != null && bodies[i] == bodies[j]) continue;
+					if(bounds[i].Intersects(bounds[j])) now.Add(Tuple.Create(a, b));
 				}
 			foreach(Tuple<Collider, Collider> p in now)
 				Notify(p, touching.Contains(p) ? "OnTriggerStay" : "OnTriggerEnter");

@@ -17,7 +17,7 @@ namespace UnityEngine
 		static List<Routine> routines = new List<Routine>();
 		static List<Invocation> invokes = new List<Invocation>();
 		static List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
-		static Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
+		static Dictionary<ValueTuple<Type, string>, MethodInfo> methodCache = new Dictionary<ValueTuple<Type, string>, MethodInfo>();
 		static int building;
 		static List<Component> deferred = new List<Component>();
 		static int pendingLevel = -1;
@@ -418,7 +418,7 @@ namespace UnityEngine
 		// ---- messages ----
 		static MethodInfo FindMethod(Type type, string name)
 		{
-			string key = type.FullName + "::" + name;
+			ValueTuple<Type, string> key = ValueTuple.Create(type, name);
 			MethodInfo m;
 			if(methodCache.TryGetValue(key, out m)) return m;
 			for(Type t = type; t != null && t != typeof(MonoBehaviour) && m == null; t = t.BaseType)
@@ -600,7 +600,7 @@ namespace UnityEngine
 				if(!invokes.Contains(i) || Time.time < i.at - 1e-5f) continue;
 				if(i.owner.destroyed) { invokes.Remove(i); continue; }
 				if(i.repeat > 0) i.at += i.repeat; else invokes.Remove(i);
-				if(i.owner.owner.activeInHierarchy || i.repeat <= 0) Call(i.owner, i.method);
+				Call(i.owner, i.method);
 			}
 		}
 
