@@ -63,7 +63,39 @@ namespace Host
 				Console.WriteLine("[stats] server at " + address);
 			}
 			Scenes.Register();
+			shownTexts.Clear();
+			World.FrameEnded += PrintNewTexts;
 			if(World.SceneCount > 0) World.LoadScene(0);
+		}
+
+		// Popup and slam texts as they happen: each frame, the text of an open MessagePopup and of every
+		// playing UISlamText is printed when it is new or changed.
+		static Dictionary<Component, string> shownTexts = new Dictionary<Component, string>();
+
+		static void PrintNewTexts()
+		{
+			foreach(GameObject go in World.AllObjects)
+			{
+				if(!go.activeInHierarchy) continue;
+				MessagePopup popup = go.GetComponent<MessagePopup>();
+				if(popup != null)
+				{
+					string text = popup.IsPopupOpen() && popup.messageLabel != null ? popup.messageLabel.text : null;
+					Show(popup, "[popup] ", text);
+				}
+				UISlamText slam = go.GetComponent<UISlamText>();
+				UILabel label = slam != null ? go.GetComponent<UILabel>() : null;
+				if(label != null) Show(slam, "[slam] ", label.text);
+			}
+		}
+
+		static void Show(Component c, string prefix, string text)
+		{
+			string old;
+			shownTexts.TryGetValue(c, out old);
+			if(text == old) return;
+			shownTexts[c] = text;
+			if(!string.IsNullOrEmpty(text)) Console.WriteLine(prefix + text.Replace("\n", " / "));
 		}
 
 		// Runs one command; returns what it prints.
@@ -79,9 +111,9 @@ namespace Host
 			case "click":
 			{
 				GameObject go = Find(arg);
-				bool done = UICamera.Click(go);
-				if(!done && go.GetComponent<Collider>() != null && go.GetComponent<Collider>().enabled) { World.MouseClick(go); done = true; }
-				if(!done) return arg + " can't be clicked (inactive or no enabled collider)\n";
+				// A click on an object with an enabled collider reaches both NGUI's handlers and Unity's OnMouse ones.
+				if(!UICamera.Click(go)) return arg + " can't be clicked (inactive or no enabled collider)\n";
+				World.MouseClick(go);
 				World.Step();
 				return "";
 			}
@@ -118,7 +150,8 @@ namespace Host
 			case "load":
 			{
 				int index;
-				if(int.TryParse(arg, out index)) Application.LoadLevel(index); else Application.LoadLevel(arg);
+				// At once, ahead of any load the old scene's scripts have asked for; then a frame runs its Start.
+				if(int.TryParse(arg, out index)) World.LoadScene(index); else World.LoadScene(arg);
 				World.Step();
 				return "";
 			}
@@ -165,6 +198,9 @@ namespace Host
 				bool clickable = go.GetComponent<Collider>() != null && go.GetComponent<Collider>().enabled;
 				sb.Append(PathOf(go)).Append(clickable ? " [click]" : "");
 				if(label != null && label.enabled) sb.Append(" \"").Append(label.text).Append('"');
+				// The older loop's slam text is a TextMesh.
+				TextMesh mesh = go.GetComponent<TextMesh>();
+				if(mesh != null && mesh.text.Length > 0) sb.Append(" \"").Append(mesh.text).Append('"');
 				sb.Append('\n');
 			}
 			foreach(string g in GUI.Drawn) sb.Append("gui ").Append(g).Append('\n');

@@ -1,4 +1,5 @@
-// Scene "Title": the objects its scripts look up, with the project's real components.
+// Scene "Title": the objects its scripts look up, with the project's real components. The title screen: the
+// start-up scripts, and a click on the title loads the main menu.
 using UnityEngine;
 
 namespace Host
@@ -8,6 +9,13 @@ namespace Host
 		public static void Build()
 		{
 			Common.EncryptionManager();
+			Common.MainCamera();
+			GameObject start = Common.Obj("Start Up");
+			start.AddComponent<Initialize>();
+			start.AddComponent<FullScreenManager>();
+			LoadMenu title = Common.Button("Title").AddComponent<LoadMenu>();
+			title.menuAtlas = new Material();
+			title.fullscreen = true;
 		}
 	}
 }

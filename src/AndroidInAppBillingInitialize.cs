@@ -105,7 +105,7 @@ public class AndroidInAppBillingInitialize : MonoBehaviour
                 GoogleIAB.consumeProduct(purchases[i].productId);
             else
             {
-                PlayerPrefs.SetInt("Doubler", 1);
+                encryptionManager.SetEncryptedItem(EncryptionManager.EncryptedItems.DOUBLER, 1);
                 if (NewCoinManager.instance)
                     NewCoinManager.instance.SetOrbDoublerText(Localization.instance.Get("Purchased"));
             }

@@ -8,6 +8,12 @@ public class DecreaseWeaponLevel : MonoBehaviour {
 	/* Weapon that this script refers to. */
 	public string weapon;
 	public UILabel label;
+	private EncryptionManager encryptionManager;
+	
+	private void Start()
+	{
+		encryptionManager = GameObject.Find("Encryption Manager").GetComponent<EncryptionManager>();
+	}
 	/********/
 	/* Update */
 	/********/
@@ -17,7 +23,7 @@ public class DecreaseWeaponLevel : MonoBehaviour {
 		// A missing key is treated as level 1 or lower, so the label reads as not decreasable.
 		if(PlayerPrefs.HasKey(weapon))
 		{
-			if(PlayerPrefs.GetInt(weapon) > 1)
+			if(encryptionManager.GetEncryptedItem(encryptionManager.StringToItem(weapon)) > 1)
 			{
 				label.text = "Decrease " + weapon + " lvl";
 			}
@@ -39,9 +45,9 @@ public class DecreaseWeaponLevel : MonoBehaviour {
 		{
 			if(PlayerPrefs.HasKey(weapon))
 			{
-				if(PlayerPrefs.GetInt(weapon) > 1)
+				if(encryptionManager.GetEncryptedItem(encryptionManager.StringToItem(weapon)) > 1)
 				{
-					if(PlayerPrefs.GetInt(weapon) >= 2)
+					if(encryptionManager.GetEncryptedItem(encryptionManager.StringToItem(weapon)) >= 2)
 					{
 						label.text = "Decrease " + weapon + " lvl";
 					}
@@ -51,7 +57,7 @@ public class DecreaseWeaponLevel : MonoBehaviour {
 					}
 					// Runs only when the stored level is above 1, so the lowest value written is
 					// 1; Update refreshes the label next frame.
-					PlayerPrefs.SetInt(weapon, PlayerPrefs.GetInt(weapon) - 1);
+					encryptionManager.SetEncryptedItem(encryptionManager.StringToItem(weapon), encryptionManager.GetEncryptedItem(encryptionManager.StringToItem(weapon)) - 1);
 				}
 			}	
 		}

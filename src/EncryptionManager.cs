@@ -142,7 +142,7 @@ public class EncryptionManager : MonoBehaviour
             int similarities = 0;
             int similarValue = tempLoad[currentJ, i];
             //compare the rest
-            for (int j = currentJ + 1; j < EncryptedFiles.Length; j++)
+            for (int j = currentJ + 1; j < EncryptedFiles.Length + 1; j++)
             {
                 //similar values are values that are the same
                 if (tempLoad[j, i] == similarValue)

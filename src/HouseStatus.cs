@@ -16,10 +16,10 @@ public class HouseStatus : MonoBehaviour
 		{
             //make use of the sound effect volume
             float volume = 1.0f;
-            // Volume is read as a float, and with no saved key the clip plays at full volume.
+            // The sound switch stores 1 (on) or 0 (off), and with no saved key the clip plays at full volume.
             if (PlayerPrefs.HasKey("SoundEffectVolume"))
             {
-                volume = PlayerPrefs.GetFloat("SoundEffectVolume");
+                volume = PlayerPrefs.GetInt("SoundEffectVolume");
             }
             AudioSource.PlayClipAtPoint(takeDamageClip, transform.position, volume);
 		}

@@ -234,17 +234,10 @@ public class MetricManager : MonoBehaviour {
 			
 			if(sendStatsFlag >= 0){
 				if(PlayerPrefs.HasKey("ID") && download.error == null){
-					string urlSend;
-					if(sendStatsFlag == 0){
-						urlSend = nextURLMain + "t=0" + dataForURL;
-					} else {
-						urlSend = nextURLStore + "t=1" + dataForURL;
-					}
-					SendMetrics(urlSend, sendStatsFlag);
-				} else {
-					sendStatsFlag = -1;
-					dataForURL = string.Empty;
+					SendMetrics(dataForURL, sendStatsFlag);
 				}
+				sendStatsFlag = -1;
+				dataForURL = string.Empty;
 			}
 		}
 	}

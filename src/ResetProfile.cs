@@ -7,7 +7,10 @@ public class ResetProfile : MonoBehaviour {
 	/// </summary>
 	void OnClick(){
 		PlayerPrefs.DeleteAll();
-		PlayerPrefs.SetInt("coins",0);
+		// The saved items live encrypted in the Encryption Manager (memory, prefs, mirror files).
+		EncryptionManager encryptionManager = GameObject.Find("Encryption Manager").GetComponent<EncryptionManager>();
+		for(int i = 0; i < System.Enum.GetValues(typeof(EncryptionManager.EncryptedItems)).Length; i++)
+			encryptionManager.SetEncryptedItem((EncryptionManager.EncryptedItems)i, 0);
 		NewCoinManager.instance.goldTotal = 0;
 	}
 }

@@ -16,7 +16,7 @@ public class SetLevelLabel : MonoBehaviour
 	{
 		if(PlayerPrefs.HasKey("MaxStartingLevel"))
 		{
-			max = PlayerPrefs.GetInt("MaxStartingLevel") + 1;
+			max = GameObject.Find("Encryption Manager").GetComponent<EncryptionManager>().GetEncryptedItem(EncryptionManager.EncryptedItems.MAXSTARTINGLEVEL) + 1;
 		}
 		if(!increase)
 		{
@@ -25,8 +25,7 @@ public class SetLevelLabel : MonoBehaviour
 	}
 	void Start()
 	{
-		// This value is sent to DataFromMenu as the starting level before any click.
-		currentValue = 123456789;
+		// The shown value (1) is sent to DataFromMenu as the starting level before any click.
 		otherButtonScript = otherButton.GetComponent<SetLevelLabel>();
 		DataFromMenu.instance.SetStartingLevel(currentValue);
 	}

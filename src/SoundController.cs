@@ -32,7 +32,7 @@ public class SoundController : MonoBehaviour
 		audioSource.clip = clip;
 		audioSource.loop = loop;
 		if(PlayerPrefs.HasKey("SoundEffectVolume")){
-			audioSource.volume = PlayerPrefs.GetFloat("SoundEffectVolume");
+			audioSource.volume = PlayerPrefs.GetInt("SoundEffectVolume");
 		}else{
 			audioSource.volume = 1.0f;
 		}
@@ -61,7 +61,7 @@ public class SoundController : MonoBehaviour
         audioSource.clip = clip;
         audioSource.loop = loop;
 		if(PlayerPrefs.HasKey("SoundEffectVolume")){
-			audioSource.volume = PlayerPrefs.GetFloat("SoundEffectVolume");
+			audioSource.volume = PlayerPrefs.GetInt("SoundEffectVolume");
 		}else{
 			audioSource.volume = 1.0f;
 		}

@@ -113,7 +113,7 @@ public class SwitchImageButtonClick : MonoBehaviour
 				PlayerPrefs.SetInt("TutorialLastStand", 1);
 			}
 			else if(key == "Fullscreen")
-				Screen.fullScreen = false;
+				Screen.fullScreen = true;
 			
 			button.spriteName = ActiveImage;
 			
@@ -134,7 +134,7 @@ public class SwitchImageButtonClick : MonoBehaviour
 				PlayerPrefs.SetInt("TutorialLastStand", 0);
 			}
 			else if(key == "Fullscreen")
-				Screen.fullScreen = true;
+				Screen.fullScreen = false;
 			
 			button.spriteName = InactiveImage;
 			

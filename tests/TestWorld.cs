@@ -16,6 +16,8 @@ namespace Tests
 		protected TestWorld()
 		{
 			DataFolder = Path.Combine(Path.GetTempPath(), "lane-tests-" + Guid.NewGuid().ToString("N"));
+			// The game's random choices (spawns, drops) repeat from test to test.
+			UnityEngine.Random.InitState(1);
 			Host.Program.Start(DataFolder, false);
 		}
 
@@ -26,6 +28,13 @@ namespace Tests
 		{
 			World.Reset(DataFolder);
 			try { Directory.Delete(DataFolder, true); } catch(IOException) { }
+			// The Encryption Manager writes its mirror files as "<data folder>\<name>", beside the folder here.
+			foreach(string f in Directory.GetFiles(Path.GetDirectoryName(DataFolder), Path.GetFileName(DataFolder) + "*"))
+				if(f.StartsWith(DataFolder + "\\")) File.Delete(f);
+			// The screen and the host settings outlive the world: back to their defaults for the next tests.
+			Screen.SetResolution(1280, 720, false);
+			Application.systemLanguage = SystemLanguage.English;
+			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		}
 	}
 }

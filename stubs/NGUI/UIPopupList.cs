@@ -27,4 +27,12 @@ public class UIPopupList : MonoBehaviour
 			}
 		}
 	}
+
+	/// <summary>
+	/// As NGUI's Start: with nothing selected yet, the first item is chosen (and announced).
+	/// </summary>
+	void Start()
+	{
+		if (string.IsNullOrEmpty(mSelection) && items.Count > 0) selection = items[0];
+	}
 }

@@ -29,6 +29,8 @@ namespace UnityEngine
 		// Every exception a script threw (Unity logs them and goes on); tests look at it.
 		public static List<Exception> Errors = new List<Exception>();
 		public static event Action<int, string> SceneLoaded;
+		// Raised at the end of every frame; the host prints popup and slam texts from it.
+		public static event Action FrameEnded;
 
 		public static IEnumerable<GameObject> AllObjects { get { return objects.Where(g => !g.destroyed).ToList(); } }
 		public static IEnumerable<GameObject> RootObjects { get { return AllObjects.Where(g => g.transform.parent == null); } }
@@ -57,6 +59,7 @@ namespace UnityEngine
 			QuitRequested = false;
 			Errors.Clear();
 			SceneLoaded = null;
+			FrameEnded = null;
 			Time.ResetClock();
 			Input.ResetState();
 			GUI.ResetState();
@@ -109,6 +112,8 @@ namespace UnityEngine
 			foreach(GameObject go in AllObjects)
 				if(go.activeInHierarchy) Send(go, "OnLevelWasLoaded", index);
 			if(SceneLoaded != null) SceneLoaded(index, scenes[index].Key);
+			// What the new scene's Awake destroyed is gone before the next frame's scripts run.
+			DestroyDue();
 		}
 
 		// Runs a builder with Awake and OnEnable held back until every object's fields are set.
@@ -480,7 +485,8 @@ namespace UnityEngine
 		{
 			foreach(Assembly a in AppDomain.CurrentDomain.GetAssemblies())
 			{
-				Type t = a.GetType(name);
+				// A script's class by its name, or an engine class by its short name ("AudioSource").
+				Type t = a.GetType(name) ?? a.GetType("UnityEngine." + name);
 				if(t != null && typeof(Component).IsAssignableFrom(t)) return t;
 			}
 			return null;
@@ -629,6 +635,8 @@ namespace UnityEngine
 			Frame++;
 			Time.BeginFrame();
 			Input.BeginFrame();
+			// Start comes before a script's first FixedUpdate as well as its first Update.
+			StartPending();
 			// FixedUpdate and physics on scaled time.
 			fixedAccumulator += Time.deltaTime;
 			while(fixedAccumulator >= Time.fixedDeltaTime - 1e-6f && Time.timeScale > 0)
@@ -640,8 +648,7 @@ namespace UnityEngine
 				RunRoutines(true, false);
 				Time.inFixed = false;
 			}
-			foreach(MonoBehaviour m in Live())
-				if(!m.started && !m.destroyed && m.enabledFlag && m.owner.activeInHierarchy) { m.started = true; Call(m, "Start"); }
+			StartPending();
 			CallAll("Update");
 			RunInvokes();
 			RunRoutines(false, false);
@@ -654,6 +661,13 @@ namespace UnityEngine
 			RunRoutines(false, true);
 			Input.EndFrame();
 			EndOfFrame();
+			if(FrameEnded != null) FrameEnded();
+		}
+
+		static void StartPending()
+		{
+			foreach(MonoBehaviour m in Live())
+				if(!m.started && !m.destroyed && m.enabledFlag && m.owner.activeInHierarchy) { m.started = true; Call(m, "Start"); }
 		}
 
 		public static void Step(int frames) { for(int i = 0; i < frames && !QuitRequested; i++) Step(); }
@@ -661,18 +675,23 @@ namespace UnityEngine
 
 		static void EndOfFrame()
 		{
-			foreach(KeyValuePair<Object, float> d in destroyQueue.ToList())
-			{
-				if(d.Value > Time.time + 1e-5f) continue;
-				destroyQueue.Remove(d);
-				if(d.Key) DestroyNow(d.Key);
-			}
+			DestroyDue();
 			if(pendingAsync != null && pendingLevel >= 0 && pendingAsync.progress < 0.9f)
 			{
 				pendingAsync.progress += 0.3f;
 				return;
 			}
 			if(pendingLevel >= 0) DoPendingLoad();
+		}
+
+		static void DestroyDue()
+		{
+			foreach(KeyValuePair<Object, float> d in destroyQueue.ToList())
+			{
+				if(d.Value > Time.time + 1e-5f) continue;
+				destroyQueue.Remove(d);
+				if(d.Key) DestroyNow(d.Key);
+			}
 		}
 
 		// The host's input: held keys, a key down for one frame, the mouse and GUI buttons.
