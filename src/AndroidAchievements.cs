@@ -196,9 +196,12 @@ public class AndroidAchievements : MonoBehaviour
             if (loadedBoard.Data.Scores.Count > 1)
                 return;
 
-            LeaderboardScore score = loadedBoard.Data.Scores[0];
-            playerName = score.ScoreHolderName;
-            playerScore = System.Convert.ToInt32(score.Score);
+            if (loadedBoard.Data.Scores.Count == 1)
+            {
+                LeaderboardScore score = loadedBoard.Data.Scores[0];
+                playerName = score.ScoreHolderName;
+                playerScore = System.Convert.ToInt32(score.Score);
+            }
 
             loadPlayerScores = false;
         }

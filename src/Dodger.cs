@@ -741,8 +741,8 @@ public class Dodger : EnemyStatus {
 			//0 is go right
 			//1 is go left
 			//2 is go backwards
-			if(lane <= minLane || NewGameManager.instance.IsEnemyAtLocation(lane-1, currentRow-1) ||
-				NewGameManager.instance.IsEnemyAtLocation(lane-1, currentRow)|| NewGameManager.instance.IsEnemyAtLocation(lane-1, currentRow+1)){
+			if(lane - moveSide < minLane || NewGameManager.instance.IsEnemyAtLocation(lane-moveSide, currentRow-1) ||
+				NewGameManager.instance.IsEnemyAtLocation(lane-moveSide, currentRow)|| NewGameManager.instance.IsEnemyAtLocation(lane-moveSide, currentRow+1)){
 				//if the random number was to jump to the left, and not allowed is left, change nextDir to right
 				if(nextDirection == 1){
 					nextDirection = 0;
@@ -750,8 +750,8 @@ public class Dodger : EnemyStatus {
 				//set leftFull
 				leftFull = true;
 			}
-			if(lane >= maxLane || NewGameManager.instance.IsEnemyAtLocation(lane+1, currentRow-1) ||
-				NewGameManager.instance.IsEnemyAtLocation(lane+1, currentRow)|| NewGameManager.instance.IsEnemyAtLocation(lane+1, currentRow+1)){
+			if(lane + moveSide > maxLane || NewGameManager.instance.IsEnemyAtLocation(lane+moveSide, currentRow-1) ||
+				NewGameManager.instance.IsEnemyAtLocation(lane+moveSide, currentRow)|| NewGameManager.instance.IsEnemyAtLocation(lane+moveSide, currentRow+1)){
 				//if lane and dir are both bad
 				if(leftFull){
 					nextDirection = 2;

@@ -368,11 +368,11 @@ public class EnemySpawner : MonoBehaviour
 			{
 				added = NewGameManager.instance.SetNumEnemiesOnField( NewGameManager.instance.GetNumEnemiesOnField() + 1 );
 			
-				if( enemyType == "Dodger" )
+				if( added && enemyType == "Dodger" )
 				{
 					NewGameManager.instance.IncreaseNumberOfDodgers( 1 );
 				}
-				else if( enemyType == "Behemoth" )
+				else if( added && enemyType == "Behemoth" )
 				{
 					NewGameManager.instance.IncreaseNumberOfBehemoths( 1 );
 				}

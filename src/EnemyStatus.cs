@@ -1012,8 +1012,8 @@ public class EnemyStatus : MonoBehaviour
 		{
 			Debug.Log("bump left");
 			
-			// If the enemy is in lane 1, bump it forwards instead
-			if(lane == 1)
+			// If the enemy is in lane 0, bump it forwards instead
+			if(lane == 0)
 			{
 				BumpEnemyBack(Vector3.forward);
 			}
@@ -1622,9 +1622,9 @@ public class EnemyStatus : MonoBehaviour
 		{
 			lane = 0;
 		}
-		else if(setTo > 7)
+		else if(setTo > 6)
 		{
-			lane = 7;
+			lane = 6;
 		}
 		else
 		{

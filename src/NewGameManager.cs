@@ -249,13 +249,14 @@ public class NewGameManager : MonoBehaviour
 		if (PlayerPrefs.HasKey("PorchLevel"))
 		{
 			porchLevel = encryptionManager.GetEncryptedItem(EncryptionManager.EncryptedItems.DEFENSES);
-			if (porchLevelHP.Length >= porchLevel)
+			if (porchLevelHP.Length > porchLevel)
 			{
 				houseHP = porchLevelHP[porchLevel];
 			}
 			else
 			{
-				houseHP = porchLevelHP[porchLevelHP.Length];
+				porchLevel = porchLevelHP.Length - 1;
+				houseHP = porchLevelHP[porchLevel];
 			}
 		}
 		else
@@ -448,6 +449,10 @@ public class NewGameManager : MonoBehaviour
 				{
 					int formationNumber = PlayerPrefs.GetInt("SavedGameFormation" + k);
 					int specificDifficultiy = PlayerPrefs.GetInt("SavedGameFormation" + k + "Difficulty");
+					while (levels[currentLevel].GetWave(currentWave).NumFormations() <= k)
+					{
+						levels[currentLevel].GetWave(currentWave).AddFormation(formationNumber);
+					}
 					levels[currentLevel].GetWave(currentWave).SetSpecificFormation(k, formationNumber, specificDifficultiy);
 					Formation formation = levels[currentLevel].GetWave(currentWave).GetFormation(k);
 					PlayerPrefs.DeleteKey("SavedGameFormation" + k);
@@ -515,7 +520,7 @@ public class NewGameManager : MonoBehaviour
 					float volume = 1f;
 					if (PlayerPrefs.HasKey("SoundEffectVolume"))
 					{
-						volume = PlayerPrefs.GetFloat("SoundEffectVolume");
+						volume = PlayerPrefs.GetInt("SoundEffectVolume");
 					}
 					AudioSource.PlayClipAtPoint(houseDeathClip, base.transform.position, volume);
 				}
@@ -878,7 +883,7 @@ public class NewGameManager : MonoBehaviour
 			AndroidAchievements.instance.RegisterAchievementIfNotComplete(DONT_FIRE, 0);
 		}
 		SlamText.playSlamText("GameOver", 3, false);
-		PassScoreData.instance.SetScoreInfo(goldTotalThisSession, Time.time - startTime, ScoreManager.instance.GetCurrentScore());
+		PassScoreData.instance.SetScoreInfo(goldTotalThisSession, GetSessionTime(), ScoreManager.instance.GetCurrentScore());
 		ReportMetrics();
 		currentState = gameState.WaitingForNextLevel;
 		// Ending the run removes the mid-run save keys, so a lost run cannot be resumed.
@@ -1079,7 +1084,7 @@ public class NewGameManager : MonoBehaviour
 				if (direction == Vector3.zero)
 				{
 					int listIndex = component.GetListIndex();
-					if (listIndex >= 0 && listIndex <= enemyList.Length)
+					if (listIndex >= 0 && listIndex < enemyList.Length)
 					{
 						// A Splitter spans two lanes. Its list entry is moved only when the pushed
 						// cell is its own lane, not its right half.
@@ -1245,7 +1250,7 @@ public class NewGameManager : MonoBehaviour
 		{
 			// The bounds check guards the grid lookup only. The list slot is always reset to -1,
 			// whether or not a grid cell was cleared.
-			if (enemyList[enemyIndex][0] <= 7 && enemyList[enemyIndex][1] <= 7)
+			if (enemyList[enemyIndex][0] < 7 && enemyList[enemyIndex][1] < 8)
 			{
 				enemyLocations[enemyList[enemyIndex][0]][enemyList[enemyIndex][1]] = null;
 			}
@@ -1312,7 +1317,7 @@ public class NewGameManager : MonoBehaviour
 		}
 		else
 		{
-			UpdateEnemyPosition(enemyObject, row, formerRow, lane + 1, enemyList[enemyIndex][0] + 1, direction, true);
+			UpdateEnemyPosition(enemyObject, row, formerRow, lane, enemyList[enemyIndex][0], direction, true);
 			UpdateEnemyPosition(enemyObject, row, formerRow, lane + 1, enemyList[enemyIndex][0] + 1, direction, true);
 			enemyList[enemyIndex][0] = lane;
 			enemyList[enemyIndex][1] = row;
@@ -1761,7 +1766,7 @@ public class NewGameManager : MonoBehaviour
 			enemy.transform.localPosition = new Vector3(PlayerPrefs.GetFloat("SavedGameEnemy" + i + "PosX"), y, PlayerPrefs.GetFloat("SavedGameEnemy" + i + "PosZ"));
 			component.SetCurrentRow(PlayerPrefs.GetInt("SavedGameEnemy" + i + "Row"));
 			component.SetLane(PlayerPrefs.GetInt("SavedGameEnemy" + i + "Lane"));
-			enemyLocations[enemyList[i][0]][enemyList[i][1]] = enemy;
+			enemyLocations[PlayerPrefs.GetInt("SavedGameEnemy" + i + "Lane")][PlayerPrefs.GetInt("SavedGameEnemy" + i + "Row")] = enemy;
 			component.InitializeFromSave();
 			PlayerPrefs.DeleteKey("SavedGameEnemy" + i + "Type");
 			PlayerPrefs.DeleteKey("SavedGameEnemy" + i + "Health");
@@ -1793,7 +1798,7 @@ public class NewGameManager : MonoBehaviour
 	public void ClearSaveData()
 	{
 		PlayerPrefs.DeleteKey("SavedGame");
-		PlayerPrefs.DeleteKey("SavedGamePlayerPosition");
+		PlayerPrefs.DeleteKey("SavedGamePlayerLane");
 		PlayerPrefs.DeleteKey("SavedGameCurrentWeapon");
 		PlayerPrefs.DeleteKey("SavedGameCurrentLevel");
 		PlayerPrefs.DeleteKey("SavedGameCurrentWave");
@@ -1907,7 +1912,7 @@ public class NewGameManager : MonoBehaviour
 
 	public float GetSessionTime()
 	{
-		return Time.time - startTime;
+		return Time.time - startTime + storedGameTime;
 	}
 
 	public int GetGoldTotalThisSession()

@@ -21,7 +21,7 @@ public class PlayerStatus : MonoBehaviour {
 	public float movementRate = 0.075f;
 	
 	private static string[] weaponNames = new string[]{"musket", "shotgun", "alien gun"};
-	private static string[] consumableSoundNames = new string[]{"shockwave", "caneTime", "infuriate"};
+	private static string[] consumableSoundNames = new string[]{"shockwave", "caneTime", "infuriate", "repair"};
 	public Material murrayGlowMaterial;
 	
 	public Transform[] consumablePrefabs;
@@ -126,10 +126,11 @@ public class PlayerStatus : MonoBehaviour {
     void OnDestroy()
     {
         gameOverParticle = null;
-        // Counts 0–2 are saved under the same names Start reads them from.
+        // The counts are saved under the same names Start reads them from.
         encryptionManager.SetEncryptedItem(encryptionManager.StringToItem("Soundwave"), consumableCounts[0]);
         encryptionManager.SetEncryptedItem(encryptionManager.StringToItem("Cane Time"), consumableCounts[1]);
         encryptionManager.SetEncryptedItem(encryptionManager.StringToItem("Infuriate"), consumableCounts[2]);
+        encryptionManager.SetEncryptedItem(encryptionManager.StringToItem("Repair"), consumableCounts[3]);
         for (int i = 0; i < movementClips.Length; i++)
             movementClips[i] = null;
     }

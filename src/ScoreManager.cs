@@ -89,8 +89,8 @@ public class ScoreManager : MonoBehaviour {
             leaderboardScore = AndroidAchievements.instance.GetPlayerScore();
             //old high score
             if(leaderboardScore <= 0 && PlayerPrefs.HasKey("BestScore")) {
-                if(PlayerPrefs.GetInt("BestScore") > leaderboardScore) {
-                    leaderboardScore = PlayerPrefs.GetInt("BestScore");
+                if(encryptionManager.GetEncryptedItem(EncryptionManager.EncryptedItems.BESTSCORE) > leaderboardScore) {
+                    leaderboardScore = encryptionManager.GetEncryptedItem(EncryptionManager.EncryptedItems.BESTSCORE);
                 }
             }
         }
@@ -142,7 +142,7 @@ public class ScoreManager : MonoBehaviour {
     }
 
     public void AddScore(int value) {
-        if(!NewGameManager.instance.GetLost()) {
+        if(!NewGameManager.instance || !NewGameManager.instance.GetLost()) {
             int temp = score;
             // The multiplier is applied per call. With level multiplier 3, an add of 50 gives 150.
             score += value * comboLevels[currentLevel].multiplier;
@@ -188,7 +188,7 @@ public class ScoreManager : MonoBehaviour {
     }
 
     public void incrementHits() {
-        if(!NewGameManager.instance.GetLost()) {
+        if(!NewGameManager.instance || !NewGameManager.instance.GetLost()) {
             currentHits++;
             currentCombo++;
             // At the top level hits still count toward the combo, but the level and meter stop
@@ -231,7 +231,7 @@ public class ScoreManager : MonoBehaviour {
     }
 
     public void ResetComboLevels() {
-        if(!NewGameManager.instance.GetLost()) {
+        if(!NewGameManager.instance || !NewGameManager.instance.GetLost()) {
             // The lost sound plays only if a multiplier above the base was actually lost.
             if(comboLostClip && currentLevel != 0) {
                 MusicManager.instance.PlaySoundClip(comboLostClip, comboLostClipVolume);

@@ -66,6 +66,6 @@ public class Level {
     }
 
     public int NumWaves() {
-        return waves.Length;
+        return numberOfWaves;
     }
 }

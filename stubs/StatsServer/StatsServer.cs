@@ -1,6 +1,7 @@
 // Stands in for the stats server MetricManager talks to: an HttpListener on 127.0.0.1. "t=2" answers
 // "<address>|<a new id>", "t=3" answers the next bonus queued for the id in "d" in the nine-field form
-// ("NULL|0|0|0|0|0|0|0|0" when none), anything else answers the address. Each request is printed.
+// ("NULL|0|0|0|0|0|0|0|0" when none), "t=0" (a run's metrics) answers "<address>|<the server time in
+// seconds>" (the time the share buttons are offered against), anything else answers the address. Each request is printed.
 // The address ends in "?" as the game appends its query to it, and its path holds ".com" because
 // MetricManager keeps only answered addresses that contain "http://" and ".com".
 using System;
@@ -95,6 +96,8 @@ public static class StatsServer
 					return queue.Dequeue();
 				return NoBonus;
 			}
+			if (type == "0")
+				return address + "|" + DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 			return address;
 		}
 	}

@@ -1,0 +1,68 @@
+// The game-over scene's leaderboard and sharing (jobs 13, 14), after a run started from the main menu.
+using System.Linq;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+using static Tests.GameTests;
+
+namespace Tests
+{
+	public class GameOverTests : TestWorld
+	{
+		// Plays a little, then leaves the run for the game-over screen by the pause menu's exit button.
+		static int PlayThenExit()
+		{
+			NewGameManager gm = StartGame();
+			Play(gm, 20f);
+			// A run left between two levels sends no metrics; this one is left in a wave.
+			WaitFor(() => gm.GetCurrentState() == NewGameManager.gameState.inWave, 20f);
+			int score = ScoreManager.instance.GetCurrentScore();
+			Assert.True(score > 0);
+			Run("click Pause Button");
+			Run("click Exit Button");
+			World.Step(3);
+			Assert.Equal("GameOver", Application.loadedLevelName);
+			return score;
+		}
+
+		[Fact]
+		public void Job13_TheScoreGoesToTheLeaderboardAndTheButtonSignsOutAndIn()
+		{
+			int score = PlayThenExit();
+			Assert.True(AndroidAchievements.instance.IsPluginConnected());
+			Assert.Contains(AndroidAchievements.instance.GetScoreValues(), s => s != null && s.scoreValue == score);
+			Assert.Equal(score.ToString(), Text("Score Label"));
+			Assert.Equal(score.ToString(), Text("Best Score Label"));
+			Run("click Google Play Button");
+			World.Step();
+			Assert.False(Ugs.Client.IsConnected);
+			Run("click Google Play Button");
+			World.Step();
+			Assert.True(AndroidAchievements.instance.IsPluginConnected());
+			Assert.Empty(World.Errors);
+		}
+
+		[Fact]
+		public void Job14_SharingAfterARunGivesFiftyOrbsOncePerNetwork()
+		{
+			Host.Program.Start(DataFolder, true);
+			// The menu registers the device with the stats server first (its answer is the id metrics carry).
+			Run("load MainMenu");
+			for(int i = 0; i < 1000 && !PlayerPrefs.HasKey("ID"); i++) { Thread.Sleep(10); World.Step(); }
+			PlayThenExit();
+			// The run's metrics go to the stats server, whose answer (its time) offers the share buttons.
+			for(int i = 0; i < 1000 && !Active("Social Panel"); i++) { Thread.Sleep(10); World.Step(); }
+			Assert.True(Active("Social Panel"));
+			int orbs = Em().GetEncryptedItem(EncryptionManager.EncryptedItems.ORBS);
+			Run("click Facebook Button");
+			World.Step(5);
+			Assert.Equal(orbs + 50, Em().GetEncryptedItem(EncryptionManager.EncryptedItems.ORBS));
+			Assert.Equal((orbs + 50).ToString(), Text("Total Orbs Label"));
+			Assert.False(GameObject.Find("Twitter Button").GetComponent<UIButton>().enabled);
+			Run("click Facebook Button");
+			World.Step(5);
+			Assert.Equal(orbs + 50, Em().GetEncryptedItem(EncryptionManager.EncryptedItems.ORBS));
+			Assert.Empty(World.Errors);
+		}
+	}
+}
