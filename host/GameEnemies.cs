@@ -67,12 +67,11 @@ namespace Host
 		}
 
 		// The model: the child that carries the animations (named as EnemyAnimator expects) and the mesh.
-		// Materials as the renderer hands them out at run time ("<name> (Instance)"), each with its "<name>_Glow"
-		// beam-in material in the enemy's glowMaterials.
+		// Materials, each with its "<name>_Glow" beam-in material in the enemy's glowMaterials.
 		static Material Mat(string name, EnemyStatus e)
 		{
 			e.glowMaterials = e.glowMaterials.Concat(new[] { GameScene.Mat(name + "_Glow") }).ToArray();
-			return GameScene.Mat(name + " (Instance)");
+			return GameScene.Mat(name);
 		}
 
 		static GameObject Model(string name, Transform parent, EnemyStatus e, int materials, params string[] extraClips)

@@ -80,7 +80,8 @@ public class SwitchWeaponsButtonClick : MonoBehaviour
 		}
 		else
 		{
-			gunLevelDisplay.text = PlayerPrefs.GetInt(key).ToString();
+			EncryptionManager encryptionManager = GameObject.Find("Encryption Manager").GetComponent<EncryptionManager>();
+			gunLevelDisplay.text = encryptionManager.GetEncryptedItem(encryptionManager.StringToItem(key)).ToString();
 		
 			if(GunManager.instance.GetCurrentGunName() != key)
 			{

@@ -172,14 +172,31 @@ namespace UnityEngine
 		public bool castShadows, receiveShadows;
 		public int sortingOrder;
 		Material[] mats = new Material[0];
-		public Material sharedMaterial { get { return mats.Length > 0 ? mats[0] : null; } set { if(mats.Length == 0) mats = new Material[1]; mats[0] = value; } }
+		// Materials set as shared are copied for this renderer ("<name> (Instance)") the first time the scripts
+		// read material or materials, as in Unity; materials set through those properties are used as they are.
+		bool instanced;
+		Material[] Instanced()
+		{
+			if(!instanced)
+			{
+				for(int i = 0; i < mats.Length; i++)
+					if(mats[i] != null) mats[i] = new Material(mats[i]) { name = mats[i].name + " (Instance)" };
+				instanced = true;
+			}
+			return mats;
+		}
+		public Material sharedMaterial
+		{
+			get { return mats.Length > 0 ? mats[0] : null; }
+			set { if(mats.Length == 0) mats = new Material[1]; mats[0] = value; instanced = false; }
+		}
 		public Material material
 		{
-			get { if(mats.Length == 0 || mats[0] == null) sharedMaterial = new Material { name = name }; return mats[0]; }
-			set { sharedMaterial = value; }
+			get { if(mats.Length == 0 || mats[0] == null) { sharedMaterial = new Material { name = name }; } return Instanced()[0]; }
+			set { if(mats.Length == 0) mats = new Material[1]; mats[0] = value; }
 		}
-		public Material[] sharedMaterials { get { return mats; } set { mats = value ?? new Material[0]; } }
-		public Material[] materials { get { return mats; } set { mats = value ?? new Material[0]; } }
+		public Material[] sharedMaterials { get { return (Material[])mats.Clone(); } set { mats = value ?? new Material[0]; instanced = false; } }
+		public Material[] materials { get { return (Material[])Instanced().Clone(); } set { mats = (Material[])(value ?? new Material[0]).Clone(); instanced = true; } }
 		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 	}
