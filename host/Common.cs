@@ -164,5 +164,29 @@ namespace Host
 			em.SkipLevels = SkipLevels();
 			return em;
 		}
+
+		// The camera over a menu's pages, with the scroll bar and the two arrows that move it.
+		public static OptionsScrollbar ScrollView(Transform root, Vector3 cameraPosition, string upArrow, string downArrow)
+		{
+			GameObject view = Obj("View Camera", root);
+			view.transform.localPosition = cameraPosition;
+			view.AddComponent<UIDraggableCamera>();
+			view.AddComponent<SpringPosition>();
+			GameObject bar = Obj("Scrollbar", root);
+			UIScrollBar scroll = bar.AddComponent<UIScrollBar>();
+			scroll.eventReceiver = bar;
+			scroll.functionName = "AdjustPositionFromScrollbar";
+			OptionsScrollbar scrollbar = bar.AddComponent<OptionsScrollbar>();
+			scrollbar.camera = view;
+			scrollbar.scrollbarForeground = Sprite("Foreground", bar.transform).gameObject;
+			foreach(ScrollBarButton.arrowDirection dir in new[] { ScrollBarButton.arrowDirection.Up, ScrollBarButton.arrowDirection.Down })
+			{
+				ScrollBarButton arrow = UIButton(dir == ScrollBarButton.arrowDirection.Up ? upArrow : downArrow, root).AddComponent<ScrollBarButton>();
+				arrow.moveDirection = dir;
+				arrow.scroll = scrollbar;
+				arrow.viewCamera = view;
+			}
+			return scrollbar;
+		}
 	}
 }

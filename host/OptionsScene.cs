@@ -24,24 +24,9 @@ namespace Host
 			full.AddComponent<ToggleFullscreen>();
 
 			// The camera over the pages, moved by the scroll bar and its arrows.
-			GameObject view = Common.Obj("View Camera", root);
-			view.transform.localPosition = new Vector3(-220f, 1060f, 0f);
-			UIDraggableCamera viewCamera = view.AddComponent<UIDraggableCamera>();
-			view.AddComponent<SpringPosition>();
-			GameObject bar = Common.Obj("Scrollbar", root);
-			UIScrollBar scroll = bar.AddComponent<UIScrollBar>();
-			scroll.eventReceiver = bar;
-			scroll.functionName = "AdjustPositionFromScrollbar";
-			OptionsScrollbar scrollbar = bar.AddComponent<OptionsScrollbar>();
-			scrollbar.camera = view;
-			scrollbar.scrollbarForeground = Common.Sprite("Foreground", bar.transform).gameObject;
-			foreach(ScrollBarButton.arrowDirection dir in new[] { ScrollBarButton.arrowDirection.Up, ScrollBarButton.arrowDirection.Down })
-			{
-				ScrollBarButton arrow = Common.UIButton(dir == ScrollBarButton.arrowDirection.Up ? "Scroll Up" : "Scroll Down", root).AddComponent<ScrollBarButton>();
-				arrow.moveDirection = dir;
-				arrow.scroll = scrollbar;
-				arrow.viewCamera = view;
-			}
+			OptionsScrollbar scrollbar = Common.ScrollView(root, new Vector3(-220f, 1060f, 0f), "Scroll Up", "Scroll Down");
+			GameObject view = scrollbar.camera;
+			UIDraggableCamera viewCamera = view.GetComponent<UIDraggableCamera>();
 
 			// The options page, under its title (one image per language).
 			GameObject options = Common.Obj("Options Page", root);

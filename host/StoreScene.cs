@@ -19,24 +19,9 @@ namespace Host
 			Transform root = uiRoot.transform;
 
 			// The camera over the pages, moved by the scroll bar and its arrows.
-			GameObject view = Common.Obj("View Camera", root);
-			view.transform.localPosition = new Vector3(-579f, 0f, 0f);
-			UIDraggableCamera viewCamera = view.AddComponent<UIDraggableCamera>();
-			view.AddComponent<SpringPosition>();
-			GameObject bar = Common.Obj("Scrollbar", root);
-			UIScrollBar scroll = bar.AddComponent<UIScrollBar>();
-			scroll.eventReceiver = bar;
-			scroll.functionName = "AdjustPositionFromScrollbar";
-			OptionsScrollbar scrollbar = bar.AddComponent<OptionsScrollbar>();
-			scrollbar.camera = view;
-			scrollbar.scrollbarForeground = Common.Sprite("Foreground", bar.transform).gameObject;
-			foreach(ScrollBarButton.arrowDirection dir in new[] { ScrollBarButton.arrowDirection.Up, ScrollBarButton.arrowDirection.Down })
-			{
-				ScrollBarButton arrow = Common.UIButton(dir == ScrollBarButton.arrowDirection.Up ? "Scroll Left" : "Scroll Right", root).AddComponent<ScrollBarButton>();
-				arrow.moveDirection = dir;
-				arrow.scroll = scrollbar;
-				arrow.viewCamera = view;
-			}
+			OptionsScrollbar scrollbar = Common.ScrollView(root, new Vector3(-579f, 0f, 0f), "Scroll Left", "Scroll Right");
+			GameObject view = scrollbar.camera;
+			UIDraggableCamera viewCamera = view.GetComponent<UIDraggableCamera>();
 
 			GameObject items = Common.Obj("Items Page", root);
 			GameObject orbsPage = Common.Obj("Orbs Page", root);
