@@ -40,7 +40,7 @@ namespace Host
 
 		public static Animation Clips(GameObject go, float length, params string[] names)
 		{
-			Animation a = go.GetComponent<Animation>() ?? go.AddComponent<Animation>();
+			Animation a = Comp<Animation>(go);
 			foreach(string n in names) a.AddClip(new AnimationClip(n, length), n);
 			return a;
 		}
@@ -67,16 +67,11 @@ namespace Host
 			return go;
 		}
 
-		public static UISprite Sprite(string name, Transform parent, string spriteName = "")
-		{
-			UISprite s = Add<UISprite>(name, parent);
-			s.spriteName = spriteName;
-			return s;
-		}
+		public static UISprite Sprite(string name, Transform parent, string spriteName = "") { return Sprite<UISprite>(name, parent, spriteName); }
 
-		public static UISlicedSprite Sliced(string name, Transform parent, string spriteName = "")
+		public static T Sprite<T>(string name, Transform parent, string spriteName = "") where T : UISprite
 		{
-			UISlicedSprite s = Add<UISlicedSprite>(name, parent);
+			T s = Add<T>(name, parent);
 			s.spriteName = spriteName;
 			return s;
 		}
@@ -124,7 +119,7 @@ namespace Host
 			GameObject go = Obj("Message Popup", parent);
 			Clips(go, 0.3f, "popupAppear", "popupDisappear");
 			MessagePopup mp = go.AddComponent<MessagePopup>();
-			mp.background = Sliced("Background", go.transform);
+			mp.background = Sprite<UISlicedSprite>("Background", go.transform);
 			mp.messageLabel = Label("Message", go.transform, "");
 			GameObject cancel = UIButton("OK Button", go.transform, "OK");
 			cancel.AddComponent<ClosePopup>().clickClip = Clip("Click", 0.2f);

@@ -54,10 +54,10 @@ namespace Host
 			GameObject tw = Common.UIButton("Twitter Button", social.transform, "Tweet");
 			FacebookInitialize facebook = fb.AddComponent<FacebookInitialize>();
 			TwitterInitialize twitter = tw.AddComponent<TwitterInitialize>();
-			facebook.background = Common.Sliced("Background", fb.transform);
+			facebook.background = Common.Sprite<UISlicedSprite>("Background", fb.transform);
 			facebook.otherScript = twitter;
 			facebook.orbsLabel = orbsTotal;
-			twitter.background = Common.Sliced("Background", tw.transform);
+			twitter.background = Common.Sprite<UISlicedSprite>("Background", tw.transform);
 			twitter.otherScript = facebook;
 			twitter.orbsLabel = orbsTotal;
 			twitter.consumerKey = "consumer-key";

@@ -5,7 +5,6 @@ namespace Host
 {
 	public static class GamePanels
 	{
-		static UIButton UIButtonOn(GameObject go) { return go.GetComponent<UIButton>() ?? go.AddComponent<UIButton>(); }
 
 		public static void Build(NewGameManager gm, Transform hud, GameObject fingers, TBPlayerInputManager input, UISlamText slam)
 		{
@@ -48,13 +47,13 @@ namespace Host
 			popup.background = Common.Add<UISlicedSprite>("Background", popupObj.transform);
 			GameObject ok = Common.Button("OK Button", popupObj.transform);
 			ok.AddComponent<ClosePopup>();
-			popup.cancelButton = UIButtonOn(ok);
+			popup.cancelButton = Common.Comp<UIButton>(ok);
 			GameObject no = Common.Button("No Button", popupObj.transform);
 			no.AddComponent<ClosePopup>();
-			popup.confirmNo = UIButtonOn(no);
+			popup.confirmNo = Common.Comp<UIButton>(no);
 			GameObject yes = Common.Button("Yes Button", popupObj.transform);
 			yes.AddComponent<ConfirmSaveGameButton>().button = save;
-			popup.bindingsButton = UIButtonOn(yes);
+			popup.bindingsButton = Common.Comp<UIButton>(yes);
 			no.SetActive(false);
 			yes.SetActive(false);
 
@@ -70,7 +69,7 @@ namespace Host
 			yesRepair.FingerGestureControler = fingers;
 			repair.buttonScript = yesRepair;
 			repair.buttonLabel = Common.Label("Label", repairButton.transform, "Repair");
-			repair.yesButton = UIButtonOn(repairButton);
+			repair.yesButton = Common.Comp<UIButton>(repairButton);
 			repair.yesButtonImage = Common.Add<UISlicedSprite>("Image", repairButton.transform);
 			RepairButtonClick giveUp = Common.Button("Give Up Button", repairPanel.transform).AddComponent<RepairButtonClick>();
 			giveUp.FingerGestureControler = fingers;

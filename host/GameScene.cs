@@ -24,13 +24,6 @@ namespace Host
 
 		public static Material Mat(string name) { Material m = new Material(); m.name = name; return m; }
 
-		static GameObject Sprite<T>(string name, Transform parent, string spriteName = "") where T : UISprite
-		{
-			T s = Common.Add<T>(name, parent);
-			s.spriteName = spriteName;
-			return s.gameObject;
-		}
-
 		public static void Build()
 		{
 			prefabs = null;
@@ -113,17 +106,17 @@ namespace Host
 			slam.SlamTextLevelParticle = Prefab("Slam Text Particle");
 			slam.waveClip = Common.Clip("wave", 1f);
 			slam.levelClip = Common.Clip("level", 1f);
-			GameObject heart = Sprite<UISprite>("HealthDisplaySprite", hud.transform, "heart_animation_01");
+			GameObject heart = Common.Sprite("HealthDisplaySprite", hud.transform, "heart_animation_01").gameObject;
 			heart.AddComponent<UISpriteAnimation>().enabled = false;
 			UILabel healthLabel = Common.Label("House Health Label", hud.transform, "");
 			UILabel orbsLabel = Common.Label("Orbs Label", hud.transform, "0");
 			Common.Label("Level Label", hud.transform, "").gameObject.AddComponent<LevelLabel>();
 			UILabel scoreLabel = Common.Label("Score Label", hud.transform, "0");
 			UILabel comboLabel = Common.Label("Combo Label", hud.transform, "X1");
-			GameObject comboMeterObj = Sprite<UIFilledSprite>("ComboMeter", hud.transform, "combo");
+			GameObject comboMeterObj = Common.Sprite<UIFilledSprite>("ComboMeter", hud.transform, "combo").gameObject;
 			ComboMeter comboMeter = comboMeterObj.AddComponent<ComboMeter>();
-			Sprite<UISprite>("CaneTimeCooldown", hud.transform, "cooldown").GetComponent<UISprite>().enabled = false;
-			Sprite<UISprite>("InfuriateCooldown", hud.transform, "cooldown").GetComponent<UISprite>().enabled = false;
+			Common.Sprite("CaneTimeCooldown", hud.transform, "cooldown").enabled = false;
+			Common.Sprite("InfuriateCooldown", hud.transform, "cooldown").enabled = false;
 
 			ScoreManager score = Common.Add<ScoreManager>("Score Manager");
 			score.comboMeter = comboMeter;
@@ -231,8 +224,8 @@ namespace Host
 				UseConsumableButtonClick use = b.AddComponent<UseConsumableButtonClick>();
 				use.consumableType = (PlayerStatus.consumables)i;
 				use.playerObject = player;
-				use.spritePane = Sprite<UISprite>("Pane", b.transform, "ConsumablePane").GetComponent<UISprite>();
-				use.spriteIcon = Sprite<UISprite>("Icon", b.transform, "ConsumableIcon" + i).GetComponent<UISprite>();
+				use.spritePane = Common.Sprite("Pane", b.transform, "ConsumablePane");
+				use.spriteIcon = Common.Sprite("Icon", b.transform, "ConsumableIcon" + i);
 				Common.Label("Count", b.transform, "0");
 				use.slamTextLabel = slam;
 				use.availablePane = "ConsumablePane";
@@ -240,7 +233,7 @@ namespace Host
 				use.availableIcon = "ConsumableIcon" + i;
 				use.unavailableIcon = "ConsumableIcon" + i + "_Disable";
 				use.clickClip = Common.Clip("click", 0.2f);
-				use.highlight = Sprite<UISprite>("Highlight", b.transform, "highlight");
+				use.highlight = Common.Sprite("Highlight", b.transform, "highlight").gameObject;
 				use.highlight.SetActive(false);
 				use.inputManager = input;
 				gm.consumableButtons[i] = use;
@@ -264,8 +257,8 @@ namespace Host
 				w.startingPosition = i;
 				w.startingScale = new Vector3(0.35f, 0.35f, 0.35f);
 				w.key = gunKeys[i];
-				w.background = Sprite<UISprite>("Pane", icon.transform, "GunPane").GetComponent<UISprite>();
-				w.icon = Sprite<UISprite>("Icon", icon.transform, gunKeys[i]).GetComponent<UISprite>();
+				w.background = Common.Sprite("Pane", icon.transform, "GunPane");
+				w.icon = Common.Sprite("Icon", icon.transform, gunKeys[i]);
 				w.disabledIconName = gunKeys[i] + "_Disable";
 				w.playerScript = ps;
 				Common.Label("Level", icon.transform, "0");
@@ -284,8 +277,8 @@ namespace Host
 				b.AddComponent<UIButtonOffset>();
 				SwitchWeaponsButtonClick s = b.AddComponent<SwitchWeaponsButtonClick>();
 				s.playerObject = player;
-				s.spriteScript = Sprite<UISprite>("Background", b.transform, "WeaponSelected").GetComponent<UISprite>();
-				s.spriteIcon = Sprite<UISprite>("Icon", b.transform, gunKeys[i]).GetComponent<UISprite>();
+				s.spriteScript = Common.Sprite("Background", b.transform, "WeaponSelected");
+				s.spriteIcon = Common.Sprite("Icon", b.transform, gunKeys[i]);
 				s.gunLevelDisplay = Common.Label("Level", b.transform, "0");
 				s.switchClip = Common.Clip("switch", 0.3f);
 				s.slamTextLabel = slam;
@@ -294,7 +287,7 @@ namespace Host
 				s.unselectedImage = "WeaponUnselected";
 				s.unavailableImage = "WeaponUnavailable";
 				s.unavailableIcon = gunKeys[i] + "_Disable";
-				s.highlight = Sprite<UISprite>("Highlight", b.transform, "highlight");
+				s.highlight = Common.Sprite("Highlight", b.transform, "highlight").gameObject;
 				s.highlight.SetActive(false);
 				switches[i] = s;
 			}

@@ -140,7 +140,7 @@ namespace Host
 			Common.UIButton("Google Play Button", board.transform, "Sign In").AddComponent<GooglePlayButton>().type = GooglePlayButton.gcButtonType.Leaderboard;
 			GameObject gameCenter = Common.UIButton("Game Center Button", board.transform);
 			GameCenterButton gameCenterButton = gameCenter.AddComponent<GameCenterButton>();
-			gameCenterButton.background = Common.Sliced("Background", gameCenter.transform);
+			gameCenterButton.background = Common.Sprite<UISlicedSprite>("Background", gameCenter.transform);
 			gameCenterButton.icon = Common.Sprite("Icon", gameCenter.transform).gameObject;
 
 			// The panels start off screen (children are placed first: a new child keeps its world position).

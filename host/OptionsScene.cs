@@ -87,7 +87,7 @@ namespace Host
 				new ObjectLabelSet { name = "Options", gameObjectSet = new[] { options } },
 				new ObjectLabelSet { name = "Credits", gameObjectSet = new[] { credits } },
 			};
-			pages.icon = Common.Sliced("Icon", creditsButton.transform, "Options");
+			pages.icon = Common.Sprite<UISlicedSprite>("Icon", creditsButton.transform, "Options");
 			pages.viewCamera = viewCamera;
 			pages.scrollbar = scrollbar;
 			pages.root = uiRoot;
@@ -107,7 +107,7 @@ namespace Host
 			};
 			keyPages.viewCamera = viewCamera;
 			keyPages.scrollbar = scrollbar;
-			keyPages.icon = Common.Sliced("Icon", keyButton.transform, "KeyBindings");
+			keyPages.icon = Common.Sprite<UISlicedSprite>("Icon", keyButton.transform, "KeyBindings");
 			keyPages.clickClip = Common.Clip("Click");
 
 			manager.exitButton = Common.SceneButton("Back Button", root, "MainMenu", true);
@@ -118,7 +118,7 @@ namespace Host
 		static void Switch(Transform page, string name, string key, string text)
 		{
 			GameObject go = Common.UIButton(name, page, text);
-			Common.Sliced("Image", go.transform, "On");
+			Common.Sprite<UISlicedSprite>("Image", go.transform, "On");
 			SwitchImageButtonClick s = go.AddComponent<SwitchImageButtonClick>();
 			s.key = key;
 			s.ActiveImage = "On";

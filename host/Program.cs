@@ -181,7 +181,7 @@ namespace Host
 		static KeyCode Key(string name) { return Enum<KeyCode>(name); }
 		static T Enum<T>(string name) where T : struct { return (T)System.Enum.Parse(typeof(T), name, true); }
 
-		// An active object by name or path; failing that, any object of that name (for the error message).
+		// An active object by name or path.
 		public static GameObject Find(string name)
 		{
 			GameObject go = GameObject.Find(name);

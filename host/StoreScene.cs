@@ -37,7 +37,7 @@ namespace Host
 			toggle.viewCamera = viewCamera;
 			toggle.scrollbar = scrollbar;
 			toggle.root = uiRoot;
-			toggle.icon = Common.Sliced("Icon", toggleGo.transform);
+			toggle.icon = Common.Sprite<UISlicedSprite>("Icon", toggleGo.transform);
 			GameObject toggleHighlight = Common.Sprite("Toggle Highlight", toggleGo.transform, "Highlight").gameObject;
 			toggleHighlight.SetActive(false);
 			toggle.highlights = new[] { toggleHighlight };
@@ -60,7 +60,7 @@ namespace Host
 
 			// The shed tutorial: the shotgun highlight first, then buying orbs.
 			ShedTutorialManager shed = Common.Add<ShedTutorialManager>("Shed Tutorial", root);
-			shed.tutorialPanel = Common.Sliced("Tutorial Panel", root).gameObject;
+			shed.tutorialPanel = Common.Sprite<UISlicedSprite>("Tutorial Panel", root).gameObject;
 			shed.tutorialPanel.SetActive(false);
 			shed.tutorialText = Common.Label("Tutorial Text", root, "");
 			shed.tutorialText.gameObject.SetActive(false);

@@ -1,16 +1,13 @@
 // Part of the Play Games (Ugs) stand-in: the hidden object that keeps the sign-in state, the achievements
-// and the submitted scores of the current world, and delivers the service's answers on the next frame.
-using System;
+// and the submitted scores of the current world. It is made and delivers the service's answers on the next
+// frame as the Prime31 stand-ins' managers do.
 using System.Collections.Generic;
-using UnityEngine;
 
 namespace Ugs
 {
-	internal class UgsService : MonoBehaviour
+	internal class UgsService : Prime31.AbstractManager
 	{
 		internal const string PlayerName = "Player";
-
-		static UgsService instance;
 
 		internal bool connected;
 		internal bool leaderboardsLoaded;
@@ -18,23 +15,9 @@ namespace Ugs
 		internal readonly List<string> unlocked = new List<string>();
 		internal readonly Dictionary<string, int> steps = new Dictionary<string, int>();
 
-		readonly List<Action> pending = new List<Action>();
-
 		internal static UgsService Get()
 		{
-			// A fresh world drops the old object, and with it the old state.
-			if (!instance || !instance.gameObject)
-			{
-				GameObject go = new GameObject("Ugs");
-				DontDestroyOnLoad(go);
-				instance = go.AddComponent<UgsService>();
-			}
-			return instance;
-		}
-
-		internal void Post(Action answer)
-		{
-			pending.Add(answer);
+			return Get<UgsService>();
 		}
 
 		internal List<long> Scores(string leaderboardId)
@@ -58,23 +41,6 @@ namespace Ugs
 			for (int i = 0; i < board.Count && i < count; i++)
 				window.Add(new LeaderboardScore(PlayerName, board[i]));
 			return new Leaderboard(leaderboardId, new LeaderboardData(window));
-		}
-
-		void Update()
-		{
-			Action[] due = pending.ToArray();
-			pending.Clear();
-			foreach (Action answer in due)
-			{
-				try
-				{
-					answer();
-				}
-				catch (Exception e)
-				{
-					World.Report(e);
-				}
-			}
 		}
 	}
 }
