@@ -60,13 +60,11 @@ namespace UnityEngine
 			get { return enabledFlag; }
 			set { World.SetEnabled(this, value); }
 		}
-		public bool isActiveAndEnabled { get { return enabledFlag && owner != null && owner.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool started;
-		public bool useGUILayout = true;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return World.StartCoroutine(this, routine, null); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
@@ -76,11 +74,9 @@ namespace UnityEngine
 			IEnumerator e = r as IEnumerator;
 			return e == null ? null : World.StartCoroutine(this, e, methodName);
 		}
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
 		public void StopCoroutine(string methodName) { World.StopCoroutines(this, methodName); }
 		public void StopCoroutine(IEnumerator routine) { World.StopCoroutine(this, routine); }
 		public void StopCoroutine(Coroutine routine) { World.StopCoroutine(this, routine); }
-		public void StopAllCoroutines() { World.StopCoroutines(this, null); }
 
 		public void Invoke(string methodName, float time) { World.AddInvoke(this, methodName, time, -1f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { World.AddInvoke(this, methodName, time, repeatRate); }

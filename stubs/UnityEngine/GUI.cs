@@ -5,31 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class GUIStyle
-	{
-		public int fontSize;
-		public FontStyle fontStyle;
-		public TextAnchor alignment;
-		public bool wordWrap;
-		public Font font;
-		public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState(), active = new GUIStyleState();
-		public GUIStyle() { }
-		public GUIStyle(GUIStyle other) { fontSize = other.fontSize; fontStyle = other.fontStyle; alignment = other.alignment; wordWrap = other.wordWrap; }
-		public static implicit operator GUIStyle(string name) { return new GUIStyle(); }
-	}
-	public class GUIStyleState
-	{
-		public Color textColor = Color.white;
-		public Texture2D background;
-	}
-	public class GUIContent
-	{
-		public string text = "";
-		public Texture image;
-		public GUIContent() { }
-		public GUIContent(string text) { this.text = text; }
-		public GUIContent(Texture image) { this.image = image; }
-	}
+	public class GUIStyle { }
 	public sealed class GUILayoutOption { }
 
 	public class Event
@@ -38,8 +14,6 @@ namespace UnityEngine
 		public KeyCode keyCode;
 		public char character;
 		public Vector2 mousePosition;
-		public bool isKey { get { return type == EventType.KeyDown || type == EventType.KeyUp; } }
-		public bool isMouse { get { return type == EventType.MouseDown || type == EventType.MouseUp; } }
 		public bool shift, control, alt;
 		public void Use() { type = EventType.Used; }
 		public static Event current { get; internal set; }
@@ -49,10 +23,6 @@ namespace UnityEngine
 	{
 		public delegate void WindowFunction(int id);
 		public static GUISkin skin = new GUISkin();
-		public static Color color = Color.white, backgroundColor = Color.white, contentColor = Color.white;
-		public static bool enabled = true, changed;
-		public static int depth;
-		public static Matrix4x4 matrix = Matrix4x4.identity;
 		static HashSet<string> pressed = new HashSet<string>(), pressing = new HashSet<string>();
 		// What the last frame's OnGUI drew: its labels, boxes and buttons, in order.
 		public static List<string> Drawn = new List<string>();
@@ -80,45 +50,28 @@ namespace UnityEngine
 		internal static bool Clicked(string text)
 		{
 			Record("button", text);
-			if(text != null && pressing.Remove(text)) { changed = true; return true; }
+			if(text != null && pressing.Remove(text)) return true;
 			return false;
 		}
 
 		public static void Label(Rect r, string text) { Record("label", text); }
 		public static void Label(Rect r, string text, GUIStyle style) { Record("label", text); }
 		public static void Label(Rect r, Texture image) { }
-		public static void Label(Rect r, GUIContent content) { Record("label", content.text); }
-		public static void Label(Rect r, GUIContent content, GUIStyle style) { Record("label", content.text); }
 		public static void Box(Rect r, string text) { Record("box", text); }
 		public static void Box(Rect r, string text, GUIStyle style) { Record("box", text); }
-		public static void Box(Rect r, GUIContent content) { Record("box", content.text); }
 		public static void Box(Rect r, Texture image) { Record("box", image != null ? image.name : ""); }
-		public static void DrawTexture(Rect r, Texture image) { }
 		public static bool Button(Rect r, string text) { return Clicked(text); }
 		public static bool Button(Rect r, string text, GUIStyle style) { return Clicked(text); }
-		public static bool Button(Rect r, GUIContent content) { return Clicked(content.text); }
-		public static bool Button(Rect r, GUIContent content, GUIStyle style) { return Clicked(content.text); }
 		public static bool Button(Rect r, Texture image) { return Clicked(image != null ? image.name : ""); }
 		public static bool Toggle(Rect r, bool value, string text) { return Clicked(text) ? !value : value; }
 		public static float VerticalSlider(Rect r, float value, float top, float bottom) { return value; }
-		public static float HorizontalSlider(Rect r, float value, float left, float right) { return value; }
-		public static string TextField(Rect r, string text) { return text; }
 		public static Rect Window(int id, Rect r, WindowFunction func, string title) { Record("window", title); func(id); return r; }
-		public static void DragWindow() { }
-		public static void DragWindow(Rect r) { }
-		public static void BeginGroup(Rect r) { }
-		public static void EndGroup() { }
-		public static void FocusWindow(int id) { }
 	}
 
 	public static class GUILayout
 	{
 		public static GUILayoutOption Width(float w) { return new GUILayoutOption(); }
-		public static GUILayoutOption Height(float h) { return new GUILayoutOption(); }
 		public static GUILayoutOption MaxWidth(float w) { return new GUILayoutOption(); }
-		public static GUILayoutOption MinWidth(float w) { return new GUILayoutOption(); }
-		public static GUILayoutOption MaxHeight(float h) { return new GUILayoutOption(); }
-		public static GUILayoutOption ExpandWidth(bool b) { return new GUILayoutOption(); }
 		public static void Label(string text, params GUILayoutOption[] options) { GUI.Record("label", text); }
 		public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { GUI.Record("label", text); }
 		public static void Label(Texture image, params GUILayoutOption[] options) { }
@@ -129,27 +82,12 @@ namespace UnityEngine
 		public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) { return GUI.Clicked(text); }
 		public static bool Button(Texture image, params GUILayoutOption[] options) { return GUI.Clicked(image != null ? image.name : ""); }
 		public static bool Toggle(bool value, string text, params GUILayoutOption[] options) { return GUI.Clicked(text) ? !value : value; }
-		public static float HorizontalSlider(float value, float left, float right, params GUILayoutOption[] options) { return value; }
 		public static void BeginArea(Rect r) { }
 		public static void BeginArea(Rect r, string text) { }
 		public static void BeginArea(Rect r, GUIStyle style) { }
 		public static void EndArea() { }
-		public static void BeginHorizontal(params GUILayoutOption[] options) { }
-		public static void BeginHorizontal(GUIStyle style, params GUILayoutOption[] options) { }
-		public static void EndHorizontal() { }
-		public static void BeginVertical(params GUILayoutOption[] options) { }
-		public static void BeginVertical(GUIStyle style, params GUILayoutOption[] options) { }
-		public static void EndVertical() { }
-		public static Vector2 BeginScrollView(Vector2 scroll, params GUILayoutOption[] options) { return scroll; }
-		public static void EndScrollView() { }
 		public static void Space(float pixels) { }
-		public static void FlexibleSpace() { }
 		public static Rect Window(int id, Rect r, GUI.WindowFunction func, string text, params GUILayoutOption[] options) { return GUI.Window(id, r, func, text); }
 	}
 
-	public struct Matrix4x4
-	{
-		public static Matrix4x4 identity { get { return new Matrix4x4(); } }
-		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s) { return new Matrix4x4(); }
-	}
 }

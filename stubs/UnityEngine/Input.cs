@@ -95,15 +95,10 @@ namespace UnityEngine
 			if(name == "Vertical") return (GetKey(KeyCode.UpArrow) ? 1f : 0f) - (GetKey(KeyCode.DownArrow) ? 1f : 0f);
 			return 0f;
 		}
-		public static float GetAxisRaw(string name) { return GetAxis(name); }
 
 		public static Vector3 mousePosition { get { return mouse; } }
 		public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
-		public static bool anyKey { get { return held.Count > 0 || mouseHeld; } }
-		public static bool anyKeyDown { get { return down.Count > 0 || mouseDown; } }
-		public static int touchCount { get { return 0; } }
-		public static bool multiTouchEnabled;
 	}
 }

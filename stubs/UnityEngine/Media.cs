@@ -15,10 +15,7 @@ namespace UnityEngine
 		public int layer;
 		public WrapMode wrapMode;
 		public bool enabled;
-		public AnimationBlendMode blendMode;
 		public float length { get { return clip != null ? clip.length : 0f; } }
-		public float normalizedTime { get { return length > 0 ? time / length : 0f; } set { time = value * length; } }
-		public float normalizedSpeed { get { return length > 0 ? speed / length : 0f; } set { speed = value * length; } }
 		internal AnimationState Copy() { return (AnimationState)MemberwiseClone(); }
 		public static implicit operator bool(AnimationState s) { return s != null; }
 	}
@@ -31,7 +28,6 @@ namespace UnityEngine
 		public AnimationClip clip;
 		public bool playAutomatically = true;
 		public WrapMode wrapMode = WrapMode.Default;
-		public bool animatePhysics;
 		static List<Animation> all = new List<Animation>();
 
 		public Animation() { all.Add(this); }
@@ -49,7 +45,6 @@ namespace UnityEngine
 
 		public AnimationState this[string name] { get { return states.FirstOrDefault(s => s.name == name); } }
 		public IEnumerator GetEnumerator() { return states.ToList().GetEnumerator(); }
-		public int GetClipCount() { return states.Count; }
 		public AnimationClip GetClip(string name) { AnimationState s = this[name]; return s != null ? s.clip : null; }
 		public void AddClip(AnimationClip c, string name)
 		{
@@ -57,7 +52,6 @@ namespace UnityEngine
 			states.Add(new AnimationState { name = name, clip = c, wrapMode = c.wrapMode });
 			if(clip == null) clip = c;
 		}
-		public void RemoveClip(string name) { states.RemoveAll(s => s.name == name); }
 
 		public bool isPlaying { get { return states.Any(s => s.enabled); } }
 		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
@@ -87,13 +81,8 @@ namespace UnityEngine
 		public AnimationState CrossFadeQueued(string name) { return PlayQueued(name); }
 		public AnimationState CrossFadeQueued(string name, float fadeLength) { return PlayQueued(name); }
 		public AnimationState CrossFadeQueued(string name, float fadeLength, QueueMode mode) { return PlayQueued(name, mode); }
-		public void Blend(string name) { }
-		public void Blend(string name, float targetWeight) { }
-		public void Blend(string name, float targetWeight, float fadeLength) { }
 		public void Stop() { foreach(AnimationState s in states) { s.enabled = false; s.time = 0; } queue.Clear(); }
 		public void Stop(string name) { AnimationState s = this[name]; if(s != null) { s.enabled = false; s.time = 0; } }
-		public void Rewind() { foreach(AnimationState s in states) s.time = 0; }
-		public void Rewind(string name) { AnimationState s = this[name]; if(s != null) s.time = 0; }
 		public void Sample() { }
 		public void Reset() { }
 
@@ -124,8 +113,8 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f, pitch = 1f, panLevel, minDistance = 1f, maxDistance = 500f, priority;
-		public bool mute, loop, playOnAwake = true, ignoreListenerVolume, bypassEffects;
+		public float volume = 1f, pitch = 1f;
+		public bool mute, loop, playOnAwake = true;
 		public AudioRolloffMode rolloffMode;
 		public float time;
 		bool playing;
@@ -138,8 +127,6 @@ namespace UnityEngine
 		public void Play(ulong delay) { Play(); }
 		public void Stop() { playing = false; time = 0; }
 		public void Pause() { playing = false; }
-		public void PlayOneShot(AudioClip c) { }
-		public void PlayOneShot(AudioClip c, float volumeScale) { }
 		public static void PlayClipAtPoint(AudioClip c, Vector3 position) { }
 		public static void PlayClipAtPoint(AudioClip c, Vector3 position, float volume) { }
 
@@ -169,8 +156,6 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		public bool castShadows, receiveShadows;
-		public int sortingOrder;
 		Material[] mats = new Material[0];
 		// Materials set as shared are copied for this renderer ("<name> (Instance)") the first time the scripts
 		// read material or materials, as in Unity; materials set through those properties are used as they are.
@@ -197,103 +182,42 @@ namespace UnityEngine
 		}
 		public Material[] sharedMaterials { get { return (Material[])mats.Clone(); } set { mats = value ?? new Material[0]; instanced = false; } }
 		public Material[] materials { get { return (Material[])Instanced().Clone(); } set { mats = (Material[])(value ?? new Material[0]).Clone(); instanced = true; } }
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 	}
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer { }
-	public class ParticleRenderer : Renderer { }
-	public class TrailRenderer : Renderer { public float time; }
 	public class LineRenderer : Renderer
 	{
-		public bool useWorldSpace = true;
 		Vector3[] points = new Vector3[2];
 		public void SetVertexCount(int count) { Array.Resize(ref points, count); }
 		public void SetPosition(int index, Vector3 position) { if(index >= points.Length) SetVertexCount(index + 1); points[index] = position; }
-		public Vector3 GetPosition(int index) { return points[index]; }
-		public void SetWidth(float start, float end) { }
-		public void SetColors(Color start, Color end) { }
-	}
-
-	public class Mesh : Object
-	{
-		public Vector3[] vertices = new Vector3[0];
-		public Vector2[] uv = new Vector2[0];
-		public int[] triangles = new int[0];
-		public Color[] colors = new Color[0];
-		public void RecalculateBounds() { }
-		public void RecalculateNormals() { }
-		public void Clear() { }
-	}
-	public class MeshFilter : Component
-	{
-		public Mesh mesh = new Mesh();
-		public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
 	}
 
 	public class TextMesh : Component
 	{
 		public string text = "";
 		public Color color = Color.white;
-		public float characterSize = 1f;
-		public int fontSize;
-		public TextAnchor anchor;
-		public TextAlignment alignment;
-		public Font font;
-	}
-
-	public class GUIText : Behaviour
-	{
-		public string text = "";
-		public Material material = new Material();
-		public Vector2 pixelOffset;
-	}
-
-	public class Light : Behaviour
-	{
-		public Color color = Color.white;
-		public float intensity = 1f, range = 10f;
 	}
 
 	public class ParticleSystem : Component
 	{
 		bool playing;
-		public bool enableEmission = true, loop = true, playOnAwake = true;
-		public float emissionRate = 10f, duration = 1f, startSpeed = 1f, startSize = 1f, startLifetime = 1f, playbackSpeed = 1f;
-		public Color startColor = Color.white;
+		public float playbackSpeed = 1f;
 		public bool isPlaying { get { return playing; } }
-		public bool isStopped { get { return !playing; } }
-		public int particleCount { get { return 0; } }
 		public void Play() { playing = true; }
 		public void Play(bool withChildren) { playing = true; }
 		public void Stop() { playing = false; }
 		public void Stop(bool withChildren) { playing = false; }
 		public void Pause() { playing = false; }
 		public void Clear() { }
-		public void Emit(int count) { }
 	}
 
-	public class ParticleEmitter : Component
-	{
-		public bool emit = true, enabled = true;
-		public float minEmission, maxEmission, minSize, maxSize, minEnergy, maxEnergy;
-		public void Emit() { }
-		public void Emit(int count) { }
-		public void ClearParticles() { }
-	}
-
-	// A perspective (or orthographic) camera that turns screen points into rays and back.
+	// A perspective camera that turns screen points into rays and back.
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth, orthographicSize = 5f;
-		public bool orthographic;
-		public int cullingMask = -1;
-		public Color backgroundColor = Color.black;
+		public float fieldOfView = 60f, nearClipPlane = 0.3f, orthographicSize = 5f;
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
-		public int pixelWidth { get { return Screen.width; } }
-		public int pixelHeight { get { return Screen.height; } }
-		public Rect pixelRect { get { return new Rect(0, 0, Screen.width, Screen.height); } }
 
 		public static Camera main
 		{
@@ -310,21 +234,14 @@ namespace UnityEngine
 		}
 		public static Camera mainCamera { get { return main; } }
 		public static Camera current { get { return main; } }
-		public static Camera[] allCameras { get { return Object.FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray(); } }
 
 		float TanHalf { get { return (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2); } }
 
 		public Vector3 WorldToViewportPoint(Vector3 p)
 		{
 			Vector3 v = Quaternion.Inverse(transform.rotation) * (p - transform.position);
-			float nx, ny;
-			if(orthographic) { nx = v.x / (orthographicSize * aspect); ny = v.y / orthographicSize; }
-			else
-			{
-				float z = Math.Abs(v.z) < 1e-6f ? 1e-6f : v.z;
-				nx = v.x / (z * TanHalf * aspect);
-				ny = v.y / (z * TanHalf);
-			}
+			float z = Math.Abs(v.z) < 1e-6f ? 1e-6f : v.z;
+			float nx = v.x / (z * TanHalf * aspect), ny = v.y / (z * TanHalf);
 			return new Vector3((nx + 1) / 2, (ny + 1) / 2, v.z);
 		}
 		public Vector3 WorldToScreenPoint(Vector3 p)
@@ -335,17 +252,13 @@ namespace UnityEngine
 		public Vector3 ViewportToWorldPoint(Vector3 v)
 		{
 			float nx = v.x * 2 - 1, ny = v.y * 2 - 1;
-			Vector3 local = orthographic
-				? new Vector3(nx * orthographicSize * aspect, ny * orthographicSize, v.z)
-				: new Vector3(nx * TanHalf * aspect * v.z, ny * TanHalf * v.z, v.z);
+			Vector3 local = new Vector3(nx * TanHalf * aspect * v.z, ny * TanHalf * v.z, v.z);
 			return transform.position + transform.rotation * local;
 		}
 		public Vector3 ScreenToWorldPoint(Vector3 s) { return ViewportToWorldPoint(new Vector3(s.x / Screen.width, s.y / Screen.height, s.z)); }
 		public Vector3 ScreenToViewportPoint(Vector3 s) { return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
 		public Ray ViewportPointToRay(Vector3 v)
 		{
-			if(orthographic)
-				return new Ray(ViewportToWorldPoint(new Vector3(v.x, v.y, nearClipPlane)), transform.forward);
 			Vector3 far = ViewportToWorldPoint(new Vector3(v.x, v.y, 1f));
 			Vector3 dir = (far - transform.position).normalized;
 			return new Ray(transform.position + dir * nearClipPlane, dir);

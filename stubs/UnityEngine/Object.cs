@@ -115,7 +115,6 @@ namespace UnityEngine
 		public void SetColor(string property, Color c) { if(property == "_Color") color = c; else colors[property] = c; }
 		public Color GetColor(string property) { Color c; return property == "_Color" ? color : colors.TryGetValue(property, out c) ? c : Color.white; }
 		public void SetTextureOffset(string property, Vector2 offset) { if(property == "_MainTex") mainTextureOffset = offset; else offsets[property] = offset; }
-		public Vector2 GetTextureOffset(string property) { Vector2 v; return property == "_MainTex" ? mainTextureOffset : offsets.TryGetValue(property, out v) ? v : Vector2.zero; }
 		public void SetFloat(string property, float value) { }
 		public void SetTextureScale(string property, Vector2 scale) { if(property == "_MainTex") mainTextureScale = scale; }
 	}
@@ -130,8 +129,7 @@ namespace UnityEngine
 
 	public class GUISkin : Object
 	{
-		public GUIStyle label = new GUIStyle(), button = new GUIStyle(), box = new GUIStyle(), window = new GUIStyle();
+		public GUIStyle button = new GUIStyle(), box = new GUIStyle();
 	}
 
-	public class Font : Object { }
 }

@@ -9,24 +9,18 @@ namespace UnityEngine
 	{
 		static float scale = 1f;
 		internal static bool inFixed;
-		internal static float timeSinceLevelLoadStart;
 		public static float time { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
 		public static int frameCount { get; private set; }
 		public static float fixedDeltaTime = World.FrameTime;
-		public static float maximumDeltaTime = 0.3333f;
 		static float frameDelta;
 		public static float deltaTime { get { return inFixed ? fixedDeltaTime : frameDelta; } }
-		public static float smoothDeltaTime { get { return deltaTime; } }
-		public static float unscaledDeltaTime { get { return World.FrameTime; } }
-		public static float fixedTime { get { return time; } }
-		public static float timeSinceLevelLoad { get { return time - timeSinceLevelLoadStart; } }
 		public static float timeScale
 		{
 			get { return scale; }
 			set { scale = Math.Max(0f, value); }
 		}
-		internal static void ResetClock() { time = 0; realtimeSinceStartup = 0; frameCount = 0; scale = 1f; frameDelta = 0; inFixed = false; fixedDeltaTime = World.FrameTime; timeSinceLevelLoadStart = 0; }
+		internal static void ResetClock() { time = 0; realtimeSinceStartup = 0; frameCount = 0; scale = 1f; frameDelta = 0; inFixed = false; fixedDeltaTime = World.FrameTime; }
 		internal static void BeginFrame()
 		{
 			frameCount++;
@@ -46,11 +40,6 @@ namespace UnityEngine
 		public static SystemLanguage systemLanguage = SystemLanguage.English;
 		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static int targetFrameRate = -1;
-		public static bool runInBackground;
-		public static bool isEditor { get { return platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor; } }
-		public static bool isLoadingLevel { get; internal set; }
-		public static int levelCount { get { return World.SceneCount; } }
-		public static string unityVersion { get { return "4.2.0"; } }
 		// URLs the game asked to open, for the host to show.
 		public static List<string> OpenedUrls = new List<string>();
 
@@ -84,12 +73,6 @@ namespace UnityEngine
 			foreach(GameObject go in World.AllObjects) World.Send(go, "OnApplicationQuit", null);
 			World.QuitRequested = true;
 		}
-		public static void CaptureScreenshot(string file) { }
-	}
-
-	public struct Resolution
-	{
-		public int width, height, refreshRate;
 	}
 
 	public static class Screen
@@ -97,36 +80,18 @@ namespace UnityEngine
 		public static int width = 1280;
 		public static int height = 720;
 		public static bool fullScreen;
-		public static float dpi = 96f;
-		public static bool showCursor = true;
-		public static bool lockCursor;
-		public static int sleepTimeout;
-		public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
-		public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
-		public static Resolution[] resolutions = new Resolution[]
-		{
-			new Resolution { width = 1024, height = 768, refreshRate = 60 },
-			new Resolution { width = 1280, height = 720, refreshRate = 60 },
-			new Resolution { width = 1920, height = 1080, refreshRate = 60 }
-		};
 		public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
 		public static void SetResolution(int w, int h, bool full, int refreshRate) { SetResolution(w, h, full); }
 	}
 
 	public static class Debug
 	{
-		public static bool isDebugBuild = true;
 		public static void Log(object message) { Console.WriteLine(message); }
 		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { Console.WriteLine("[warning] " + message); }
 		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Console.WriteLine("[error] " + message); }
 		public static void LogError(object message, Object context) { LogError(message); }
-		public static void LogException(Exception e) { World.Report(e); }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 		public static void Break() { }
 	}
 
@@ -163,8 +128,6 @@ namespace UnityEngine
 	{
 		public static string deviceModel = "Stand-in PC";
 		public static string operatingSystem = Environment.OSVersion.ToString();
-		public static string deviceUniqueIdentifier = "stand-in-device";
-		public static int systemMemorySize = 4096;
 	}
 
 	public static class Gizmos
@@ -172,13 +135,6 @@ namespace UnityEngine
 		public static Color color;
 		public static void DrawIcon(Vector3 center, string name) { }
 		public static void DrawIcon(Vector3 center, string name, bool allowScaling) { }
-		public static void DrawLine(Vector3 from, Vector3 to) { }
-		public static void DrawWireSphere(Vector3 center, float radius) { }
-		public static void DrawWireCube(Vector3 center, Vector3 size) { }
 	}
 
-	public static class GL
-	{
-		public static void Clear(bool clearDepth, bool clearColor, Color backgroundColor) { }
-	}
 }

@@ -36,8 +36,6 @@ namespace UnityEngine
 		}
 
 		// Blocks until the answer comes (the host and tests use it so a frame loop need not spin).
-		public void WaitUntilDone() { task.Wait(); }
-		public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? ""); }
 		public void Dispose() { }
 	}
 }

@@ -28,14 +28,12 @@ namespace UnityEngine
 		public static bool QuitRequested { get; internal set; }
 		// Every exception a script threw (Unity logs them and goes on); tests look at it.
 		public static List<Exception> Errors = new List<Exception>();
-		public static event Action<int, string> SceneLoaded;
 		// Raised at the end of every frame; the host prints popup and slam texts from it.
 		public static event Action FrameEnded;
 
 		public static IEnumerable<GameObject> AllObjects { get { return objects.Where(g => !g.destroyed).ToList(); } }
 		public static IEnumerable<GameObject> RootObjects { get { return AllObjects.Where(g => g.transform.parent == null); } }
 		public static int SceneCount { get { return scenes.Count; } }
-		public static string SceneName(int index) { return index >= 0 && index < scenes.Count ? scenes[index].Key : null; }
 		public static int SceneIndex(string name) { return scenes.FindIndex(s => s.Key == name); }
 
 		// A fresh world: no objects, no scenes, time at zero, PlayerPrefs read from the given folder.
@@ -58,7 +56,6 @@ namespace UnityEngine
 			Frame = 0;
 			QuitRequested = false;
 			Errors.Clear();
-			SceneLoaded = null;
 			FrameEnded = null;
 			Time.ResetClock();
 			Input.ResetState();
@@ -105,13 +102,11 @@ namespace UnityEngine
 				if(!root.keepOnLoad) DestroyNow(root);
 			Application.loadedLevel = index;
 			Application.loadedLevelName = scenes[index].Key;
-			Time.timeSinceLevelLoadStart = Time.time;
 			Console.WriteLine("[scene] loaded " + index + " " + scenes[index].Key);
 			Build(scenes[index].Value);
 			if(op != null) { op.progress = 1f; op.isDone = true; }
 			foreach(GameObject go in AllObjects)
 				if(go.activeInHierarchy) Send(go, "OnLevelWasLoaded", index);
-			if(SceneLoaded != null) SceneLoaded(index, scenes[index].Key);
 			// What the new scene's Awake destroyed is gone before the next frame's scripts run.
 			DestroyDue();
 		}
@@ -434,7 +429,6 @@ namespace UnityEngine
 			return m;
 		}
 
-		public static bool HasMethod(Component c, string name) { return c is MonoBehaviour && FindMethod(c.GetType(), name) != null; }
 
 		// Calls a message method by name; a method that returns IEnumerator runs as a coroutine.
 		internal static object Invoke(Component c, string name, object arg, bool returnEnumerator)
@@ -567,7 +561,6 @@ namespace UnityEngine
 			object w = r.waitFor;
 			if(w is WaitForFixedUpdate) return fixedPhase;
 			if(fixedPhase) return false;
-			if(w is WaitForEndOfFrame) return false;
 			if(w is WaitForSeconds) return Time.time >= r.resumeAt - 1e-5f;
 			if(w is AsyncOperation) return ((AsyncOperation)w).isDone;
 			if(w is WWW) return ((WWW)w).isDone;
@@ -575,13 +568,12 @@ namespace UnityEngine
 			return true;
 		}
 
-		static void RunRoutines(bool fixedPhase, bool endOfFrame)
+		static void RunRoutines(bool fixedPhase)
 		{
 			foreach(Routine r in routines.ToList())
 			{
 				if(r.done) continue;
-				bool go = endOfFrame ? r.waitFor is WaitForEndOfFrame : Ready(r, fixedPhase);
-				if(go) Advance(r);
+				if(Ready(r, fixedPhase)) Advance(r);
 			}
 			routines.RemoveAll(r => r.done);
 		}
@@ -645,20 +637,19 @@ namespace UnityEngine
 				Time.inFixed = true;
 				CallAll("FixedUpdate");
 				Physics.Simulate();
-				RunRoutines(true, false);
+				RunRoutines(true);
 				Time.inFixed = false;
 			}
 			StartPending();
 			CallAll("Update");
 			RunInvokes();
-			RunRoutines(false, false);
+			RunRoutines(false);
 			Animation.StepAll(Time.deltaTime);
 			AudioSource.StepAll(Time.deltaTime);
 			CallAll("LateUpdate");
 			GUI.BeginFrame();
 			CallAll("OnGUI");
 			GUI.EndFrame();
-			RunRoutines(false, true);
 			Input.EndFrame();
 			EndOfFrame();
 			if(FrameEnded != null) FrameEnded();
@@ -718,11 +709,9 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 	public sealed class WaitForFixedUpdate : YieldInstruction { }
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
 		public float progress { get; internal set; }
-		public bool allowSceneActivation = true;
 	}
 }
