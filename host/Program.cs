@@ -51,17 +51,15 @@ namespace Host
 			return 0;
 		}
 
-		// A fresh world with every scene registered, scene 0 loaded and (when asked) the stats server running.
+		// A fresh world with every scene registered and scene 0 loaded. The game's stats go to this machine: to the
+		// stats server when asked, else to a closed local port (the game's own "no server" path).
 		public static void Start(string dataFolder, bool stats)
 		{
 			World.Reset(dataFolder);
-			if(stats)
-			{
-				string address = StatsServer.Start();
-				foreach(string key in new[] { "serverAddressMain", "serverAddressStore", "serverAddressDevice" })
-					PlayerPrefs.SetString(key, address);
-				Console.WriteLine("[stats] server at " + address);
-			}
+			string address = stats ? StatsServer.Start() : "http://127.0.0.1:1/?";
+			foreach(string key in new[] { "serverAddressMain", "serverAddressStore", "serverAddressDevice" })
+				PlayerPrefs.SetString(key, address);
+			if(stats) Console.WriteLine("[stats] server at " + address);
 			Scenes.Register();
 			shownTexts.Clear();
 			World.FrameEnded += PrintNewTexts;

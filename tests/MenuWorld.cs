@@ -1,5 +1,5 @@
-// The menu tests' base: a fresh world at the intro whose metrics go to a closed local port (no stats server),
-// and helpers to reach the menus and read what they show.
+// The menu tests' base: a fresh world at the intro (its metrics go to a closed local port, no stats server), and
+// helpers to reach the menus and read what they show.
 using System;
 using System.IO;
 using UnityEngine;
@@ -8,12 +8,6 @@ namespace Tests
 {
 	public abstract class MenuWorld : TestWorld
 	{
-		protected MenuWorld()
-		{
-			foreach(string key in new[] { "serverAddressMain", "serverAddressStore", "serverAddressDevice" })
-				PlayerPrefs.SetString(key, "http://127.0.0.1:1/?");
-		}
-
 		protected static void ToMenu()
 		{
 			Run("wait 1");

@@ -18,6 +18,7 @@ namespace Tests
 			DataFolder = Path.Combine(Path.GetTempPath(), "lane-tests-" + Guid.NewGuid().ToString("N"));
 			// The game's random choices (spawns, drops) repeat from test to test.
 			UnityEngine.Random.InitState(1);
+			// As the host without --stats: the game's stats go to a closed local port.
 			Host.Program.Start(DataFolder, false);
 		}
 
