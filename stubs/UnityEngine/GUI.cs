@@ -12,9 +12,8 @@ namespace UnityEngine
 	{
 		public EventType type = EventType.Repaint;
 		public KeyCode keyCode;
-		public char character;
 		public Vector2 mousePosition;
-		public bool shift, control, alt;
+		public bool shift, control;
 		public void Use() { type = EventType.Used; }
 		public static Event current { get; internal set; }
 	}
@@ -22,7 +21,6 @@ namespace UnityEngine
 	public static class GUI
 	{
 		public delegate void WindowFunction(int id);
-		public static GUISkin skin = new GUISkin();
 		static HashSet<string> pressed = new HashSet<string>(), pressing = new HashSet<string>();
 		// What the last frame's OnGUI drew: its labels, boxes and buttons, in order.
 		public static List<string> Drawn = new List<string>();
@@ -70,7 +68,6 @@ namespace UnityEngine
 
 	public static class GUILayout
 	{
-		public static GUILayoutOption Width(float w) { return new GUILayoutOption(); }
 		public static GUILayoutOption MaxWidth(float w) { return new GUILayoutOption(); }
 		public static void Label(string text, params GUILayoutOption[] options) { GUI.Record("label", text); }
 		public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { GUI.Record("label", text); }

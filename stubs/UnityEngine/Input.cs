@@ -70,10 +70,8 @@ namespace UnityEngine
 
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 		public static bool GetKey(string name) { return GetKey(KeyFromName(name)); }
 		public static bool GetKeyDown(string name) { return GetKeyDown(KeyFromName(name)); }
-		public static bool GetKeyUp(string name) { return GetKeyUp(KeyFromName(name)); }
 		static KeyCode KeyFromName(string name)
 		{
 			KeyCode k;
@@ -88,16 +86,8 @@ namespace UnityEngine
 		}
 		public static bool GetButton(string name) { foreach(KeyCode k in Keys(name)) if(GetKey(k)) return true; return false; }
 		public static bool GetButtonDown(string name) { foreach(KeyCode k in Keys(name)) if(GetKeyDown(k)) return true; return false; }
-		public static bool GetButtonUp(string name) { foreach(KeyCode k in Keys(name)) if(GetKeyUp(k)) return true; return false; }
-		public static float GetAxis(string name)
-		{
-			if(name == "Horizontal") return (GetButton("Right") ? 1f : 0f) - (GetButton("Left") ? 1f : 0f);
-			if(name == "Vertical") return (GetKey(KeyCode.UpArrow) ? 1f : 0f) - (GetKey(KeyCode.DownArrow) ? 1f : 0f);
-			return 0f;
-		}
 
 		public static Vector3 mousePosition { get { return mouse; } }
-		public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
 	}

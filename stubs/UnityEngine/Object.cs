@@ -35,11 +35,6 @@ namespace UnityEngine
 			if(IsNull(obj)) return;
 			World.ScheduleDestroy(obj, t);
 		}
-		public static void DestroyImmediate(Object obj)
-		{
-			if(IsNull(obj)) return;
-			World.DestroyNow(obj);
-		}
 		public static void DestroyObject(Object obj) { Destroy(obj); }
 		public static void DontDestroyOnLoad(Object target)
 		{

@@ -6,21 +6,17 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public class WWW : IDisposable
+	public class WWW
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		readonly Task task;
 		volatile bool finished;
-		public string url { get; private set; }
 		public string text { get; private set; }
 		public string error { get; private set; }
-		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text ?? ""); } }
 		public bool isDone { get { return finished; } }
-		public float progress { get { return finished ? 1f : 0f; } }
 
 		public WWW(string url)
 		{
-			this.url = url;
 			text = "";
 			task = Task.Run(async () =>
 			{
@@ -34,8 +30,5 @@ namespace UnityEngine
 				finished = true;
 			});
 		}
-
-		// Blocks until the answer comes (the host and tests use it so a frame loop need not spin).
-		public void Dispose() { }
 	}
 }

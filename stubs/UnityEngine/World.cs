@@ -442,7 +442,7 @@ namespace UnityEngine
 			try { result = m.Invoke(c, args); }
 			catch(TargetInvocationException e) { Report(e.InnerException ?? e); return null; }
 			catch(ArgumentException e) { Report(e); return null; }
-			if(!returnEnumerator && result is IEnumerator) { StartCoroutine((MonoBehaviour)c, (IEnumerator)result, name); return null; }
+			if(!returnEnumerator && result is IEnumerator) { StartCoroutine((MonoBehaviour)c, (IEnumerator)result); return null; }
 			return result;
 		}
 
@@ -490,9 +490,7 @@ namespace UnityEngine
 		internal class Routine : Coroutine
 		{
 			public MonoBehaviour owner;
-			public string method;
 			public Stack<IEnumerator> stack = new Stack<IEnumerator>();
-			public IEnumerator top;
 			public object waitFor;
 			public float resumeAt;
 			public bool done;
@@ -505,28 +503,14 @@ namespace UnityEngine
 			public float at, repeat;
 		}
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator e, string method)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator e)
 		{
 			if(e == null) return null;
-			Routine r = new Routine { owner = owner, method = method, top = e };
+			Routine r = new Routine { owner = owner };
 			r.stack.Push(e);
 			routines.Add(r);
 			Advance(r);
 			return r;
-		}
-
-		internal static void StopCoroutines(MonoBehaviour owner, string method)
-		{
-			foreach(Routine r in routines) if(r.owner == owner && (method == null || r.method == method)) r.done = true;
-		}
-		internal static void StopCoroutine(MonoBehaviour owner, IEnumerator e)
-		{
-			foreach(Routine r in routines) if(r.owner == owner && r.top == e) r.done = true;
-		}
-		internal static void StopCoroutine(MonoBehaviour owner, Coroutine c)
-		{
-			Routine r = c as Routine;
-			if(r != null) r.done = true;
 		}
 
 		// Runs a coroutine on to its next yield.
@@ -585,10 +569,6 @@ namespace UnityEngine
 		internal static void CancelInvoke(MonoBehaviour owner, string method)
 		{
 			invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
-		}
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return invokes.Any(i => i.owner == owner && (method == null || i.method == method));
 		}
 
 		static void RunInvokes()
