@@ -137,7 +137,13 @@ namespace Host
 			b.clickClip = Common.Clip("Click");
 			b.nameLabel = Common.Label("Name", go.transform, orbs.ToString());
 			b.orbDoublerLabel = Common.Label("Status", go.transform, "");
-			if(key != "orbs0") Common.Label("Price", go.transform, "").gameObject.AddComponent<SetCostToProperCurrency>().id = key == "orbDoubler" ? "orbdoubler" : key;
+			if(key != "orbs0")
+			{
+				string id = key == "orbDoubler" ? "orbdoubler" : key;
+				Common.Label("Price", go.transform, "").gameObject.AddComponent<SetCostToProperCurrency>().id = id;
+				// The pack's price in the billing service's configuration, which the label shows once it answers.
+				GoogleIAB.SetStorePrice(id, "$" + cents / 100 + "." + (cents % 100).ToString("00"));
+			}
 			b.highlight = Common.Sprite("Highlight", go.transform, "Highlight").gameObject;
 			b.highlight.SetActive(false);
 			return b;

@@ -1,4 +1,5 @@
 // The store jobs (15, 16, 19) through the host: items, orbs, the shed tutorial, reset profile and debug level.
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using E = EncryptionManager.EncryptedItems;
@@ -103,7 +104,8 @@ namespace Tests
 			Assert.Equal("Need more orbs? Get them here.", Text("Tutorial Text"));
 			Run("frames 2");
 			Run("click Toggle Button");
-			Assert.Equal("$0.99", Text("orbs1 Button/Price"));
+			// Each pack shows its own price, as the store configures it.
+			Assert.Equal(new[] { "$0.99", "$1.99", "$3.99", "$7.99", "$2.99" }, new[] { "orbs1", "orbs2", "orbs3", "orbs4", "orbDoubler" }.Select(k => Text(k + " Button/Price")));
 			Assert.Equal("GetOrbs", Text("Toggle Button/Label"));
 			Assert.Equal("Some orbs are free!", Text("Tutorial Text"));
 			Assert.True(Active("orbs0 Button/Highlight"));

@@ -1,6 +1,7 @@
 // Stands in for Prime31's Google in-app billing plugin (GoogleIAB, GooglePurchase, GoogleSkuInfo).
-// The answers come through GoogleIABManager's events on the next frame. No purchase is paid unless a
-// test calls MarkPaidForTest for that product.
+// The answers come through GoogleIABManager's events on the next frame. A product's price is what the
+// host set up for it (SetStorePrice). No purchase is paid unless a test calls MarkPaidForTest for that
+// product.
 using System.Collections.Generic;
 using Prime31;
 
@@ -24,6 +25,12 @@ public static class GoogleIAB
 	public static void consumeProduct(string sku)
 	{
 		AbstractManager.Get<GoogleIABManager>().Consume(sku);
+	}
+
+	// The store's configuration, set up by the host: the price the service answers for this product.
+	public static void SetStorePrice(string sku, string price)
+	{
+		AbstractManager.Get<GoogleIABManager>().prices[sku] = price;
 	}
 
 	// For tests only: purchases of this product are paid from now on, in the current world.

@@ -1,5 +1,6 @@
-// Stands in for Prime31's GoogleIABManager: the billing events, raised on the next frame. It keeps which
-// products a test marked paid and which are bought and not yet consumed.
+// Stands in for Prime31's GoogleIABManager: the billing events, raised on the next frame. It keeps each
+// product's price as the store configures it, which products a test marked paid and which are bought and
+// not yet consumed.
 using System;
 using System.Collections.Generic;
 using Prime31;
@@ -15,6 +16,7 @@ public class GoogleIABManager : AbstractManager
 	public static event Action<GooglePurchase> consumePurchaseSucceededEvent;
 	public static event Action<string> consumePurchaseFailedEvent;
 
+	internal readonly Dictionary<string, string> prices = new Dictionary<string, string>();
 	internal readonly HashSet<string> paid = new HashSet<string>();
 	readonly HashSet<string> owned = new HashSet<string>();
 
@@ -29,7 +31,9 @@ public class GoogleIABManager : AbstractManager
 		List<GoogleSkuInfo> products = new List<GoogleSkuInfo>();
 		foreach (string sku in skus)
 		{
-			products.Add(new GoogleSkuInfo(sku, "$0.99"));
+			// A product the store has no price for is not listed, as the service leaves out unknown products.
+			if (prices.ContainsKey(sku))
+				products.Add(new GoogleSkuInfo(sku, prices[sku]));
 			if (owned.Contains(sku))
 				purchases.Add(new GooglePurchase(sku));
 		}
