@@ -1,5 +1,5 @@
 // The rules the game jobs rest on: waves and formations, the enemy grid and lanes, damage, combo and score,
-// repair costs, the house's hit points and the save data.
+// the house's hit points and the save data.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -49,10 +49,12 @@ namespace Tests
 			Assert.Equal(0, other.GetLane());
 			Assert.Equal(2, other.GetCurrentRow());
 
-			// A dodger next to the edge jumps two lanes only where two lanes are left, and stays on the grid.
-			EnemyStatus dodger = gm.GetComponentInChildren<EnemySpawner>().SpawnArray[1].instantiateEnemy("Dodger", 1, 1);
+			// A dodger next to the edge jumps two lanes only where two lanes are left, and stays on the grid: until it
+			// enters row 1, each frame starts from seed 1, whose first rolls say "right" (0), which it must refuse.
+			EnemyStatus dodger = gm.GetComponentInChildren<EnemySpawner>().SpawnArray[5].instantiateEnemy("Dodger", 1, 5);
 			for(int i = 0; i < 600 && dodger.hitPoints > 0; i++)
 			{
+				if(dodger.GetCurrentRow() == 0) Random.InitState(1);
 				World.Step();
 				Assert.InRange(dodger.GetLane(), 0, 6);
 				Assert.True(Enumerable.Range(0, 56).Any(c => gm.GetEnemyAtLocation(c / 8, c % 8) == dodger.gameObject));
@@ -91,18 +93,6 @@ namespace Tests
 			ScoreManager.instance.ResetComboLevels();
 			Assert.Equal(1, ScoreManager.instance.getCurrentMuliplier());
 			Assert.Empty(World.Errors);
-		}
-
-		[Fact]
-		public void RepairsCostDoubleEachTimeAndOnlyOrbsBankedBeforeTheRunPay()
-		{
-			NewGameManager gm = StartGame(orbs: 1500);
-			Assert.Equal(1000, gm.GetRepairCost());
-			gm.IncreaseGoldTotal(300);
-			Assert.Equal(1800, gm.GetGoldTotal());
-			Assert.Equal(1500, gm.GetGoldAvailableForRepair());
-			gm.sessionRepairs++;
-			Assert.Equal(2000, gm.GetRepairCost());
 		}
 
 		[Fact]

@@ -1,5 +1,6 @@
 // The game and game-over scenes (jobs 3, 5-14) through the scene builders and the real scripts, as a player
 // drives them: keys, clicks and taps, then the game time running.
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -92,12 +93,34 @@ namespace Tests
 		[Fact]
 		public void Job5_EveryEnemyTypeSpawnsWalksAndIsKilled()
 		{
-			// Formations 3 (dodgers), 4 (a behemoth with grunts behind it), 5 (a splitter), 6 (random enemies).
+			// Formations 3 (dodgers), 4 (a behemoth with grunts behind it) and 5 (a splitter): the formation's own enemy
+			// spawns, moves as its type does (a dodger jumps lanes, a behemoth shields the grunts beside it, a splitter
+			// walks on two lanes) and is shot dead. Formation 6 (random enemies, no grunts) scores.
 			foreach(int formation in new[] { 3, 4, 5, 6 })
 			{
 				NewGameManager gm = StartGame();
 				Repeat(gm, formation);
-				Play(gm, 40f);
+				bool spawned = false, moved = false, killed = false;
+				Dictionary<EnemyStatus, int> lanes = new Dictionary<EnemyStatus, int>(), now;
+				for(int i = 0; i < 400 && gm; i++, lanes = now)
+				{
+					// The player holds fire until the enemy has shown its move.
+					if(moved || formation == 6) Play(gm, 0.1f); else World.Step(5);
+					now = new Dictionary<EnemyStatus, int>();
+					foreach(EnemyStatus e in Enemies().Where(e => e.GetSpawned() && formation == (e is Dodger ? 3 : e is Behemoth ? 4 : e is Splitter ? 5 : 0)))
+					{
+						int lane = e.GetLane(), row = e.GetCurrentRow(), before;
+						spawned = true;
+						moved |= e is Dodger && e.hitPoints > 0 && lanes.TryGetValue(e, out before) && before != lane;
+						moved |= e is Behemoth && ((Behemoth)e).GetPlayingBlock();
+						moved |= e is Splitter && row > 0 && gm.GetEnemyAtLocation(lane, row) == e.gameObject && gm.GetEnemyAtLocation(lane + 1, row) == e.gameObject;
+						killed |= e.hitPoints <= 0 && e.GetGenerateSpoils();
+						if(e.hitPoints > 0) now[e] = lane;
+					}
+					// A splitter shot dead breaks open into two grunts.
+					killed |= formation == 5 && Enemies().Any(g => g.GetComponentInChildren<Animation>().IsPlaying("SPLITLEFT"));
+				}
+				Assert.True(formation == 6 || spawned && moved && killed, "formation " + formation + ": spawned " + spawned + ", moved " + moved + ", killed " + killed);
 				Assert.True(ScoreManager.instance.GetCurrentScore() > 0, "formation " + formation);
 				Assert.Empty(World.Errors);
 			}
