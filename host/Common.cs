@@ -112,6 +112,17 @@ namespace Host
 			Add<PassScoreData>("Pass Score Data");
 		}
 
+		// What the intro and title scenes both start with: the Encryption Manager, the camera and the start-up
+		// scripts (language, screen mode).
+		public static void StartUp()
+		{
+			EncryptionManager();
+			MainCamera();
+			GameObject start = Obj("Start Up");
+			start.AddComponent<Initialize>();
+			start.AddComponent<FullScreenManager>();
+		}
+
 		// The menus' MessagePopup with its buttons: OK (close), a scene button, yes/no for the store, the
 		// restore-defaults button (key bindings) and the yes button of a passed action (quit).
 		public static MessagePopup MessagePopup(Transform parent = null, LoadSceneButton gameButton = null)

@@ -9,11 +9,7 @@ namespace Host
 	{
 		public static void Build()
 		{
-			Common.EncryptionManager();
-			Common.MainCamera();
-			GameObject start = Common.Obj("Start Up");
-			start.AddComponent<Initialize>();
-			start.AddComponent<FullScreenManager>();
+			Common.StartUp();
 			UISprite logo = Common.Sprite("Logo", null, "Logo");
 			logo.alpha = 0f;
 			IntroVideoManager video = logo.gameObject.AddComponent<IntroVideoManager>();

@@ -8,11 +8,7 @@ namespace Host
 	{
 		public static void Build()
 		{
-			Common.EncryptionManager();
-			Common.MainCamera();
-			GameObject start = Common.Obj("Start Up");
-			start.AddComponent<Initialize>();
-			start.AddComponent<FullScreenManager>();
+			Common.StartUp();
 			LoadMenu title = Common.Button("Title").AddComponent<LoadMenu>();
 			title.menuAtlas = new Material();
 			title.fullscreen = true;

@@ -6,8 +6,8 @@ using UnityEngine;
 /// </summary>
 public class CameraShake : MonoBehaviour
 {
-	public float shakeDuration = 0.5f;											// how long a shake lasts, in real seconds
-	public float shakeAmount = 0.05f;											// the furthest the camera strays on each axis
+	private float shakeDuration = 0.5f;											// how long a shake lasts, in real seconds
+	private float shakeAmount = 0.05f;											// the furthest the camera strays on each axis
 	
 	private Vector3 originalPosition;											// where the camera is put back
 	private float endShakeTime;													// the real time at which the shake ends
