@@ -1,5 +1,6 @@
 // Scene "GameOver": the objects its scripts look up, with the project's real components: the run's orbs, score
-// and time, the falling TV, the leaderboard submit and sign-in, and the share-for-orbs buttons.
+// and time, the falling TV, the leaderboard submit and sign-in, the leaderboard panel the submit fills, and the
+// share-for-orbs buttons.
 using UnityEngine;
 
 namespace Host
@@ -48,6 +49,25 @@ namespace Host
 			Common.UIButton("Google Play Button", root.transform, "Sign in").AddComponent<GooglePlayButton>().type = GooglePlayButton.gcButtonType.Leaderboard;
 			Common.UIButton("Game Center Button", root.transform, "Game Center").AddComponent<GameCenterButton>();
 
+			// The leaderboard panel slides in, then lists the scores the run's submit loads: a row per score, made
+			// from the bar asset.
+			GameObject board = Common.Obj("Leaderboard Panel", root.transform);
+			MainMenuPanelAnimate boardAnim = board.AddComponent<MainMenuPanelAnimate>();
+			boardAnim.finalPosition = new Vector3(300f, 0f, 0f);
+			boardAnim.animationDuration = 0.5f;
+			boardAnim.delayAmount = 0.3f;
+			LeaderboardManager leaderboard = board.AddComponent<LeaderboardManager>();
+			leaderboard.leaderboardPanel = boardAnim;
+			leaderboard.loadLabel = Common.Label("Loading Scores", board.transform, "Loading");
+			GameObject first = Common.Obj("First Row", board.transform);
+			first.transform.localPosition = new Vector3(0f, 100f, 0f);
+			leaderboard.firstExample = first;
+			GameObject firstBar = Common.Obj("Row Bar", first.transform);
+			firstBar.transform.localScale = new Vector3(300f, 40f, 1f);
+			leaderboard.firstExampleBar = firstBar;
+			leaderboard.leaderboardBar = LeaderboardBar();
+			board.transform.localPosition = new Vector3(600f, 0f, 0f);
+
 			// Sharing: the panel shows once the stats server says the last post is long enough ago.
 			GameObject social = Common.Obj("Social Panel", root.transform);
 			GameObject fb = Common.UIButton("Facebook Button", social.transform, "Share");
@@ -68,6 +88,22 @@ namespace Host
 			menu.shedButtonHighlight = shedHighlight;
 			menu.fontAtlas = GameScene.Mat("Font Atlas");
 			menu.socialNetworkingPanel = social;
+		}
+
+		// The leaderboard's bar is an asset, not a scene object: it sits under an inactive, kept holder, made once per
+		// world, so the rows made from it are active.
+		static GameObject bar;
+
+		static GameObject LeaderboardBar()
+		{
+			if(bar) return bar;
+			GameObject holder = Common.Obj("Leaderboard Prefabs");
+			holder.SetActive(false);
+			Object.DontDestroyOnLoad(holder);
+			bar = Common.Obj("Leaderboard Row", holder.transform);
+			Common.Label("Name", bar.transform, "");
+			Common.Label("Score", bar.transform, "");
+			return bar;
 		}
 	}
 }

@@ -1,6 +1,6 @@
 // Scene "MainMenu": the objects its scripts look up, with the project's real components. The persistent managers
 // are created here (their scripts keep the first copy), then the menu: new game with the start-level boost,
-// continue, store, options, quit and more games, the animated panels, the leaderboard panel and the popup.
+// continue, store, options, quit and more games, the animated panel, the Play Games sign-in and the popup.
 using UnityEngine;
 
 namespace Host
@@ -117,35 +117,15 @@ namespace Host
 			data.fontAtlases = new[] { new Material() };
 			data.orbsLabel = orbs;
 
-			// The leaderboard panel: a row per score, made from the hidden bar.
-			GameObject board = Common.Obj("Leaderboard Panel", root);
-			MainMenuPanelAnimate boardAnim = board.AddComponent<MainMenuPanelAnimate>();
-			boardAnim.finalPosition = new Vector3(300f, 0f, 0f);
-			boardAnim.animationDuration = 0.5f;
-			boardAnim.delayAmount = 0.3f;
-			LeaderboardManager leaderboard = board.AddComponent<LeaderboardManager>();
-			leaderboard.leaderboardPanel = boardAnim;
-			leaderboard.loadLabel = Common.Label("Loading Scores", board.transform, "Loading");
-			GameObject first = Common.Obj("First Row", board.transform);
-			first.transform.localPosition = new Vector3(0f, 100f, 0f);
-			leaderboard.firstExample = first;
-			GameObject firstBar = Common.Obj("Row Bar", first.transform);
-			firstBar.transform.localScale = new Vector3(300f, 40f, 1f);
-			leaderboard.firstExampleBar = firstBar;
-			GameObject row = Common.Obj("Leaderboard Row", board.transform);
-			Common.Label("Name", row.transform, "");
-			Common.Label("Score", row.transform, "");
-			row.SetActive(false);
-			leaderboard.leaderboardBar = row;
-			Common.UIButton("Google Play Button", board.transform, "Sign In").AddComponent<GooglePlayButton>().type = GooglePlayButton.gcButtonType.Leaderboard;
-			GameObject gameCenter = Common.UIButton("Game Center Button", board.transform);
+			// The Play Games sign-in (the leaderboard panel is in the GameOver scene, where the run's score loads it).
+			Common.UIButton("Google Play Button", root, "Sign In").AddComponent<GooglePlayButton>().type = GooglePlayButton.gcButtonType.Leaderboard;
+			GameObject gameCenter = Common.UIButton("Game Center Button", root);
 			GameCenterButton gameCenterButton = gameCenter.AddComponent<GameCenterButton>();
 			gameCenterButton.background = Common.Sprite<UISlicedSprite>("Background", gameCenter.transform);
 			gameCenterButton.icon = Common.Sprite("Icon", gameCenter.transform).gameObject;
 
-			// The panels start off screen (children are placed first: a new child keeps its world position).
+			// The panel starts off screen (children are placed first: a new child keeps its world position).
 			panel.transform.localPosition = new Vector3(0f, -400f, 0f);
-			board.transform.localPosition = new Vector3(600f, 0f, 0f);
 			Common.MessagePopup(root, newGameButton);
 		}
 

@@ -33,6 +33,11 @@ namespace Tests
 			Assert.Contains(AndroidAchievements.instance.GetScoreValues(), s => s != null && s.scoreValue == score);
 			Assert.Equal(score.ToString(), Text("Score Label"));
 			Assert.Equal(score.ToString(), Text("Best Score Label"));
+			// Once slid in, the panel lists the board the submit loaded: one row, the run's, with its name and score.
+			Run("wait 1");
+			string[] rows = Run("show").Split('\n').Where(l => l.Contains("Leaderboard Row(Clone)/")).ToArray();
+			Assert.Equal(new[] { "UI Root/Leaderboard Panel/Leaderboard Row(Clone)/Name \"Player\"", "UI Root/Leaderboard Panel/Leaderboard Row(Clone)/Score \"" + score + "\"" }, rows);
+			Assert.False(Active("Loading Scores"));
 			Run("click Google Play Button");
 			World.Step();
 			Assert.False(Ugs.Client.IsConnected);
