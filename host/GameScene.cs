@@ -39,6 +39,7 @@ namespace Host
 			music.gameObject.AddComponent<AudioSource>();
 			music.mainAudioSource = new[] { music.gameObject.AddComponent<AudioSource>(), music.gameObject.AddComponent<AudioSource>() };
 			music.pauseAudioSource = music.gameObject.AddComponent<AudioSource>();
+			music.pauseAudioSource.playOnAwake = false;
 			music.pauseBackgroundMusic = Common.Clip("pause music", 30f);
 			music.gameOverBackgroundMusic = Common.Clip("game over music", 30f);
 			music.inGameBackgroundMusic = new AudioClip[8];

@@ -15,7 +15,7 @@ namespace Host
   help                          this list
   scene                         the current scene
   show                          active objects with their label texts; GUI texts
-  click <object name>           click an object as NGUI's camera does
+  click <object name>           click an object as NGUI's camera does (also a finger's tap beside the field)
   gui <button text>             press an OnGUI button
   key <KeyCode>                 key down this frame, up the next
   hold <KeyCode> / release <KeyCode>
@@ -26,7 +26,11 @@ namespace Host
   load <scene>                  load a scene by name or index
   set platform|language|reachability <value>
   prefs                         dump PlayerPrefs
-  quit";
+  bonus <orbs> [<levels>] [<message>]
+                                with --stats: the stats server grants a bonus, which the game's next check
+                                (when the main menu first comes up) receives: orbs, then up to seven levels
+                                to add (musket, shotgun, raygun, defenses, soundwave, cane time, infuriate)
+  quit                          end the game (as does the end of input)";
 
 		public static int Main(string[] args)
 		{
@@ -44,10 +48,11 @@ namespace Host
 				line = line.Trim();
 				if(line.Length == 0 || line.StartsWith("#")) continue;
 				Console.WriteLine("> " + line);
-				if(line == "quit") break;
 				try { Console.Write(Run(line)); }
 				catch(Exception e) { Console.WriteLine("error: " + e.Message); }
 			}
+			// The end of input closes the game as the quit command does.
+			World.Quit();
 			return 0;
 		}
 
@@ -112,8 +117,13 @@ namespace Host
 			{
 				GameObject go = Find(arg);
 				// A click on an object with an enabled collider reaches both NGUI's handlers and Unity's OnMouse ones.
-				if(!UICamera.Click(go)) return arg + " can't be clicked (inactive or no enabled collider)\n";
+				if(InClosedPopup(go) || !UICamera.Click(go)) return arg + " can't be clicked (inactive, in a closed popup or no enabled collider)\n";
 				World.MouseClick(go);
+				// The touch is also a finger's press and release that FingerGestures sees in this frame, at a corner of
+				// the screen: the HUD's buttons lie beside the field, where the ray meets no lane, house or player.
+				Vector3 corner = new Vector3(0f, Screen.height - 1, 0f);
+				World.SetMouse(corner, true);
+				World.SetMouse(corner, false);
 				World.Step();
 				return "";
 			}
@@ -166,8 +176,29 @@ namespace Host
 			}
 			case "prefs":
 				return string.Concat(PlayerPrefs.All().OrderBy(kv => kv.Key).Select(kv => kv.Key + " = " + Convert.ToString(kv.Value, CultureInfo.InvariantCulture) + " (" + (kv.Value is int ? "int" : kv.Value is float ? "float" : "string") + ")\n"));
+			case "bonus":
+			{
+				if(!StatsServer.Running) return "bonus needs the stats server (start with --stats)\n";
+				// Up to eight numbers (orbs, then the upgrades); the rest of the line is the message.
+				string[] w = arg.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+				int[] n = new int[8];
+				int count = 0;
+				while(count < 8 && count < w.Length && int.TryParse(w[count], out n[count])) count++;
+				string message = count < w.Length ? string.Join(" ", w, count, w.Length - count) : null;
+				StatsServer.QueueBonus(message, n[0], n[1], n[2], n[3], n[4], n[5], n[6], n[7]);
+				return "";
+			}
+			case "quit": World.Quit(); return "";
 			default: return "unknown command: " + cmd + " (help lists them)\n";
 			}
+		}
+
+		// A popup that is not open is off the screen in the game (its disappear animation takes it away).
+		static bool InClosedPopup(GameObject go)
+		{
+			for(Transform t = go.transform; t != null; t = t.parent)
+				if(t.GetComponent<MessagePopup>() != null) return !t.GetComponent<MessagePopup>().IsPopupOpen();
+			return false;
 		}
 
 		static string[] Split(string arg)
@@ -195,7 +226,7 @@ namespace Host
 			foreach(GameObject go in World.AllObjects.Where(g => g.activeInHierarchy))
 			{
 				UILabel label = go.GetComponent<UILabel>();
-				bool clickable = go.GetComponent<Collider>() != null && go.GetComponent<Collider>().enabled;
+				bool clickable = go.GetComponent<Collider>() != null && go.GetComponent<Collider>().enabled && !InClosedPopup(go);
 				sb.Append(PathOf(go)).Append(clickable ? " [click]" : "");
 				if(label != null && label.enabled) sb.Append(" \"").Append(label.text).Append('"');
 				// The older loop's slam text is a TextMesh.

@@ -62,6 +62,12 @@ namespace Tests
 			Run("click Facebook Button");
 			World.Step(5);
 			Assert.Equal(orbs + 50, Em().GetEncryptedItem(EncryptionManager.EncryptedItems.ORBS));
+			// Quitting saves the share time, so a new start does not offer the share again at once.
+			int posted = SocialNetworkManager.instance.GetLastPostTime();
+			EncryptionManager em = Em();
+			Run("quit");
+			Assert.True(posted > 0);
+			Assert.Equal(posted, em.GetEncryptedItem(EncryptionManager.EncryptedItems.FACEBOOKTIME));
 			Assert.Empty(World.Errors);
 		}
 	}

@@ -119,6 +119,11 @@ namespace Tests
 			Assert.Equal(6, player.GetCurrentLane());
 			Run("click Right Arrow");
 			Assert.Equal(6, player.GetCurrentLane());
+			// The consumable button swallows the finger's tap on itself, not the next one.
+			Run("click 2_Infuriate Button");
+			Run("tap Lane 0");
+			World.Wait(1f);
+			Assert.Equal(0, player.GetCurrentLane());
 			Assert.Empty(World.Errors);
 		}
 
@@ -214,8 +219,10 @@ namespace Tests
 		{
 			NewGameManager gm = StartGame();
 			World.Wait(4f);
+			AudioSource pauseMusic = ((InGameMusicManager)MusicManager.instance).pauseAudioSource;
+			Assert.False(pauseMusic.isPlaying);
 			Run("click Pause Button");
-			Assert.True(gm.GetGamePaused() && Time.timeScale < 1e-6f && Active("Pause Menu"));
+			Assert.True(gm.GetGamePaused() && Time.timeScale < 1e-6f && Active("Pause Menu") && pauseMusic.isPlaying);
 			Run("click Options Button");
 			Assert.True(Active("Options Panel") && !Active("Pause Menu"));
 			Run("click Music Box");

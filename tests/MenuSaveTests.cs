@@ -51,8 +51,9 @@ namespace Tests
 				ToMenu();
 				Until(() => log.ToString().Contains("t=3"));
 				string id = PlayerPrefs.GetString("ID");
-				StatsServer.QueueBonus(id, "Welcome back!", 300, musket: 2, soundwave: 1);
+				// The operator's bonus, queued by the first command of a new start, is what its check receives.
 				Host.Program.Start(DataFolder, true);
+				Run("bonus 300 2 0 0 0 1 Welcome back!");
 				ToMenu();
 				Until(() => Popup() == "Welcome back!");
 				Assert.Equal(300, Item(E.ORBS));

@@ -117,6 +117,8 @@ namespace Tests
 			Assert.Equal("Are you sure you want to quit?", Popup());
 			Run("click No Button");
 			Assert.Null(Popup());
+			// A closed popup is off the screen: its yes button takes no click.
+			Assert.Contains("can't be clicked", Run("click Confirm Button"));
 			Assert.False(World.QuitRequested);
 			Run("key Escape");
 			Assert.Equal("Are you sure you want to quit?", Popup());

@@ -1,5 +1,6 @@
 // Stands in for the stats server MetricManager talks to: an HttpListener on 127.0.0.1. "t=2" answers
-// "<address>|<a new id>", "t=3" answers the next bonus queued for the id in "d" in the nine-field form
+// "<address>|<a new id>", "t=3" (a bonus check) answers the next bonus queued, whatever the id in "d"
+// (the game checks once a start, and on a first start before its id is known), in the nine-field form
 // ("NULL|0|0|0|0|0|0|0|0" when none), "t=0" (a run's metrics) answers "<address>|<the server time in
 // seconds>" (the time the share buttons are offered against), anything else answers the address. Each request is printed.
 // The address ends in "?" as the game appends its query to it, and its path holds ".com" because
@@ -16,10 +17,12 @@ public static class StatsServer
 	const string NoBonus = "NULL|0|0|0|0|0|0|0|0";
 
 	static readonly object gate = new object();
-	static readonly Dictionary<string, Queue<string>> bonuses = new Dictionary<string, Queue<string>>();
+	static readonly Queue<string> bonuses = new Queue<string>();
 	static HttpListener listener;
 	static string address;
 	static int lastId;
+
+	public static bool Running { get { return listener != null; } }
 
 	// Starts the server (once) and returns its address, the value for the serverAddress PlayerPrefs.
 	public static string Start()
@@ -45,17 +48,13 @@ public static class StatsServer
 		}
 	}
 
-	// For tests only: the next "t=3" request for this id answers this bonus (a message, or null for none,
-	// then orbs and the upgrades MetricManager reads, in its order).
-	public static void QueueBonus(string id, string message, int orbs, int musket = 0, int shotgun = 0, int raygun = 0, int defenses = 0, int soundwave = 0, int caneTime = 0, int infuriate = 0)
+	// The operator's grant (the host's bonus command): the next "t=3" request answers this bonus (a message, or
+	// null for none, then orbs and the upgrades MetricManager reads, in its order).
+	public static void QueueBonus(string message, int orbs, int musket = 0, int shotgun = 0, int raygun = 0, int defenses = 0, int soundwave = 0, int caneTime = 0, int infuriate = 0)
 	{
 		string bonus = string.Join("|", message ?? "NULL", orbs, musket, shotgun, raygun, defenses, soundwave, caneTime, infuriate);
 		lock (gate)
-		{
-			if (!bonuses.ContainsKey(id))
-				bonuses[id] = new Queue<string>();
-			bonuses[id].Enqueue(bonus);
-		}
+			bonuses.Enqueue(bonus);
 	}
 
 	static void Serve()
@@ -65,7 +64,7 @@ public static class StatsServer
 			HttpListenerContext context = listener.GetContext();
 			try
 			{
-				string answer = Answer(context.Request.QueryString["t"], context.Request.QueryString["d"]);
+				string answer = Answer(context.Request.QueryString["t"]);
 				Console.WriteLine("stats server: " + context.Request.RawUrl + " -> " + answer);
 				byte[] body = Encoding.UTF8.GetBytes(answer);
 				context.Response.ContentType = "text/plain; charset=utf-8";
@@ -80,7 +79,7 @@ public static class StatsServer
 		}
 	}
 
-	static string Answer(string type, string id)
+	static string Answer(string type)
 	{
 		lock (gate)
 		{
@@ -90,12 +89,7 @@ public static class StatsServer
 				return address + "|" + lastId;
 			}
 			if (type == "3")
-			{
-				Queue<string> queue;
-				if (id != null && bonuses.TryGetValue(id, out queue) && queue.Count > 0)
-					return queue.Dequeue();
-				return NoBonus;
-			}
+				return bonuses.Count > 0 ? bonuses.Dequeue() : NoBonus;
 			if (type == "0")
 				return address + "|" + DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 			return address;

@@ -46,7 +46,8 @@ namespace UnityEngine
 		{
 			mouse = position;
 			if(buttonDown && !mouseHeld) nextMouseDown = true;
-			if(!buttonDown && mouseHeld) nextMouseUp = true;
+			// A press and release before the next frame are both seen in it (GetMouseButtonDown and Up).
+			if(!buttonDown && (mouseHeld || nextMouseDown)) nextMouseUp = true;
 		}
 
 		internal static void BeginFrame()

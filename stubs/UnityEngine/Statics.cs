@@ -70,8 +70,7 @@ namespace UnityEngine
 		public static void Quit()
 		{
 			Console.WriteLine("[quit] Application.Quit");
-			foreach(GameObject go in World.AllObjects) World.Send(go, "OnApplicationQuit", null);
-			World.QuitRequested = true;
+			World.Quit();
 		}
 	}
 

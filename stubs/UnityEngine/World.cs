@@ -66,6 +66,17 @@ namespace UnityEngine
 			PlayerPrefs.Load();
 		}
 
+		// Quitting ends the world as in Unity: OnApplicationQuit to every script, then every object is disabled
+		// (OnDisable) and destroyed (OnDestroy), so what the scripts save there is written.
+		public static void Quit()
+		{
+			if(QuitRequested) return;
+			QuitRequested = true;
+			foreach(GameObject go in AllObjects) Send(go, "OnApplicationQuit", null);
+			foreach(GameObject root in RootObjects.ToList()) SetActive(root, false);
+			foreach(GameObject root in RootObjects.ToList()) DestroyNow(root);
+		}
+
 		public static void RegisterScene(string name, Action build) { scenes.Add(new KeyValuePair<string, Action>(name, build)); }
 
 		// Loads a scene at once, as a load requested now would at the end of the frame.
