@@ -16,8 +16,12 @@ namespace Host
 			World.RegisterScene("Store", StoreScene.Build);
 			World.RegisterScene("Options", OptionsScene.Build);
 			World.RegisterScene("Setup", SetupScene.Build);
-			World.RegisterScene("Level1", Level1Scene.Build);
+			World.RegisterScene("Level1", () => LevelScene.Build("Guns/Shotgun"));
 			World.RegisterScene("Results", ResultsScene.Build);
+			// The older loop's later levels: each reward is used on the levels after the one that gives it.
+			World.RegisterScene("Level2", () => LevelScene.Build("Rage/Infuriate"));
+			World.RegisterScene("Level3", () => LevelScene.Build("Traps/InstaDeathTower"));
+			World.RegisterScene("Level4", () => LevelScene.Build(null));
 		}
 	}
 }

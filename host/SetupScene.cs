@@ -1,5 +1,5 @@
 // Scene "Setup": the objects its scripts look up, with the project's real components.
-// The older game loop starts here: SetupMenu (OnGUI loadout) -> LevelManager loads "Level1" -> Results.
+// The older game loop starts here: SetupMenu (OnGUI loadout) -> LevelManager loads "Level1", "Level2", ... -> Results.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -19,7 +19,7 @@ namespace Host
 			if(!GameObject.Find("_LevelManager"))
 			{
 				LevelManager lm = Common.Add<LevelManager>("_LevelManager");
-				lm.numberOfLevels = 1; // the build holds one level scene, "Level1"
+				lm.numberOfLevels = 4; // the build holds four level scenes, "Level1" to "Level4"
 			}
 			if(ProgressTracker.instance == null)
 			{
@@ -60,23 +60,10 @@ namespace Host
 			bullet.AddComponent<Bullet>();
 			Trigger(bullet, 0.2f);
 
-			Gun musket = Prefab("Musket", "Gun").AddComponent<Gun>();
-			musket.transform.position = new Vector3(0, 0.5f, 0.3f);
-			musket.bulletPrefab = bullet;
-			musket.icon = new Texture2D { name = "Musket" };
-			musket.ItemIndex = 0;
-			musket.reloadTime = 1f;
-			Sounds(musket.gameObject);
-
-			Gun shotgun = Prefab("Shotgun", "Gun").AddComponent<Gun>();
-			shotgun.transform.position = new Vector3(0, 0.5f, 0.3f);
-			shotgun.bulletPrefab = bullet;
-			shotgun.icon = new Texture2D { name = "Shotgun" };
-			shotgun.ItemIndex = 1;
+			MakeGun("Musket", bullet, 0, 1f);
+			Gun shotgun = MakeGun("Shotgun", bullet, 1, 2f);
 			shotgun.numBullets = 5;
 			shotgun.spread = 15f;
-			shotgun.reloadTime = 2f;
-			Sounds(shotgun.gameObject);
 
 			Infuriate infuriate = Prefab("InfuriateEffect").AddComponent<Infuriate>();
 			infuriate.fireEffect = fire;
@@ -122,6 +109,18 @@ namespace Host
 			GameObject go = Common.Obj(name, holder.transform, tag);
 			prefabs[name] = go;
 			return go;
+		}
+
+		static Gun MakeGun(string name, GameObject bullet, int index, float reloadTime)
+		{
+			Gun gun = Prefab(name, "Gun").AddComponent<Gun>();
+			gun.transform.position = new Vector3(0, 0.5f, 0.3f);
+			gun.bulletPrefab = bullet;
+			gun.icon = new Texture2D { name = name };
+			gun.ItemIndex = index;
+			gun.reloadTime = reloadTime;
+			Sounds(gun.gameObject);
+			return gun;
 		}
 
 		// Missing art: a blank placeholder.

@@ -1,5 +1,5 @@
-// Job 24, the older game loop: SetupMenu (OnGUI loadout) -> LevelManager loads "Level1" -> GameManager's waves ->
-// ResultsMenu -> Setup or MainMenu.
+// Job 24, the older game loop: SetupMenu (OnGUI loadout) -> LevelManager loads "Level1", "Level2", ... -> GameManager's
+// waves -> ResultsMenu -> Setup or, after the last level, MainMenu.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -8,12 +8,26 @@ namespace Tests
 {
 	public class OldLoopTests : TestWorld
 	{
-		// Setup, then "Start Game!" into Level1.
-		static void StartLevel()
+		// What the first three levels reward, as Results names it; the fourth and last level rewards nothing.
+		static readonly string[] Rewards = { "Weapon Earned: Shotgun", "Ability Earned: Infuriate", "Ability Earned: InstaDeathTower" };
+
+		// From Setup, wins the first levels as the loop hands them on (Results names each reward, Setup then offers it),
+		// then "Start Game!" into the next level with all that was earned.
+		static void StartLevel(int won = 0)
 		{
 			Run("load Setup");
+			for(int i = 0; i < won; i++)
+			{
+				Run("gui Start Game!");
+				ShootTwoGrunts();
+				Run("wait 10");
+				Assert.Contains(Rewards[i], Run("show"));
+				Run("gui Next Level");
+				Run("frames 1");
+				Assert.Contains("gui box: " + Rewards[i].Split(' ')[2], Run("show"));
+			}
 			Run("gui Start Game!");
-			Assert.Equal("8 Level1\n", Run("scene"));
+			Assert.EndsWith(" Level" + (won + 1) + "\n", Run("scene"));
 		}
 
 		// Shoots the two grunts coming down the player's lane and the lane to its right; the third reaches the house.
@@ -31,23 +45,34 @@ namespace Tests
 		}
 
 		[Fact]
-		public void WinningTheLevelRewardsTheShotgunAndEndsTheRunAtTheMainMenu()
+		public void TheLastLevelIsWonWithTheTrapEarnedBeforeItAndEndsTheRunAtTheMainMenu()
 		{
-			Run("load Setup");
-			Run("frames 1");
-			Assert.Contains("gui box: Musket", Run("show"));
-			Run("gui Start Game!");
-			Assert.Equal("8 Level1\n", Run("scene"));
+			StartLevel(3);
+			Assert.Equal(new[] { "Musket(Clone)", "Infuriate(Clone)", "InstaDeathTower(Clone)" }, Held());
+			// The trap waits for its cooldown, then stands in the player's lane and stops the grunt coming down it.
+			Run("key T");
+			Assert.Null(GameObject.Find("Tower(Clone)"));
 			ShootTwoGrunts();
+			Run("key LeftArrow");
+			Run("wait 0.2");
+			Run("key LeftArrow");
+			Run("wait 1");
+			Run("key T");
+			Assert.NotNull(GameObject.Find("Tower(Clone)"));
+			Assert.Equal(1, StatTracker.instance.Abilities[1].timesUsed);
+			Run("wait 3");
+			Assert.Null(GameObject.Find("Grunt 3"));
+			Assert.Null(GameObject.Find("Tower(Clone)"));
 			Run("wait 10");
 
+			// The run's totals over the four levels; the last one rewards nothing.
 			Assert.Equal("9 Results\n", Run("scene"));
 			string results = Run("show");
-			foreach(string line in new[] { "Pennies Earned: 2", "Enemies Killed: 3", "Damage to House: 5", "Weapon Earned: Shotgun" })
+			foreach(string line in new[] { "Pennies Earned: 8", "Enemies Killed: 11", "Damage to House: 15" })
 				Assert.Contains(line, results);
-			Assert.Equal(new[] { "Musket", "Shotgun" }, ProgressTracker.instance.weapons);
-			Assert.Equal(1, LevelManager.instance.CurrentLevel);
-			Assert.Equal(4, StatTracker.instance.Guns[0].timesUsed);
+			Assert.DoesNotContain("Ability Earned", results);
+			Assert.Equal(4, LevelManager.instance.CurrentLevel);
+			Assert.Equal(16, StatTracker.instance.Guns[0].timesUsed);
 			Assert.Empty(World.Errors);
 
 			// That was the last level: the run's managers go and the main menu loads.
@@ -95,29 +120,13 @@ namespace Tests
 			Assert.Empty(World.Errors);
 		}
 
-		// A saved run with the shotgun, the Infuriate rage ability and the InstaDeathTower trap unlocked.
-		static void StartLevelWithUnlocks()
-		{
-			Run("load Setup");
-			ProgressTracker.instance.weapons.Add("Shotgun");
-			ProgressTracker.instance.rageAbilities.Add("Infuriate");
-			ProgressTracker.instance.trapAbilities.Add("InstaDeathTower");
-			Object.Destroy(SetupMenu.instance.gameObject);
-			Run("load Setup");
-			Run("frames 1");
-			string setup = Run("show");
-			foreach(string icon in new[] { "Musket", "Shotgun", "Infuriate", "InstaDeathTower" }) Assert.Contains("gui box: " + icon, setup);
-			Run("gui Start Game!");
-			Assert.Equal("8 Level1\n", Run("scene"));
-		}
-
 		static string[] Held() { return GameObject.Find("Player").transform.Cast<Transform>().Select(t => t.name).ToArray(); }
 
 		[Fact]
 		public void RageFillsWithKillsAndUnleashesInfuriate()
 		{
-			StartLevelWithUnlocks();
-			Assert.Equal(new[] { "Musket(Clone)", "Infuriate(Clone)", "InstaDeathTower(Clone)" }, Held());
+			StartLevel(2);
+			Assert.Equal(new[] { "Musket(Clone)", "Infuriate(Clone)" }, Held());
 			Run("key R");
 			Assert.Null(GameObject.Find("InfuriateEffect(Clone)"));
 			ShootTwoGrunts();
@@ -140,39 +149,23 @@ namespace Tests
 		}
 
 		[Fact]
-		public void TheTrapWaitsForItsCooldownAndStopsAGruntInItsLane()
-		{
-			StartLevelWithUnlocks();
-			Run("key LeftArrow");
-			Run("key T");
-			Assert.Null(GameObject.Find("Tower(Clone)"));
-			Run("wait 5");
-			Run("key T");
-			Assert.NotNull(GameObject.Find("Tower(Clone)"));
-			Assert.Equal(1, StatTracker.instance.Abilities[1].timesUsed);
-			Run("wait 3");
-			Assert.Null(GameObject.Find("Grunt 3"));
-			Assert.Null(GameObject.Find("Tower(Clone)"));
-			Assert.Equal(10, StatTracker.instance.houseDamage);
-			Assert.Empty(World.Errors);
-		}
-
-		[Fact]
 		public void GunKeysSelectAndWrapAmongTheOwnedGunsOnly()
 		{
-			StartLevelWithUnlocks();
+			StartLevel(1);
 			Run("key Alpha2");
-			Assert.Equal(new[] { "Infuriate(Clone)", "InstaDeathTower(Clone)", "Shotgun(Clone)" }, Held());
+			Assert.Equal(new[] { "Shotgun(Clone)" }, Held());
 			Run("key E");
-			Assert.Contains("Musket(Clone)", Held());
+			Assert.Equal(new[] { "Musket(Clone)" }, Held());
 			Run("key Q");
-			Assert.Contains("Shotgun(Clone)", Held());
+			Assert.Equal(new[] { "Shotgun(Clone)" }, Held());
 			// Two guns: the ray gun key does nothing.
 			Run("key Alpha3");
-			Assert.Contains("Shotgun(Clone)", Held());
+			Assert.Equal(new[] { "Shotgun(Clone)" }, Held());
 			Run("wait 2");
 			Run("key Space");
-			Assert.Equal(5, GameObject.FindGameObjectsWithTag("bullet").Length);
+			// One shot, five bullets fanned out.
+			GameObject[] bullets = GameObject.FindGameObjectsWithTag("bullet");
+			Assert.Equal(5, bullets.Select(b => b.transform.eulerAngles.y).Distinct().Count());
 			Assert.Empty(World.Errors);
 		}
 

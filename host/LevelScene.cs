@@ -1,12 +1,13 @@
-// Scene "Level1": the objects its scripts look up, with the project's real components.
-// The older loop's level: GameManager runs its waves over the house; the player shoots the enemies placed on the lanes.
+// Scenes "Level1", "Level2", ...: the objects their scripts look up, with the project's real components.
+// The older loop's levels: GameManager runs its waves over the house; the player shoots the enemies placed on the lanes.
+// The levels differ only in their reward (a prefab path, or none).
 using UnityEngine;
 
 namespace Host
 {
-	public static class Level1Scene
+	public static class LevelScene
 	{
-		public static void Build()
+		public static void Build(string reward)
 		{
 			Common.EncryptionManager();
 			OldLoopPrefabs.Ensure();
@@ -42,7 +43,7 @@ namespace Host
 			// The GameManager with the house under it (it finds the house's Status among its children).
 			GameManager gm = Common.Add<GameManager>("_GameManager");
 			gm.PopupSkin = new GUISkin();
-			gm.RewardItem = OldLoopPrefabs.Get("Guns/Shotgun");
+			gm.RewardItem = reward == null ? null : OldLoopPrefabs.Get(reward);
 			gm.wave = new Wave[3];
 			for(int i = 0; i < gm.wave.Length; i++)
 				gm.wave[i] = new Wave { waveBehavior = new WaveBehavior { playSlamText = true, SlamText = "Wave " + (i + 1) }, spawnLocationRange = new SpawnLocationRange() };
