@@ -663,6 +663,7 @@ public class NewGameManager : MonoBehaviour
 		if ((!PlayerPrefs.HasKey("Tutorial") || PlayerPrefs.GetInt("Tutorial") == 2) && currentLevel == 1)
 		{
 			PlayerPrefs.SetInt("Tutorial", 0);
+			currentWave = (currentFormation = 0);
 			currentState = gameState.PlayTutorial;
 			if ((bool)tutorialText)
 			{

@@ -293,6 +293,9 @@ namespace Tests
 			World.Step();
 			Assert.False(gm.InTutorial() || Active("Tutorial Menu"));
 			Assert.Equal(0, PlayerPrefs.GetInt("Tutorial"));
+			WaitFor(() => gm.GetCurrentState() == NewGameManager.gameState.inWave, 10f);
+			Assert.Equal(1, gm.GetCurrentLevel());
+			Assert.Equal(0, gm.GetCurrentWave());
 			Assert.Empty(World.Errors);
 		}
 
