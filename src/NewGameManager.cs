@@ -1718,6 +1718,10 @@ public class NewGameManager : MonoBehaviour
 			orbsCurrentDisplayed = orbsTotalDisplayed;
 		}
 		houseHP = PlayerPrefs.GetInt("SavedGameCurrentHealth");
+		if ((bool)houseHealthLabel)
+		{
+			houseHealthLabel.text = houseHP.ToString();
+		}
 		currentLevel = PlayerPrefs.GetInt("SavedGameCurrentLevel");
 		levels[currentLevel].CreateWaves();
 		currentWave = PlayerPrefs.GetInt("SavedGameCurrentWave");

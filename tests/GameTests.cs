@@ -247,7 +247,7 @@ namespace Tests
 		public void Job3_ContinueRestoresTheSavedRun()
 		{
 			NewGameManager gm = StartGame();
-			WaitFor(() => Enemies().Count(e => e.GetSpawned()) >= 2, 30f);
+			WaitFor(() => gm.houseHP < 10 && Enemies().Count(e => e.GetSpawned()) >= 2, 60f);
 			Run("key A");
 			int score = ScoreManager.instance.GetCurrentScore(), hp = gm.houseHP, level = gm.GetCurrentLevel();
 			var saved = Enemies().Where(e => e.GetSpawned()).Select(e => e.GetLane() + "/" + e.GetCurrentRow()).OrderBy(s => s).ToArray();
@@ -263,6 +263,7 @@ namespace Tests
 			Assert.Equal(2, gm.playerScript.GetCurrentLane());
 			Assert.Equal(level, gm.GetCurrentLevel());
 			Assert.Equal(hp, gm.houseHP);
+			Assert.Equal(hp.ToString(), Text("House Health Label"));
 			Assert.Equal(score, ScoreManager.instance.GetCurrentScore());
 			Assert.Equal(saved, Enemies().Select(e => e.GetLane() + "/" + e.GetCurrentRow()).OrderBy(s => s).ToArray());
 			Assert.All(Enemies(), e => Assert.Equal(e.gameObject, gm.GetEnemyAtLocation(e.GetLane(), e.GetCurrentRow())));
