@@ -133,9 +133,10 @@ namespace Host
 			for(int i = 0; i < multipliers.Length; i++)
 				score.comboLevels[i] = new ComboLevel { LevelName = "X" + multipliers[i], multiplier = multipliers[i], requiredHitsForNextLevel = hitsNeeded[i] };
 
-			// The player, the guns and the bullets.
+			// The player, the guns and the bullets. He stands higher than the spoils drop (just over an enemy), so an orb
+			// flies up to him before OrbStatus counts it home.
 			GameObject player = Common.Obj("Player", null, "Player");
-			player.transform.position = new Vector3(Lanes[3], 0f, -1.75f);
+			player.transform.position = new Vector3(Lanes[3], 1f, -1.75f);
 			player.AddComponent<BoxCollider>().size = new Vector3(0.4f, 1f, 0.4f);
 			GameObject murray = Common.Obj("Murray", player.transform);
 			Common.Clips(murray, 2f, "IDLE", "RAYGUNIDLE");
@@ -145,6 +146,7 @@ namespace Host
 			murray.AddComponent<SkinnedMeshRenderer>().material = Mat("Murray");
 			GameObject rightHand = Common.Obj("Right Hand", murray.transform), leftHand = Common.Obj("Left Hand", murray.transform);
 			GameObject otherMurray = Common.Obj("Abducted Murray");
+			otherMurray.transform.position = player.transform.position;
 			GameObject otherModel = Common.Obj("Murray", otherMurray.transform);
 			Common.Clips(otherModel, 2f, "IDLE", "RAYGUNIDLE", "SHOOT");
 			Common.Clips(otherModel, 3f, "ABDUCTION");

@@ -135,6 +135,16 @@ namespace Tests
 				Assert.True(ScoreManager.instance.GetCurrentScore() > score, gun.ToString());
 				score = ScoreManager.instance.GetCurrentScore();
 			}
+			// An orb is counted home only once it has flown up to the player.
+			OrbStatus orb = null;
+			for(int i = 0; i < 100 && orb == null; i++)
+			{
+				Play(gm, 0.1f);
+				orb = World.AllObjects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<OrbStatus>()).FirstOrDefault(o => o != null);
+			}
+			Vector3 last = orb.transform.position;
+			for(; orb; World.Step()) last = orb.transform.position;
+			Assert.InRange(Vector3.Distance(last, gm.playerScript.transform.position), 0f, 0.2f);
 			World.Wait(3f);
 			Assert.True(gm.GetGoldTotalThisSession() > 0);
 			Assert.Equal(gm.GetGoldTotalThisSession().ToString(), Text("Orbs Label"));
