@@ -1,6 +1,7 @@
 // Scene "Game": the levels and formations NewGameManager reads. Waves pick formations 1..22 at random (the last
 // one is never picked, and number 23 is skipped: it is the shotgun tutorial's, formations[22]); the raygun
-// tutorial plays formations[13]. Every formation takes any difficulty from its minimum to 21.
+// tutorial plays formations[13]. Every formation takes any difficulty from its minimum to 21, so no wave asks for more.
+// Twenty levels, as the scripts count on (banners, achievements, the boost to level 10), each harder than the last.
 using UnityEngine;
 
 namespace Host
@@ -17,6 +18,20 @@ namespace Host
 				Level(3, 6, 9, 3, "LEVEL 4"),
 				Boss(Level(2, 8, 12, 4, "LEVEL 5")),
 				Level(3, 10, 16, 5, "LEVEL 6"),
+				Level(3, 11, 16, 5, "LEVEL 7"),
+				Level(4, 12, 17, 6, "LEVEL 8"),
+				Level(4, 13, 18, 6, "LEVEL 9"),
+				Boss(Level(3, 14, 18, 7, "LEVEL 10")),
+				Level(4, 14, 19, 7, "LEVEL 11"),
+				Level(4, 15, 19, 8, "LEVEL 12"),
+				Level(5, 15, 20, 8, "LEVEL 13"),
+				Level(5, 16, 20, 9, "LEVEL 14"),
+				Boss(Level(4, 17, 20, 9, "LEVEL 15")),
+				Level(5, 17, 21, 10, "LEVEL 16"),
+				Level(5, 18, 21, 10, "LEVEL 17"),
+				Level(6, 18, 21, 11, "LEVEL 18"),
+				Level(6, 19, 21, 12, "LEVEL 19"),
+				Boss(Level(5, 20, 21, 12, "LEVEL 20")),
 			};
 		}
 

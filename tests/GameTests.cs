@@ -90,6 +90,31 @@ namespace Tests
 		}
 
 		[Fact]
+		public void Job5_AfterTheTwentiethLevelTheBannerAndTheHudSayLevel21()
+		{
+			// A run saved in the last wave of level 20, the field clear.
+			PlayerPrefs.SetInt("SavedGame", 1);
+			PlayerPrefs.SetInt("SavedGameCurrentHealth", 10);
+			PlayerPrefs.SetInt("SavedGameCurrentLevel", 19);
+			PlayerPrefs.SetInt("SavedGameCurrentWave", 4);
+			PlayerPrefs.SetInt("Tutorial", 0);
+			Run("load MainMenu");
+			WaitFor(() => Application.loadedLevelName == "MainMenu", 1f);
+			World.Wait(2f);
+			Run("click Continue Button");
+			WaitFor(() => Application.loadedLevelName == "Game" && NewGameManager.instance, 5f);
+			NewGameManager gm = NewGameManager.instance;
+			Repeat(gm, 1);
+			World.Step(2);
+			Run("click Pause Button");
+			Assert.Equal("LEVEL 20", Text("Level Label"));
+			for(int i = 0; i < 60 && gm.GetExtraLevelCount() == 0; i++) Play(gm, 1f);
+			WaitFor(() => Text("SlamTextLabel") == "LEVEL 21", 10f);
+			Assert.Equal("LEVEL 21", Text("Level Label"));
+			Assert.Empty(World.Errors);
+		}
+
+		[Fact]
 		public void Job5_EveryEnemyTypeSpawnsWalksAndIsKilled()
 		{
 			// Formations 3 (dodgers), 4 (a behemoth with grunts behind it), 5 (a splitter), 6 (random enemies).
