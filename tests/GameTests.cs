@@ -91,6 +91,31 @@ namespace Tests
 		}
 
 		[Fact]
+		public void Job5_AfterTheTwentiethLevelTheBannerAndTheHudSayLevel21()
+		{
+			// A run saved in the last wave of level 20, the field clear.
+			PlayerPrefs.SetInt("SavedGame", 1);
+			PlayerPrefs.SetInt("SavedGameCurrentHealth", 10);
+			PlayerPrefs.SetInt("SavedGameCurrentLevel", 19);
+			PlayerPrefs.SetInt("SavedGameCurrentWave", 4);
+			PlayerPrefs.SetInt("Tutorial", 0);
+			Run("load MainMenu");
+			WaitFor(() => Application.loadedLevelName == "MainMenu", 1f);
+			World.Wait(2f);
+			Run("click Continue Button");
+			WaitFor(() => Application.loadedLevelName == "Game" && NewGameManager.instance, 5f);
+			NewGameManager gm = NewGameManager.instance;
+			Repeat(gm, 1);
+			World.Step(2);
+			Run("click Pause Button");
+			Assert.Equal("LEVEL 20", Text("Level Label"));
+			for(int i = 0; i < 60 && gm.GetExtraLevelCount() == 0; i++) Play(gm, 1f);
+			WaitFor(() => Text("SlamTextLabel") == "LEVEL 21", 10f);
+			Assert.Equal("LEVEL 21", Text("Level Label"));
+			Assert.Empty(World.Errors);
+		}
+
+		[Fact]
 		public void Job5_EveryEnemyTypeSpawnsWalksAndIsKilled()
 		{
 			// Formations 3 (dodgers), 4 (a behemoth with grunts behind it) and 5 (a splitter): the formation's own enemy
@@ -163,6 +188,16 @@ namespace Tests
 				Assert.True(ScoreManager.instance.GetCurrentScore() > score, gun.ToString());
 				score = ScoreManager.instance.GetCurrentScore();
 			}
+			// An orb is counted home only once it has flown up to the player.
+			OrbStatus orb = null;
+			for(int i = 0; i < 100 && orb == null; i++)
+			{
+				Play(gm, 0.1f);
+				orb = World.AllObjects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<OrbStatus>()).FirstOrDefault(o => o != null);
+			}
+			Vector3 last = orb.transform.position;
+			for(; orb; World.Step()) last = orb.transform.position;
+			Assert.InRange(Vector3.Distance(last, gm.playerScript.transform.position), 0f, 0.2f);
 			World.Wait(3f);
 			Assert.True(gm.GetGoldTotalThisSession() > 0);
 			Assert.Equal(gm.GetGoldTotalThisSession().ToString(), Text("Orbs Label"));
@@ -277,7 +312,7 @@ namespace Tests
 		public void Job3_ContinueRestoresTheSavedRun()
 		{
 			NewGameManager gm = StartGame();
-			WaitFor(() => Enemies().Count(e => e.GetSpawned()) >= 2, 30f);
+			WaitFor(() => gm.houseHP < 10 && Enemies().Count(e => e.GetSpawned()) >= 2, 60f);
 			Run("key A");
 			int score = ScoreManager.instance.GetCurrentScore(), hp = gm.houseHP, level = gm.GetCurrentLevel();
 			var saved = Enemies().Where(e => e.GetSpawned()).Select(e => e.GetLane() + "/" + e.GetCurrentRow()).OrderBy(s => s).ToArray();
@@ -293,6 +328,7 @@ namespace Tests
 			Assert.Equal(2, gm.playerScript.GetCurrentLane());
 			Assert.Equal(level, gm.GetCurrentLevel());
 			Assert.Equal(hp, gm.houseHP);
+			Assert.Equal(hp.ToString(), Text("House Health Label"));
 			Assert.Equal(score, ScoreManager.instance.GetCurrentScore());
 			Assert.Equal(saved, Enemies().Select(e => e.GetLane() + "/" + e.GetCurrentRow()).OrderBy(s => s).ToArray());
 			Assert.All(Enemies(), e => Assert.Equal(e.gameObject, gm.GetEnemyAtLocation(e.GetLane(), e.GetCurrentRow())));
@@ -323,6 +359,9 @@ namespace Tests
 			World.Step();
 			Assert.False(gm.InTutorial() || Active("Tutorial Menu"));
 			Assert.Equal(0, PlayerPrefs.GetInt("Tutorial"));
+			WaitFor(() => gm.GetCurrentState() == NewGameManager.gameState.inWave, 10f);
+			Assert.Equal(1, gm.GetCurrentLevel());
+			Assert.Equal(0, gm.GetCurrentWave());
 			Assert.Empty(World.Errors);
 		}
 
