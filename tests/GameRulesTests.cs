@@ -25,7 +25,7 @@ namespace Tests
 				Assert.InRange(wave.totalDifficulty, boss.minFormationDifficulty, boss.maxDifficultyOfWave);
 				for(int f = 0; f < wave.NumFormations(); f++) Assert.InRange(wave.GetFormation(f).difficultyValue, 1, 21);
 			}
-			Play(gm, 150f);
+			for(int i = 0; i < 150 && gm.GetCurrentLevel() == 4; i++) Play(gm, 1f);
 			Assert.Equal(5, gm.GetCurrentLevel());
 			Assert.Empty(World.Errors);
 		}
