@@ -43,7 +43,10 @@ namespace Host
 			Switch(options.transform, "Tutorial Button", "Tutorial", "Tutorial");
 			UIPopupList resolutions = List(options.transform, "Resolution List", "1280x720", "1024x768", "1920x1080");
 			resolutions.gameObject.AddComponent<ResolutionPopup>().resolutionManager = resolution;
-			List(options.transform, "Language List", "English", "French").gameObject.AddComponent<LanguageSelectionList>();
+			// Every language the game selects (AndroidAchievements), by its table's name.
+			List(options.transform, "Language List", "English", "French", "Italian", "German", "Spanish", "Portuguese_BR", "Danish", "Dutch", "Finnish",
+				"Japanese", "Korean", "Norwegian", "Polish", "Portuguese", "Russian", "Simplified Chinese", "Swedish", "Traditional Chinese", "Turkish")
+				.gameObject.AddComponent<LanguageSelectionList>();
 			List(options.transform, "Difficulty List", "Casual", "Normal", "Hard").gameObject.AddComponent<PopupListLoad>().key = "Difficulty";
 			GameObject slider = Common.Obj("Sensitivity Slider", options.transform);
 			slider.AddComponent<UISlider>();
@@ -92,7 +95,7 @@ namespace Host
 			pages.scrollbar = scrollbar;
 			pages.root = uiRoot;
 			pages.clickClip = Common.Clip("Click");
-			GameObject keyButton = Common.UIButton("Key Button", root, "KeyBindings");
+			GameObject keyButton = Common.UIButton("Key Button", root, Localization.instance.Get("KeyBindings"));
 			toggleKeyBindings keyPages = keyButton.AddComponent<toggleKeyBindings>();
 			keyPages.objects = new[]
 			{

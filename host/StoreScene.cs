@@ -2,12 +2,28 @@
 // switches between: the items (weapons, house, consumables, each with its description) and the orbs (the free
 // tutorial orbs, four orb packs and the doubler, sold through the billing stand-in); the shed tutorial, the
 // scroll bar with its arrows, the debug buttons (reset profile, lower a weapon level) and the popup.
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace Host
 {
 	public static class StoreScene
 	{
+		// Each item's description, as the scene's text (not a table key).
+		static readonly Dictionary<string, string> Descriptions = new Dictionary<string, string>
+		{
+			{ "musket", "Your trusty musket: one shot at the first alien in your lane." },
+			{ "shotgun", "Hits your lane and the lanes beside it, hardest up close." },
+			{ "alien gun", "Charges for a moment, then hits every alien in your lane." },
+			{ "PorchLevel", "A sturdier porch: your house takes more hits." },
+			{ "Soundwave", "Five Soundwaves: knock every alien back and stun them." },
+			{ "Cane Time", "Five Cane Times: slow the aliens down, but not you." },
+			{ "Infuriate", "Five Infuriates: double your gun's damage for a few seconds." },
+			{ "All", "Five each of Soundwave, Cane Time and Infuriate." },
+			{ "Random", "Five consumables, picked at random." },
+			{ "Repair", "A repair kit: patches up your house in the middle of a fight." },
+		};
+
 		public static void Build()
 		{
 			Common.EncryptionManager();
@@ -112,7 +128,7 @@ namespace Host
 			b.itemLabel = Common.Label("Item", go.transform, item);
 			b.levelLabel = Common.Label("Level", go.transform, "");
 			b.costLabel = Common.Label("Cost", go.transform, "");
-			b.descriptionLabel = Common.Label("Description", go.transform, "Description" + item.Replace(" ", ""));
+			b.descriptionLabel = Common.Label("Description", go.transform, Descriptions[item]);
 			GameObject info = Common.UIButton(item + " Info Button", page, "?");
 			DescriptionButton d = info.AddComponent<DescriptionButton>();
 			d.itemImage = Common.Sprite("Image", go.transform, item);

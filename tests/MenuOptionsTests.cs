@@ -1,4 +1,7 @@
 // The options jobs (17, 18, 22, 23) through the host: switches, lists, key bindings, music and sound, language.
+using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -8,6 +11,12 @@ namespace Tests
 	public class MenuOptionsTests : MenuWorld
 	{
 		static int Sounds() { return World.AllObjects.Count(g => g.name == "TempAudio"); }
+
+		// A table's "key = value" lines (a key twice throws).
+		static Dictionary<string, string> Table(string file)
+		{
+			return File.ReadLines(file).Where(l => l.Contains('=')).ToDictionary(l => l.Substring(0, l.IndexOf('=')).Trim(), l => l.Substring(l.IndexOf('=') + 1).Trim());
+		}
 
 		[Fact]
 		public void SwitchesAndListsStoreTheirSettingsTypedAsTheScriptsReadThem()
@@ -137,6 +146,28 @@ namespace Tests
 			Run("key Escape");
 			Run("wait 1");
 			Assert.Equal("MainMenu", Application.loadedLevelName);
+			Assert.Empty(World.Errors);
+		}
+
+		[Fact]
+		public void EveryLanguageTableHoldsEveryEnglishKeyAndTheOptionsOfferIt()
+		{
+			ToMenu();
+			ToScene("Options Button", "Options");
+			UIPopupList list = GameObject.Find("Language List").GetComponent<UIPopupList>();
+			string folder = Path.Combine(AppContext.BaseDirectory, "Resources");
+			string[] keys = Table(Path.Combine(folder, "English.txt")).Keys.ToArray();
+			foreach(string file in Directory.GetFiles(folder, "*.txt"))
+			{
+				string language = Path.GetFileNameWithoutExtension(file);
+				Dictionary<string, string> table = Table(file);
+				string[] missing = keys.Where(k => !table.ContainsKey(k) || table[k].Length == 0).ToArray();
+				Assert.True(missing.Length == 0, language + " lacks " + string.Join(", ", missing));
+				// The options offer it, and choosing it loads its table.
+				Assert.Contains(language, list.items);
+				list.selection = language;
+				Assert.Equal(table["AreYouSureQuit"], Localization.instance.Get("AreYouSureQuit"));
+			}
 			Assert.Empty(World.Errors);
 		}
 	}

@@ -104,7 +104,7 @@ namespace Tests
 			Run("frames 2");
 			Run("click Toggle Button");
 			Assert.Equal("$0.99", Text("orbs1 Button/Price"));
-			Assert.Equal("GetOrbs", Text("Toggle Button/Label"));
+			Assert.Equal("Get Orbs", Text("Toggle Button/Label"));
 			Assert.Equal("Some orbs are free!", Text("Tutorial Text"));
 			Assert.True(Active("orbs0 Button/Highlight"));
 			Run("click orbs0 Button");
