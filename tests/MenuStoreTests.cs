@@ -106,7 +106,7 @@ namespace Tests
 			Run("click Toggle Button");
 			// Each pack shows its own price, as the store configures it.
 			Assert.Equal(new[] { "$0.99", "$1.99", "$3.99", "$7.99", "$2.99" }, new[] { "orbs1", "orbs2", "orbs3", "orbs4", "orbDoubler" }.Select(k => Text(k + " Button/Price")));
-			Assert.Equal("GetOrbs", Text("Toggle Button/Label"));
+			Assert.Equal("Get Orbs", Text("Toggle Button/Label"));
 			Assert.Equal("Some orbs are free!", Text("Tutorial Text"));
 			Assert.True(Active("orbs0 Button/Highlight"));
 			Run("click orbs0 Button");
