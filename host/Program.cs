@@ -201,9 +201,12 @@ namespace Host
 
 		static string[] Split(string arg)
 		{
-			// The name may hold spaces: the value is the last word.
+			// The name may hold spaces: the value is the last word, or the last words ("Simplified Chinese") when the
+			// name before them is an active object's.
 			int i = arg.LastIndexOf(' ');
 			if(i < 0) throw new ArgumentException("expected <object name> <value>");
+			for(int j = i; j > 0; j = arg.LastIndexOf(' ', j - 1))
+				if(GameObject.Find(arg.Substring(0, j)) != null) { i = j; break; }
 			return new[] { arg.Substring(0, i), arg.Substring(i + 1) };
 		}
 

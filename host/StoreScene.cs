@@ -24,6 +24,12 @@ namespace Host
 			{ "Repair", "A repair kit: patches up your house in the middle of a fight." },
 		};
 
+		// The names the scene shows for the items saved under other keys.
+		static readonly Dictionary<string, string> Names = new Dictionary<string, string>
+		{
+			{ "musket", "Musket" }, { "shotgun", "Shotgun" }, { "alien gun", "Ray Gun" }, { "PorchLevel", "Porch" },
+		};
+
 		public static void Build()
 		{
 			Common.EncryptionManager();
@@ -125,7 +131,7 @@ namespace Host
 			b.costs = costs;
 			b.metricTrackingNumber = metric;
 			b.clickClip = Common.Clip("Click");
-			b.itemLabel = Common.Label("Item", go.transform, item);
+			b.itemLabel = Common.Label("Item", go.transform, Names.ContainsKey(item) ? Names[item] : item);
 			b.levelLabel = Common.Label("Level", go.transform, "");
 			b.costLabel = Common.Label("Cost", go.transform, "");
 			b.descriptionLabel = Common.Label("Description", go.transform, Descriptions[item]);

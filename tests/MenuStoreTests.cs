@@ -22,7 +22,7 @@ namespace Tests
 			Assert.Equal("2000", Text("Orbs Label"));
 			Assert.Equal("Buy the shotgun with your orbs.", Text("Tutorial Text"));
 			Run("click musket Button");
-			Assert.Equal("Buy musket for 250 orbs?", Popup());
+			Assert.Equal("Buy Musket for 250 orbs?", Popup());
 			Run("click Yes Button");
 			Assert.Null(Popup());
 			Assert.Equal(2, Item(E.MUSKET));
