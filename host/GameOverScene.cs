@@ -65,7 +65,11 @@ namespace Host
 			GameObject firstBar = Common.Obj("Row Bar", first.transform);
 			firstBar.transform.localScale = new Vector3(300f, 40f, 1f);
 			leaderboard.firstExampleBar = firstBar;
-			leaderboard.leaderboardBar = LeaderboardBar();
+			// The bar is an asset, not a scene object: the rows made from it are active.
+			GameObject bar = GameScene.Prefab("Leaderboard Row");
+			Common.Label("Name", bar.transform, "");
+			Common.Label("Score", bar.transform, "");
+			leaderboard.leaderboardBar = bar;
 			board.transform.localPosition = new Vector3(600f, 0f, 0f);
 
 			// Sharing: the panel shows once the stats server says the last post is long enough ago.
@@ -88,22 +92,6 @@ namespace Host
 			menu.shedButtonHighlight = shedHighlight;
 			menu.fontAtlas = GameScene.Mat("Font Atlas");
 			menu.socialNetworkingPanel = social;
-		}
-
-		// The leaderboard's bar is an asset, not a scene object: it sits under an inactive, kept holder, made once per
-		// world, so the rows made from it are active.
-		static GameObject bar;
-
-		static GameObject LeaderboardBar()
-		{
-			if(bar) return bar;
-			GameObject holder = Common.Obj("Leaderboard Prefabs");
-			holder.SetActive(false);
-			Object.DontDestroyOnLoad(holder);
-			bar = Common.Obj("Leaderboard Row", holder.transform);
-			Common.Label("Name", bar.transform, "");
-			Common.Label("Score", bar.transform, "");
-			return bar;
 		}
 	}
 }
