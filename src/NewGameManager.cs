@@ -664,6 +664,7 @@ public class NewGameManager : MonoBehaviour
 		{
 			PlayerPrefs.SetInt("Tutorial", 0);
 			currentWave = (currentFormation = 0);
+			playingSavedGame = false;
 			currentState = gameState.PlayTutorial;
 			if ((bool)tutorialText)
 			{

@@ -58,6 +58,8 @@ namespace Tests
 			// The run's metrics go to the stats server, whose answer (its time) offers the share buttons.
 			for(int i = 0; i < 1000 && !Active("Social Panel"); i++) { Thread.Sleep(10); World.Step(); }
 			Assert.True(Active("Social Panel"));
+			// A user at GameOver clicks once the leaderboard rows are in.
+			WaitFor(() => Active("Leaderboard Row(Clone)"), 5f);
 			int orbs = Em().GetEncryptedItem(EncryptionManager.EncryptedItems.ORBS);
 			Run("click Facebook Button");
 			World.Step(5);

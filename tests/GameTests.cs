@@ -350,6 +350,16 @@ namespace Tests
 			Run("key Space");
 			Assert.False(gm.InTutorial());
 			Assert.False(Active("Tutorial Menu"));
+			// Saved in level 1 and continued, the run still shows the tutorial pages and level 2's banner.
+			Run("click Pause Button");
+			Run("click Save Button");
+			Run("click OK Button");
+			World.Wait(2f);
+			Run("click Continue Button");
+			WaitFor(() => Application.loadedLevelName == "Game" && NewGameManager.instance, 5f);
+			World.Step(2);
+			gm = NewGameManager.instance;
+			Run("click Pause Button");
 			Play(gm, 60f);
 			WaitFor(() => gm.GetCurrentTutorialStage() == NewGameManager.tutorialStage.Score && Active("Tutorial Close Button"), 30f);
 			Assert.True(Active("Score Highlight"));
@@ -359,6 +369,7 @@ namespace Tests
 			World.Step();
 			Assert.False(gm.InTutorial() || Active("Tutorial Menu"));
 			Assert.Equal(0, PlayerPrefs.GetInt("Tutorial"));
+			WaitFor(() => Text("SlamTextLabel") == "LEVEL 2", 10f);
 			WaitFor(() => gm.GetCurrentState() == NewGameManager.gameState.inWave, 10f);
 			Assert.Equal(1, gm.GetCurrentLevel());
 			Assert.Equal(0, gm.GetCurrentWave());

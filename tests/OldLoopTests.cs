@@ -139,6 +139,7 @@ namespace Tests
 			Assert.Equal(1, StatTracker.instance.Abilities[0].timesUsed);
 			// While infuriated, shots set the grunt they hit alight.
 			Run("key LeftArrow");
+			Run("wait 0.2");
 			Run("key LeftArrow");
 			Run("key Space");
 			Run("wait 0.8");

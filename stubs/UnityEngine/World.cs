@@ -230,10 +230,10 @@ namespace UnityEngine
 		// Applies a change, then sends Awake/OnEnable/OnDisable to what it turned on or off.
 		internal static void ChangeActivation(GameObject go, Action change)
 		{
-			List<Transform> affected = go.transform.root.SelfAndDescendants().ToList();
+			// Only the object and what is under it can turn on or off, whether it is set active or moved.
+			List<Transform> affected = go.transform.SelfAndDescendants().ToList();
 			Dictionary<GameObject, bool> before = affected.ToDictionary(t => t.gameObject, t => t.gameObject.activeInHierarchy);
 			change();
-			affected = affected.Union(go.transform.root.SelfAndDescendants()).ToList();
 			foreach(Transform t in affected)
 			{
 				GameObject g = t.gameObject;
