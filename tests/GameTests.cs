@@ -308,6 +308,19 @@ namespace Tests
 			Assert.Empty(World.Errors);
 		}
 
+		// Saves the run from the pause menu, back to the main menu, and continues it.
+		static NewGameManager SaveAndContinue()
+		{
+			Run("click Pause Button");
+			Run("click Save Button");
+			Run("click OK Button");
+			World.Wait(2f);
+			Run("click Continue Button");
+			WaitFor(() => Application.loadedLevelName == "Game" && NewGameManager.instance, 5f);
+			World.Step(2);
+			return NewGameManager.instance;
+		}
+
 		[Fact]
 		public void Job3_ContinueRestoresTheSavedRun()
 		{
@@ -316,14 +329,7 @@ namespace Tests
 			Run("key A");
 			int score = ScoreManager.instance.GetCurrentScore(), hp = gm.houseHP, level = gm.GetCurrentLevel();
 			var saved = Enemies().Where(e => e.GetSpawned()).Select(e => e.GetLane() + "/" + e.GetCurrentRow()).OrderBy(s => s).ToArray();
-			Run("click Pause Button");
-			Run("click Save Button");
-			Run("click OK Button");
-			World.Wait(2f);
-			Run("click Continue Button");
-			WaitFor(() => Application.loadedLevelName == "Game" && NewGameManager.instance, 5f);
-			World.Step(2);
-			gm = NewGameManager.instance;
+			gm = SaveAndContinue();
 			Assert.True(gm.GetGamePaused());
 			Assert.Equal(2, gm.playerScript.GetCurrentLane());
 			Assert.Equal(level, gm.GetCurrentLevel());
@@ -351,14 +357,7 @@ namespace Tests
 			Assert.False(gm.InTutorial());
 			Assert.False(Active("Tutorial Menu"));
 			// Saved in level 1 and continued, the run still shows the tutorial pages and level 2's banner.
-			Run("click Pause Button");
-			Run("click Save Button");
-			Run("click OK Button");
-			World.Wait(2f);
-			Run("click Continue Button");
-			WaitFor(() => Application.loadedLevelName == "Game" && NewGameManager.instance, 5f);
-			World.Step(2);
-			gm = NewGameManager.instance;
+			gm = SaveAndContinue();
 			Run("click Pause Button");
 			Play(gm, 60f);
 			WaitFor(() => gm.GetCurrentTutorialStage() == NewGameManager.tutorialStage.Score && Active("Tutorial Close Button"), 30f);
