@@ -29,9 +29,7 @@ namespace Host
 			prefabs = null;
 			EncryptionManager em = Common.EncryptionManager();
 
-			GameObject cam = Common.Obj("Main Camera", null, "MainCamera");
-			cam.transform.position = new Vector3(0f, 1f, -10f);
-			cam.AddComponent<Camera>();
+			GameObject cam = Common.MainCamera().gameObject;
 			cam.AddComponent<CameraShake>();
 			cam.AddComponent<AudioListener>();
 
@@ -274,8 +272,7 @@ namespace Host
 			string[] switchNames = { "Musket Button", "Shotgun Button", "Raygun Button" };
 			for(int i = 0; i < 3; i++)
 			{
-				GameObject b = Common.Button(switchNames[i], hud.transform);
-				b.AddComponent<UIButton>();
+				GameObject b = Common.UIButton(switchNames[i], hud.transform);
 				b.AddComponent<UIButtonScale>();
 				b.AddComponent<UIButtonOffset>();
 				SwitchWeaponsButtonClick s = b.AddComponent<SwitchWeaponsButtonClick>();

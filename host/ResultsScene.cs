@@ -10,7 +10,7 @@ namespace Host
 		{
 			Common.EncryptionManager();
 			// The camera the OnGUI screen draws on; the kept Music Manager follows it.
-			Common.Add<Camera>("Main Camera", null, "MainCamera");
+			Common.MainCamera();
 			Common.Add<ResultsMenu>("ResultsMenu");
 		}
 	}

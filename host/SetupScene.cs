@@ -12,7 +12,7 @@ namespace Host
 			Common.EncryptionManager();
 			OldLoopPrefabs.Ensure();
 			// The camera the OnGUI screen draws on; the kept Music Manager follows it.
-			Common.Add<Camera>("Main Camera", null, "MainCamera");
+			Common.MainCamera();
 
 			// The loop's kept managers come into being once, the first time Setup is entered, and live
 			// until a run ends (ResultsMenu and the pause menu destroy them).

@@ -1772,7 +1772,7 @@ public class NewGameManager : MonoBehaviour
 			enemy.transform.localPosition = new Vector3(PlayerPrefs.GetFloat("SavedGameEnemy" + i + "PosX"), y, PlayerPrefs.GetFloat("SavedGameEnemy" + i + "PosZ"));
 			component.SetCurrentRow(PlayerPrefs.GetInt("SavedGameEnemy" + i + "Row"));
 			component.SetLane(PlayerPrefs.GetInt("SavedGameEnemy" + i + "Lane"));
-			enemyLocations[PlayerPrefs.GetInt("SavedGameEnemy" + i + "Lane")][PlayerPrefs.GetInt("SavedGameEnemy" + i + "Row")] = enemy;
+			enemyLocations[component.GetLane()][component.GetCurrentRow()] = enemy;
 			component.InitializeFromSave();
 			PlayerPrefs.DeleteKey("SavedGameEnemy" + i + "Type");
 			PlayerPrefs.DeleteKey("SavedGameEnemy" + i + "Health");

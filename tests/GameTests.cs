@@ -10,8 +10,6 @@ namespace Tests
 	public class GameTests : TestWorld
 	{
 		internal static EncryptionManager Em() { return GameObject.Find("Encryption Manager").GetComponent<EncryptionManager>(); }
-		internal static bool Active(string name) { return GameObject.Find(name) != null; }
-		internal static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 
 		// A new game from the main menu (which hands on the starter pack: a musket, two of each consumable).
 		internal static NewGameManager StartGame(bool tutorial = false, bool allGuns = false, int orbs = 0, int repairs = 0, int boost = 0)

@@ -25,9 +25,6 @@ namespace Tests
 		protected static int Item(EncryptionManager.EncryptedItems item) { return Em.GetEncryptedItem(item); }
 		protected static void SetItem(EncryptionManager.EncryptedItems item, int value) { Em.SetEncryptedItem(item, value); }
 
-		protected static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
-		protected static bool Active(string path) { return GameObject.Find(path) != null; }
-
 		// The open popup's message, or null.
 		protected static string Popup()
 		{

@@ -25,6 +25,10 @@ namespace Tests
 		// Runs a host command, as a user typing it.
 		protected static string Run(string command) { return Host.Program.Run(command); }
 
+		// What the screen shows: an active object's label text, and whether an object is active.
+		protected static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
+		protected static bool Active(string path) { return GameObject.Find(path) != null; }
+
 		public void Dispose()
 		{
 			World.Reset(DataFolder);
