@@ -9,7 +9,8 @@ public class EnemyInstantiator : MonoBehaviour
 
 	/// <summary>
 	/// Any type other than Behemoth, Dodger or Splitter is taken from the grunt pool. The pooled
-	/// object is moved to this spawner's position before it is activated.
+	/// object is moved to this spawner's position before it is activated. Returns null when every
+	/// pooled object of that type is in use.
 	/// </summary>
 	public EnemyStatus instantiateEnemy( string enemyType, int level, int lane )
 	{
@@ -29,6 +30,11 @@ public class EnemyInstantiator : MonoBehaviour
 		else
 		{
 			objectToSpawn = EnemyManager.instance.GetNextAvaialableGrunt();
+		}
+
+		if( objectToSpawn == null )
+		{
+			return null;
 		}
 
 		objectToSpawn.transform.position = transform.position;

@@ -97,9 +97,9 @@ public class OldSpoils{
 
 	public int numberOfSpoils(){
 		if (canDrop()){
-			// The int Random.Range excludes max, so min = max = 1 always gives 1, and max is never
-			// returned when it is larger than min.
-			return Random.Range(min, max);
+			// The int Random.Range excludes its upper bound, so max + 1 lets max itself be
+			// returned; min = max = 1 always gives 1.
+			return Random.Range(min, max + 1);
 		}
 		return -1;
 	}

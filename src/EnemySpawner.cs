@@ -432,6 +432,16 @@ public class EnemySpawner : MonoBehaviour
 					lastEnemy = SpawnArray[randomSpawnLocation].instantiateEnemy( enemyType, enemyLevel, randomSpawnLocation );
 				}
 			}
+
+			// Every pooled enemy of this type is in use: what was counted above is given back, and
+			// the same member is tried again next frame.
+			if( !lastEnemy )
+			{
+				NewGameManager.instance.SetNumEnemiesOnField( NewGameManager.instance.GetNumEnemiesOnField() - ( enemyType == "Splitter" ? 2 : 1 ) );
+				NewGameManager.instance.IncreaseNumberOfDodgers( enemyType == "Dodger" ? -1 : 0 );
+				NewGameManager.instance.IncreaseNumberOfBehemoths( enemyType == "Behemoth" ? -1 : 0 );
+				return;
+			}
 			
 			// currentIndex advances only after a successful spawn, so a skipped member is not
 			// lost.

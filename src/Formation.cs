@@ -1,7 +1,7 @@
 using UnityEngine;
 /// <summary>
-/// A group of wave members with a difficulty range; difficultyValue is overwritten each time a wave
-/// picks this formation.
+/// A group of wave members with a difficulty range; each wave entry is a Copy whose difficultyValue
+/// is set when the wave picks it.
 /// </summary>
 [System.Serializable]
 public class Formation {
@@ -24,5 +24,9 @@ public class Formation {
 
     public int GetFormationNumber() {
         return formationNumber;
+    }
+
+    public Formation Copy() {
+        return (Formation)MemberwiseClone();
     }
 }

@@ -1654,9 +1654,10 @@ public class NewGameManager : MonoBehaviour
 		int savedCount = 0;
 		for (int i = 0; i < enemyList.Length; i++)
 		{
-			// Free slots are skipped. Enemies are saved under consecutive indices 0..savedCount-1,
+			// Free slots are skipped, and so are slots left pointing past the last row or at an
+			// emptied cell. Enemies are saved under consecutive indices 0..savedCount-1,
 			// independent of slot numbers.
-			if (enemyList[i][0] < 0 || enemyList[i][1] < 0)
+			if (enemyList[i][0] < 0 || enemyList[i][1] < 0 || enemyList[i][1] >= numRows || enemyLocations[enemyList[i][0]][enemyList[i][1]] == null)
 			{
 				continue;
 			}

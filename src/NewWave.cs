@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Splits a wave's total difficulty into randomly chosen formations that share the manager's
-/// formation objects.
+/// Splits a wave's total difficulty into randomly chosen formations, each a copy of one of the
+/// manager's formation objects.
 /// </summary>
 [System.Serializable]
 public class NewWave {
@@ -14,12 +14,12 @@ public class NewWave {
     private ArrayList formations;
 
     /// <summary>
-    /// formationNumber is 1-based. The shared Formation is modified in place, so every wave that
-    /// holds it sees the new difficultyValue.
+    /// formationNumber is 1-based. The wave holds its own copy of the Formation, so the new
+    /// difficultyValue is this wave's alone.
     /// </summary>
     public void CreateSpecificWave(int formationNumber, int difficulty) {
         formations = new ArrayList();        
-        Formation tempFormation = NewGameManager.instance.formations[formationNumber - 1];
+        Formation tempFormation = NewGameManager.instance.formations[formationNumber - 1].Copy();
         // Clamps up to the formation minimum, e.g. min 3 with requested 2 gives 3, and requested 5
         // gives 5. The maximum is not checked.
         if(tempFormation.minDifficultyValue < difficulty) {
@@ -37,7 +37,7 @@ public class NewWave {
     /// it is out of range.
     /// </summary>
     public void SetSpecificFormation(int formationIndex, int formationNumber, int difficulty) {
-        Formation tempFormation = NewGameManager.instance.formations[formationNumber - 1];
+        Formation tempFormation = NewGameManager.instance.formations[formationNumber - 1].Copy();
         if(tempFormation.minDifficultyValue < difficulty) {
             tempFormation.difficultyValue = difficulty;
         }
@@ -50,8 +50,8 @@ public class NewWave {
     }
 
     /// <summary>
-    /// Adds the formation without changing its difficulty or number, so both keep whatever the last
-    /// wave set.
+    /// Adds the shared formation without changing its difficulty or number, so both keep their
+    /// configured values.
     /// </summary>
     public void AddFormation(int formationNumber) {
         Formation tempFormation = NewGameManager.instance.formations[formationNumber - 1];
@@ -68,6 +68,17 @@ public class NewWave {
             return;
         }
 
+        // The floor is raised to the lowest minimum among the formations a wave can pick, so a
+        // leftover that none of them can take ends the loop below.
+        int lowestMinimum = int.MaxValue;
+        for(int i = 1; i < NewGameManager.instance.formations.Length; i++) {
+            if(i != 23 && NewGameManager.instance.formations[i - 1].minDifficultyValue < lowestMinimum) {
+                lowestMinimum = NewGameManager.instance.formations[i - 1].minDifficultyValue;
+            }
+        }
+        if(minDifficultyInLevel < lowestMinimum) {
+            minDifficultyInLevel = lowestMinimum;
+        }
         // Caps the per-formation floor so a small wave can still be filled, e.g. total 4 with
         // minimum 6 gives a floor of 4.
         if(minDifficultyInLevel > totalDifficulty) {
@@ -76,15 +87,15 @@ public class NewWave {
         formations = new ArrayList();
         int tempDiffecultyLeft = totalDifficulty;
 
-        // The loop ends only when a fitting formation is picked or the leftover is below the
-        // floor. If no formation fits, it keeps spinning.
+        // The loop ends when the picked formations use up the difficulty or the leftover is below
+        // the floor.
         while(tempDiffecultyLeft > 0) {
 
             Formation tempFormation;
 
             if(NewGameManager.instance.repeatSameFormation) {
                 int formationNumber = NewGameManager.instance.formationToRepeat;
-                tempFormation = NewGameManager.instance.formations[formationNumber - 1];
+                tempFormation = NewGameManager.instance.formations[formationNumber - 1].Copy();
                 tempFormation.SetFormationNumber(formationNumber);
             }
             else {
@@ -94,15 +105,16 @@ public class NewWave {
                 while(randomFormation == 23) {
                     randomFormation = Random.Range(1, NewGameManager.instance.formations.Length);
                 }
-                tempFormation = NewGameManager.instance.formations[randomFormation - 1];
+                tempFormation = NewGameManager.instance.formations[randomFormation - 1].Copy();
                 tempFormation.SetFormationNumber(randomFormation);
             }
             
 
             
-            // Repeat mode accepts the formation even if its range doesn't fit, so difficulty left
-            // can go negative and end the loop.
-            if((tempFormation.minDifficultyValue <= tempDiffecultyLeft && tempFormation.maxDifficultyValue >= tempDiffecultyLeft) || NewGameManager.instance.repeatSameFormation) {
+            // A formation is accepted when its minimum fits the difficulty left. Repeat mode
+            // accepts it even if its minimum doesn't fit, so difficulty left can go negative and
+            // end the loop.
+            if(tempFormation.minDifficultyValue <= tempDiffecultyLeft || NewGameManager.instance.repeatSameFormation) {
                 int tempValue = 0;
                 
                 // When the whole formation range fits, it rolls within [floor, max]. Otherwise it

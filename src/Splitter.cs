@@ -24,7 +24,7 @@ public class Spoils
 
     /// <summary>
     /// Clamps chanceToDrop into 0..100 in place, then rolls an integer 0..99; e.g. a chance of 30
-    /// passes on rolls 0 to 30.
+    /// passes on rolls 0 to 29.
     /// </summary>
     public bool canDrop()
     {
@@ -35,7 +35,7 @@ public class Spoils
         // The int overload of Random.Range excludes the upper bound, so roll is 0..99 and a chance
         // of 100 always passes.
         int roll = Random.Range(0, 100);
-        if (roll <= chanceToDrop)
+        if (roll < chanceToDrop)
             return true;
         return false;
     }
@@ -45,7 +45,7 @@ public class Spoils
     public int numberOfSpoils()
     {
         if (canDrop())
-            return Random.Range(min, max);
+            return Random.Range(min, max + 1);
         return -1;
     }
 }
@@ -637,7 +637,7 @@ public class Splitter : EnemyStatus
         }
         else if (direction == Vector3.right)
         {
-            if (lane <= 2)
+            if (lane <= 0)
                 BumpEnemyBack(Vector3.forward);
             else
             {

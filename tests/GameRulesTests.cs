@@ -31,6 +31,54 @@ namespace Tests
 		}
 
 		[Fact]
+		public void EachWaveKeepsTheDifficultiesOfItsOwnFormations()
+		{
+			NewGameManager gm = StartGame();
+			// Every level's waves as StartLevel makes them; a formation picked again in a later wave keeps its own value.
+			foreach(Level level in gm.levels)
+			{
+				level.CreateWaves();
+				for(int i = 0; i < level.numberOfWaves; i++) level.GenerateWave(i);
+				for(int i = 0; i < level.numberOfWaves; i++)
+				{
+					NewWave wave = level.GetWave(i);
+					Assert.Equal(wave.totalDifficulty, Enumerable.Range(0, wave.NumFormations()).Sum(f => wave.GetFormation(f).difficultyValue));
+				}
+			}
+		}
+
+		[Fact]
+		public void AWaveAboveEveryFormationsMaximumSplitsAndDropsWhatNoneCanTake()
+		{
+			NewGameManager gm = StartGame();
+			// Formations that each take 3 only, and waves worth 7: two formations, and the 1 left over dropped.
+			foreach(Formation f in gm.formations) f.minDifficultyValue = f.maxDifficultyValue = 3;
+			Level level = gm.levels[1];
+			level.minDifficultyOfWave = level.maxDifficultyOfWave = 7;
+			level.CreateWaves();
+			Assert.True(System.Threading.Tasks.Task.Run(() => level.GenerateWave(0)).Wait(10000), "the wave never finished");
+			Assert.Equal(2, level.GetWave(0).NumFormations());
+			Assert.Equal(6, level.GetWave(0).totalDifficulty);
+		}
+
+		[Fact]
+		public void ADodgerDueWhileEveryPooledDodgerIsOutWaitsForOne()
+		{
+			NewGameManager gm = StartGame();
+			// Waves of dodgers, while every dodger of the pool is out.
+			Repeat(gm, 3);
+			for(int i = 0; i < Host.GameEnemies.Dodgers; i++) EnemyManager.instance.GetNextAvaialableDodger();
+			WaitFor(() => gm.GetCurrentState() == NewGameManager.gameState.inWave, 15f);
+			World.Wait(2f);
+			Assert.Equal(0, gm.GetNumEnemiesOnField());
+			Assert.Empty(World.Errors);
+			EnemyManager.instance.SetDodgersAvaialable(0, true);
+			WaitFor(() => Enemies().Any(e => e is Dodger), 1f);
+			Assert.Equal(1, gm.GetNumEnemiesOnField());
+			Assert.Empty(World.Errors);
+		}
+
+		[Fact]
 		public void EnemiesStayOnTheSevenLanesAndSplittersMoveBothHalves()
 		{
 			NewGameManager gm = StartGame();
@@ -104,6 +152,25 @@ namespace Tests
 			NewGameManager gm = StartGame();
 			Assert.Equal(20, gm.houseHP);
 			World.Wait(4f);
+			Assert.Empty(World.Errors);
+		}
+
+		[Fact]
+		public void SavingSkipsAnEnemyPushedPastTheLastRow()
+		{
+			NewGameManager gm = StartGame();
+			WaitFor(() => gm.GetCurrentState() == NewGameManager.gameState.inWave, 15f);
+			// Three grunts come into row 6 of lane 3 one after another: each pushes the ones ahead on, the first past row 7.
+			for(int i = 0; i < 3; i++)
+			{
+				EnemyStatus grunt = EnemyManager.instance.GetNextAvaialableGrunt().GetComponent<EnemyStatus>();
+				grunt.SetCurrentRow(6);
+				grunt.SetLane(3);
+			}
+			gm.SetNumEnemiesOnField(3);
+			gm.SaveGameState();
+			Assert.Equal(2, PlayerPrefs.GetInt("SavedGameNumberOfEnemies"));
+			Assert.Equal(new[] { 7, 6 }, new[] { PlayerPrefs.GetInt("SavedGameEnemy0Row"), PlayerPrefs.GetInt("SavedGameEnemy1Row") });
 			Assert.Empty(World.Errors);
 		}
 
