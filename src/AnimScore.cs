@@ -26,7 +26,7 @@ public class AnimScore : MonoBehaviour
 		if(Time.time <= killTime)
 		{
 			transform.Translate(Vector3.up * speed * Time.deltaTime);
-			float clr=Mathf.Lerp(killTime,birthTime,Time.time);
+			float clr=Mathf.Lerp(1f,0f,(Time.time-birthTime)/life);
 			renderer.material.SetColor("_Color", new Color(renderer.material.color.r,renderer.material.color.g,renderer.material.color.b,clr));
 		}
 		else

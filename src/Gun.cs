@@ -54,8 +54,8 @@ public class Gun : MonoBehaviour {
 					}
 				}
 			}
-			// Float time equals reload exactly only by chance, so this sound can be skipped.
-			if(Time.time == reload){
+			// Plays in the first frame at or past the end of the reload.
+			if(Time.time >= reload && Time.time - Time.deltaTime < reload){
 				soundcontroller.PlayClip(soundcontroller.Reload,false,this.gameObject);
 			}
 		}

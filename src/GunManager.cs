@@ -113,7 +113,11 @@ public class GunManager : MonoBehaviour {
 
     public int GetGunLevel(string name)
     {
-        return GetGun(name).GetComponent<Weapon>().Level;
+        // GetGun makes the gun it finds the current one, so the current index is put back.
+        int current = index;
+        int level = GetGun(name).GetComponent<Weapon>().Level;
+        index = current;
+        return level;
     }
 
     //will do this when both guns get grabbed again

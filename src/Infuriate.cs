@@ -27,12 +27,14 @@ public class Infuriate : MonoBehaviour {
 			EndInfuriate();
 		}
 		
-		// Bullets already in flight when the button is pressed are also set alight, and each press
-		// adds another burningBullet to every tagged bullet.
+		// Bullets already in flight when the button is pressed are also set alight; a bullet already
+		// burning is left as it is.
 		if(!GameManager.instance.GamePaused &&Input.GetButtonDown("Fire Gun")){
 			GameObject[] bullets = GameObject.FindGameObjectsWithTag("bullet");
 			
 			for(int i = 0; i < bullets.Length; i++){
+				if(bullets[i].GetComponent<Bullet>().burningBullet)
+					continue;
 				bullets[i].GetComponent<Bullet>().burningBullet = true;
 				burningBullet burn = bullets[i].AddComponent<burningBullet>();
 				burn.burningAffect = burningAffect;

@@ -64,18 +64,18 @@ public class OrbStatus : MonoBehaviour {
 	public bool CheckComplete(){
 		float comp;
 		comp = 0.02f;
-		// Arrival test is per axis with a 0.02 margin; the second block accepts x on either side,
-		// so only y and z must have reached the target from below.
-		if(transform.position.x + comp>=endPos.x){
-			if(transform.position.y +comp>=endPos.y){
-				if(transform.position.z+comp>=endPos.z){
+		// Arrival test is per axis with a 0.02 margin; the first block takes x reached from below,
+		// the second from above, and both need y and z within the margin on either side.
+		if(transform.position.x + comp>=endPos.x && transform.position.x<=endPos.x){
+			if(transform.position.y +comp>=endPos.y && transform.position.y - comp<=endPos.y){
+				if(transform.position.z+comp>=endPos.z && transform.position.z - comp<=endPos.z){
 					return true;
 				}
 			}		
 		}
-		if(transform.position.x - comp<= endPos.x){
-			if(transform.position.y + comp>=endPos.y){
-				if(transform.position.z+comp>=endPos.z){
+		if(transform.position.x - comp<= endPos.x && transform.position.x>=endPos.x){
+			if(transform.position.y + comp>=endPos.y && transform.position.y - comp<=endPos.y){
+				if(transform.position.z+comp>=endPos.z && transform.position.z - comp<=endPos.z){
 					return true;
 				}
 			}		

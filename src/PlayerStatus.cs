@@ -91,7 +91,7 @@ public class PlayerStatus : MonoBehaviour {
         otherMurray.SetActive(false);
         
         // gunScript is set by LoadGun in Start, so at this point it has not yet been assigned by
-        // this object's own startup.
+        // this object's own startup; LoadGun starts the raygun idle itself.
         if (gunScript is Raygun)
             animations.PlayAnim("RAYGUNIDLE");
         else
@@ -949,6 +949,7 @@ public class PlayerStatus : MonoBehaviour {
         
         if(gunScript is Raygun)
         {
+            animations.PlayAnim("RAYGUNIDLE");
             // The raygun is held in the left hand and the other guns in the right. These offsets
             // and angles are in hand space, and SwitchGun repeats them.
             weapon.transform.parent = leftHand.transform;
@@ -980,11 +981,11 @@ public class PlayerStatus : MonoBehaviour {
     public bool SwitchGun(string switchTo)
     {
         if (gunScript is Raygun)
-            raygunTime += (gunStartTime - Time.time);
+            raygunTime += (Time.time - gunStartTime);
         else if(gunScript is Shotgun)
-            shotgunTime += (gunStartTime - Time.time);
+            shotgunTime += (Time.time - gunStartTime);
         else
-            musketTime += (gunStartTime - Time.time);
+            musketTime += (Time.time - gunStartTime);
         
         GameObject weapon = GunManager.instance.GetGun(switchTo);
 

@@ -147,15 +147,15 @@ public class ScoreManager : MonoBehaviour {
             // The multiplier is applied per call. With level multiplier 3, an add of 50 gives 150.
             score += value * comboLevels[currentLevel].multiplier;
             if(AndroidAchievements.instance && Application.platform != RuntimePlatform.OSXEditor && Application.platform != RuntimePlatform.WindowsEditor) {
-                // else-if means a single jump past several thresholds unlocks only the lowest one
-                // crossed, e.g. 900 to 6000 registers only SCORE_1000.
+                // Each threshold is checked on its own, so a single jump past several thresholds
+                // unlocks all of them, e.g. 900 to 6000 registers SCORE_1000 and SCORE_5000.
                 if(temp < 1000 && score >= 1000) {
                     AndroidAchievements.instance.RegisterAchievementIfNotComplete(SCORE_1000, 0);
                 }
-                else if(temp < 5000 && score >= 5000) {
+                if(temp < 5000 && score >= 5000) {
                     AndroidAchievements.instance.RegisterAchievementIfNotComplete(SCORE_5000, 0);
                 }
-                else if(temp < 20000 && score >= 20000) {
+                if(temp < 20000 && score >= 20000) {
                     AndroidAchievements.instance.RegisterAchievementIfNotComplete(SCORE_20000, 0);
                 }
             }
@@ -221,9 +221,9 @@ public class ScoreManager : MonoBehaviour {
                         }
                     }
                 }
-                if(comboMeter) {
-                    // requiredHitsForNextLevel must be non-zero on levels below the top. With an
-                    // int zero, the float division gives infinity or NaN.
+                if(comboMeter && currentLevel < comboLevels.Length - 1) {
+                    // requiredHitsForNextLevel must be non-zero on levels below the top. The top
+                    // level needs none, so the meter is left cleared once it is reached.
                     comboMeter.UpdateCircle(((float)currentHits / comboLevels[currentLevel].requiredHitsForNextLevel));
                 }
             }

@@ -186,16 +186,20 @@ namespace Tests
 				Assert.True(ScoreManager.instance.GetCurrentScore() > score, gun.ToString());
 				score = ScoreManager.instance.GetCurrentScore();
 			}
-			// An orb is counted home only once it has flown up to the player.
-			OrbStatus orb = null;
-			for(int i = 0; i < 100 && orb == null; i++)
+			// An orb is counted home only once it has flown up to the player, or down to him once he stands lower than it.
+			foreach(float down in new[] { 0f, 2f })
 			{
-				Play(gm, 0.1f);
-				orb = World.AllObjects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<OrbStatus>()).FirstOrDefault(o => o != null);
+				OrbStatus orb = null;
+				for(int i = 0; i < 100 && orb == null; i++)
+				{
+					Play(gm, 0.1f);
+					orb = World.AllObjects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<OrbStatus>()).FirstOrDefault(o => o != null);
+				}
+				gm.playerScript.transform.position -= new Vector3(0, down, 0);
+				Vector3 last = orb.transform.position;
+				for(; orb; World.Step()) last = orb.transform.position;
+				Assert.InRange(Vector3.Distance(last, gm.playerScript.transform.position), 0f, 0.2f);
 			}
-			Vector3 last = orb.transform.position;
-			for(; orb; World.Step()) last = orb.transform.position;
-			Assert.InRange(Vector3.Distance(last, gm.playerScript.transform.position), 0f, 0.2f);
 			World.Wait(3f);
 			Assert.True(gm.GetGoldTotalThisSession() > 0);
 			Assert.Equal(gm.GetGoldTotalThisSession().ToString(), Text("Orbs Label"));
@@ -221,6 +225,8 @@ namespace Tests
 			Assert.Equal("Musket", player.GetCurrentWeaponType());
 			Assert.Equal(0, GunManager.instance.GetCurrentIndex());
 			Assert.True(Active("GunManager") && GunManager.instance.GetCurrentGun().activeInHierarchy);
+			// Each gun's time in hand is counted up when it is put away.
+			Assert.True(player.GetMusketTime() > 0 && player.GetShotgunTime() > 0 && player.GetRaygunTime() > 0);
 			Assert.Empty(World.Errors);
 		}
 
