@@ -39,6 +39,7 @@ public class DataFromMenu : MonoBehaviour
 
         for (int i = 0; i < fontAtlases.Length; i++)
         {
+            fontAtlases[i].renderQueue--;
             fontAtlases[i] = null;
         }
     }

@@ -38,13 +38,13 @@ public class DescriptionButton : MonoBehaviour {
         if(showingDescription)
         {
             showingDescription = false;
-            itemImage.gameObject.SetActive(!itemImage.gameObject.activeInHierarchy);
+            itemImage.gameObject.SetActive(!itemImage.gameObject.activeSelf);
 
-            descriptionLabel.gameObject.SetActive(!descriptionLabel.gameObject.activeInHierarchy);
+            descriptionLabel.gameObject.SetActive(!descriptionLabel.gameObject.activeSelf);
 
             storeButton.SetShowDescription(showingDescription);
 
-            levelLabel.gameObject.SetActive(!levelLabel.gameObject.activeInHierarchy);
+            levelLabel.gameObject.SetActive(!levelLabel.gameObject.activeSelf);
         }
     }
 

@@ -12,8 +12,8 @@ public class GameOverMenu : MonoBehaviour
 	{
         encryptionManager = GameObject.Find("Encryption Manager").GetComponent<EncryptionManager>();
 
-        // The material asset's render queue is raised by one on every Start, so repeated visits to
-        // this screen keep pushing it later in the draw order.
+        // The material asset's render queue is raised by one while this screen is shown; OnDestroy
+        // lowers it again.
         fontAtlas.renderQueue += 1;
 
 		//Only do the achievement and leaderboard stuffs if the player has internet
@@ -45,6 +45,7 @@ public class GameOverMenu : MonoBehaviour
     void OnDestroy()
     {
         this.shedButtonHighlight = null;
+        this.fontAtlas.renderQueue -= 1;
         this.fontAtlas = null;
     }
 

@@ -72,7 +72,7 @@ public class InGameMusicManager : MusicManager {
 		
 		if (fadePause) {
 			if(fadeMusic){
-				FadeMusic(mainAudioSource[currentAudio], mainAudioSource[1 - currentAudio], true, inGameBackgroundMusicVolume[currentIndex], inGameBackgroundMusicVolume[originalIndex]);
+				FadeMusic(mainAudioSource[currentAudio], mainAudioSource[1 - currentAudio], true, inGameBackgroundMusicVolume[originalIndex], inGameBackgroundMusicVolume[currentIndex]);
 			}
 			if (paused) {
 				FadePause (mainAudioSource [currentAudio], pauseAudioSource, inGameBackgroundMusicVolume [currentIndex], pauseBackgroundMusicVolume);	
@@ -80,7 +80,7 @@ public class InGameMusicManager : MusicManager {
 				FadePause (pauseAudioSource, mainAudioSource [currentAudio], pauseBackgroundMusicVolume, inGameBackgroundMusicVolume [currentIndex]);
 			}
 		} else if (fadeMusic) {
-			FadeMusic (mainAudioSource[currentAudio], mainAudioSource[1 - currentAudio], false, inGameBackgroundMusicVolume[currentIndex], inGameBackgroundMusicVolume[originalIndex]);
+			FadeMusic (mainAudioSource[currentAudio], mainAudioSource[1 - currentAudio], false, inGameBackgroundMusicVolume[originalIndex], inGameBackgroundMusicVolume[currentIndex]);
 		}
 	
 	}

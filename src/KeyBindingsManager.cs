@@ -24,7 +24,7 @@ public class KeyBindingsManager : MonoBehaviour {
 			if (PlayerPrefs.HasKey (keyButtons [i].playerPrefsKey)) {
 				keyStrings[i] = ConvertKeyCodeToDisplayString (PlayerPrefs.GetString (keyButtons [i].playerPrefsKey));
 			} else {
-				keyStrings[i] = loadDefaultKey(keyButtons[i].playerPrefsKey);
+				keyStrings[i] = ConvertKeyCodeToDisplayString(loadDefaultKey(keyButtons[i].playerPrefsKey) ?? string.Empty);
 			}
 			
 			if (keyStrings [i] != null) {
@@ -215,7 +215,7 @@ public class KeyBindingsManager : MonoBehaviour {
 			} else {
 				keyButtons [i].button.GetComponentInChildren<UILabel> ().text = string.Empty;
 			}
-			keyStrings [i] = defaultKeyString;
+			keyStrings [i] = ConvertKeyCodeToDisplayString (defaultKeyString ?? string.Empty);
 			PlayerPrefs.SetString (keyButtons [i].playerPrefsKey, defaultKeyString);
 		}
 	}

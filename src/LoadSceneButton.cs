@@ -114,7 +114,7 @@ public class LoadSceneButton : MonoBehaviour {
 			}
 			
 			/* Check if playerprefs need to be set. */
-			if (playerPrefsKey != null)
+			if (!string.IsNullOrEmpty(playerPrefsKey))
 			{
 				/* Set playerprefs. */
 				switch (playerPrefsType)
@@ -166,8 +166,8 @@ public class LoadSceneButton : MonoBehaviour {
 				ShowLoadingBar();
 			}
 	
-			// loadingScene is only set by ShowLoadingBar, so with showLoading off repeated clicks
-			// can start more loads.
+			// Set here too, so that with showLoading off a repeated click starts no second load.
+			loadingScene = true;
 			StartCoroutine(LoadNextLevel(sceneName));
 		}
 	}

@@ -63,8 +63,9 @@ public class MainMenuLogoUFOAnimation : MonoBehaviour {
 		{
 			if(!MainMenuAnimate.instance.AllowAnimations())
 			{	
-				// A zero duration lets the swoop finish at once, landing the UFO at its end point.
+				// A zero duration and delay let the swoop finish at once, landing the UFO at its end point.
 				swoopDuration = 0.0f;
+				swoopStartDelay = 0.0f;
 			}
 		}
 		

@@ -155,8 +155,7 @@ public class MainMenuPanelAnimate : MonoBehaviour {
     {
         isDone = false;
         reverse = false;
-        // Reset writes world position while startPos holds a local position.
-        gameObject.transform.position = startPos;
+        gameObject.transform.localPosition = startPos;
     }
 	
 	

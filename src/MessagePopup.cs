@@ -303,6 +303,12 @@ public class MessagePopup : MonoBehaviour
 
 		confirmNo.gameObject.SetActive(true);
 		
+		if(confirmYes)
+			confirmYes.gameObject.SetActive(false);
+		
+		if(confirmPassed != null)
+			confirmPassed.gameObject.SetActive(false);
+		
 		// reset key bindings button
 		bindingsButton.gameObject.SetActive(true);
 		

@@ -9,6 +9,8 @@ public class MessagePopupInGame: MessagePopup
 	/// </summary>
 	public void OpenMessageForSaveConfirm(string message, float bgOpacity)
 	{
+		popupOpen = true;
+
 		showNoButtons = false;
 		
 		messageLabel.text = message;

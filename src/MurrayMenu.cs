@@ -37,7 +37,8 @@ public class MurrayMenu : MonoBehaviour
 				else
 				{
 					animation.Play("PACEIDLE1");
-					numPace = Random.Range(2,5);
+					// One more than the paces drawn, as the end of PACEIDLE1 counts one down too.
+					numPace = Random.Range(2,5) + 1;
 				}
 			}
 		}

@@ -49,7 +49,8 @@ public class NewGameButton: LoadSceneButton
 		
 		// The music object is destroyed once the load has started, so the next scene does not
 		// inherit it.
-		Destroy(MusicManager.instance.gameObject);
+		if(MusicManager.instance)
+			Destroy(MusicManager.instance.gameObject);
 		
 		yield return async;
 	}

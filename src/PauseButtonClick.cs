@@ -22,8 +22,8 @@ public class PauseButtonClick : MonoBehaviour
 				if(MusicManager.instance)
 				{
 					MusicManager.instance.PlayButtonClip ();
+					((InGameMusicManager)MusicManager.instance).Pause ();
 				}
-				((InGameMusicManager)MusicManager.instance).Pause ();
 				
 				// The game is paused on every accepted click, including the one that hides the
 				// menu.

@@ -20,10 +20,10 @@ public class Protips : MonoBehaviour {
 			// pick a regular tip, 9 picks one above lastRealProtip.
 			randomMessage = Random.Range(1,10);
 			if(randomMessage<=8 ){
-				// Gives 1 to lastRealProtip-1, retrying while it is 17.
-				randomMessage = Random.Range(1,lastRealProtip);
+				// Gives 1 to lastRealProtip, retrying while it is 17.
+				randomMessage = Random.Range(1,lastRealProtip+1);
 				while(randomMessage==17){ //ugly hack, just to exclude one protip
-					randomMessage = Random.Range(1,lastRealProtip);
+					randomMessage = Random.Range(1,lastRealProtip+1);
 				}
 			}else{
 				// Gives lastRealProtip+1 to numMessages-1, for example 25 to 48 with the defaults.

@@ -68,7 +68,8 @@ public class toggleKeyBindings : toggleGameObjects
 				
 				for ( int j = 0; j < toggleBasedOnOtherButton[ 1 ].gameObjectSet.Length; j++ )
 					toggleBasedOnOtherButton[ 1 ].gameObjectSet[ j ].SetActive( true );
-				viewCamera.gameObject.SetActive( true );
+				if ( viewCamera )
+					viewCamera.gameObject.SetActive( true );
 			}
 		}
 		else

@@ -274,6 +274,12 @@ namespace Tests
 		public void Job10_PauseOptionsSaveAndExit()
 		{
 			NewGameManager gm = StartGame();
+			// The music quickens at 6 of 10 HP: the crossfade ends with the new track at its own volume.
+			InGameMusicManager music = (InGameMusicManager)MusicManager.instance;
+			for(int i = 0; i < 8; i++) music.inGameBackgroundMusicVolume[i] = 0.1f * (i + 1);
+			WaitFor(() => gm.houseHP <= 6, 60f);
+			World.Wait(1f);
+			Assert.Equal(0.2f, music.mainAudioSource.Single(s => s.isPlaying).volume);
 			World.Wait(4f);
 			AudioSource pauseMusic = ((InGameMusicManager)MusicManager.instance).pauseAudioSource;
 			Assert.False(pauseMusic.isPlaying);

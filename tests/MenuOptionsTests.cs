@@ -132,16 +132,26 @@ namespace Tests
 			Assert.Equal("", PlayerPrefs.GetString("MoveRightKey"));
 			Assert.Equal("D", PlayerPrefs.GetString("FireKey"));
 			Run("click OK Button");
+			// So does a default number key, before and after the defaults are restored.
+			Run("click Ray Gun Key");
+			Run("key Alpha2");
+			Assert.Equal("Shotgun is now unbound!", Popup());
+			Run("click OK Button");
 			// Escape while binding clears the key.
 			Run("click Musket Key");
 			Run("key Escape");
 			Assert.Equal("", PlayerPrefs.GetString("MusketKey"));
 			Run("click Restore Defaults Button");
 			Assert.Equal("Restore all key bindings?", Popup());
+			Assert.False(Active("Message Popup/Yes Button") || Active("Message Popup/Confirm Button"));
 			Run("click Restore Button");
 			Assert.Null(Popup());
 			Assert.Equal(new[] { "A", "D", "Space", "Alpha1" }, new[] { "MoveLeftKey", "MoveRightKey", "FireKey", "MusketKey" }.Select(PlayerPrefs.GetString).ToArray());
 			Assert.Equal("1", Text("Musket Key/Label"));
+			Run("click Shotgun Key");
+			Run("key Alpha1");
+			Assert.Equal("Musket is now unbound!", Popup());
+			Run("click OK Button");
 			// Escape when not binding leaves the options.
 			Run("key Escape");
 			Run("wait 1");
