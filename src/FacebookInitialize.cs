@@ -42,6 +42,7 @@ public class FacebookInitialize : MonoBehaviour
             else if (!bonusReceived && !processing)
             {
                 processing = true;
+                auth = false;
                 MessagePopup.instance.OpenMessageNoButtons(Localization.instance.Get("Processing"), 0.5f, false);
 
                 FacebookAndroid.loginWithReadPermissions(new string[] { "user_games_activity" });

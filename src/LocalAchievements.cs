@@ -115,8 +115,7 @@ public class LocalAchievements : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Only the stored keys are deleted; progressArray keeps its values until the next launch
-    /// reloads them.
+    /// Deletes the stored keys and zeroes the progress held in memory.
     /// </summary>
     public void Clear()
     {
@@ -126,6 +125,7 @@ public class LocalAchievements : MonoBehaviour {
             {
                 PlayerPrefs.DeleteKey(namesArray[i]);
             }
+            progressArray[i] = 0.0f;
         }
     }
 

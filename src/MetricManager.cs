@@ -5,7 +5,6 @@ public class MetricManager : MonoBehaviour {
 		
     public const float version = 1f;
 	public static MetricManager instance; //Singleton
-	private WWW download;
 	private string nextURLMain = "http://stats.backend.example/?";
 	private string nextURLStore = "http://stats.backend.example/?";
 	private string nextURLDevice = "http://stats.backend.example/?";
@@ -120,7 +119,7 @@ public class MetricManager : MonoBehaviour {
 	}
 	
 	IEnumerator WaitForResponse(string url, int type){
-		download = new WWW(url);
+		WWW download = new WWW(url);
 		yield return download;
 	    if (download.error != null) 
 	    {

@@ -13,6 +13,7 @@ public class NewCoinManager : MonoBehaviour{
 	public toggleGameObjects toggleButton;
 	public UILabel orbDoublerLabel;
 	public Material fontAtlas;
+	static bool fontAtlasRaised = false;
 	public StoreButton[] consumableButtons;
 	bool signInFromToggle = false;
 	EncryptionManager encryptionManager;
@@ -54,9 +55,12 @@ public class NewCoinManager : MonoBehaviour{
 		//this should always be off
 		toggleButton.toggle(PlayerPrefs.GetInt("InAppPurchaseSwitch"));
 		PlayerPrefs.SetInt("InAppPurchaseSwitch", 0);
-		// Raises this material's render queue by one on each Awake, so repeated scene loads keep
-		// raising it.
-		fontAtlas.renderQueue++;
+		// Raises this material's render queue by one, once a run: the material is a shared asset, so
+		// later scene loads leave it as it is.
+		if(!fontAtlasRaised){
+			fontAtlas.renderQueue++;
+			fontAtlasRaised = true;
+		}
 		
 		//to get android purchases, string appropriate data
 		//check if ID is exists
@@ -83,7 +87,7 @@ public class NewCoinManager : MonoBehaviour{
 		// This setting ensures that current data gets saved in event of premature termination
 		encryptionManager.SetEncryptedItem(EncryptionManager.EncryptedItems.ORBS, goldTotal);
 		//to try and recollect any curious bits of information this game has
-		if(PlayerPrefs.HasKey("ID")){
+		if(PlayerPrefs.HasKey("ID") && MetricManager.instance){
 			
 			// Metrics are sent only when a purchase was recorded this session. "-1" stands for the
 			// total when no shed purchase was made, and "NUL" stands for the currency when it is
@@ -215,7 +219,7 @@ public class NewCoinManager : MonoBehaviour{
 				storedURL += "&d=" + System.Uri.EscapeUriString(PlayerPrefs.GetString("ID"));
 				IDFlag = true;
 			}
-			else if(!PlayerPrefs.HasKey("ID") && !IDFlag){
+			else if(!PlayerPrefs.HasKey("ID") && !IDFlag && MetricManager.instance){
 				MetricManager.instance.CreateDeviceInfo();
 			}
 			

@@ -16,7 +16,7 @@ public class SetLabelValue : MonoBehaviour {
 			}
 			if(PlayerPrefs.HasKey(key)){
 				int localScore = encryptionManager.GetEncryptedItem(encryptionManager.StringToItem(key));
-				if(leaderboardScore<=0 && localScore>leaderboardScore){
+				if(leaderboardScore<=0 || localScore>leaderboardScore){
 					label.text = localScore.ToString();
 				}else{
 					label.text = leaderboardScore.ToString();

@@ -164,8 +164,10 @@ public class ShedTutorialManager : MonoBehaviour {
             tutorialText.gameObject.SetActive(false);
             tutorialPanel.SetActive(false);
             title.SetActive(true);
-            // This also fires outside Message1, e.g. from None it moves to BuyOrbs.
-            currentTutorialStage++;
+            // Both None stages are terminal, as in IncrementTutorialStage.
+            if(currentTutorialStage != shedTutorialStage.None && currentTutorialStage != shedTutorialStage.None2) {
+                currentTutorialStage++;
+            }
         }
     }
 }

@@ -53,6 +53,9 @@ public class SocialNetworkManager : MonoBehaviour {
 	}
 
 	void OnDisable() {
+		if(instance != this) {
+			return;
+		}
 		if(encryptionManager != null) {
 			encryptionManager.SetEncryptedItem(EncryptionManager.EncryptedItems.FACEBOOKTIME, lastPostTime);
 		}

@@ -48,6 +48,20 @@ namespace Tests
 		}
 
 		[Fact]
+		public void Job13_AHigherLocalBestIsKeptOverALowerLeaderboardScore()
+		{
+			// The board holds an earlier, lower score of the player's; this device's best is higher.
+			Ugs.Game.SubmitScore("YOUR_LEADERBOARD_ID", 100);
+			Em().SetEncryptedItem(EncryptionManager.EncryptedItems.BESTSCORE, 500);
+			Run("load MainMenu");
+			WaitFor(() => AndroidAchievements.instance.GetPlayerScore() == 100, 5f);
+			Run("load MainMenu");
+			Assert.Equal("500", Text("Best Score"));
+			Assert.Equal(500, Em().GetEncryptedItem(EncryptionManager.EncryptedItems.BESTSCORE));
+			Assert.Empty(World.Errors);
+		}
+
+		[Fact]
 		public void Job14_SharingAfterARunGivesFiftyOrbsOncePerNetwork()
 		{
 			Host.Program.Start(DataFolder, true);
@@ -75,6 +89,11 @@ namespace Tests
 			Run("quit");
 			Assert.True(posted > 0);
 			Assert.Equal(posted, em.GetEncryptedItem(EncryptionManager.EncryptedItems.FACEBOOKTIME));
+			// On a new start the menu's later copies of the manager drop themselves and leave the saved time alone.
+			Host.Program.Start(DataFolder, false);
+			Run("load MainMenu");
+			Run("load MainMenu");
+			Assert.Equal(posted, Em().GetEncryptedItem(EncryptionManager.EncryptedItems.FACEBOOKTIME));
 			Assert.Empty(World.Errors);
 		}
 	}

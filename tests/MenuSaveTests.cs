@@ -71,6 +71,11 @@ namespace Tests
 				string[] held = log.ToString().Split('\n').Where(l => l.Contains("~held")).ToArray();
 				Assert.True(held.Length == 1, string.Join("\n", held));
 				Assert.StartsWith("stats server: /stats.com/?t=0&d=" + id + "~held&", held[0]);
+				// A bonus check answered while another request is out reads its own answer.
+				Run("bonus 50");
+				MetricManager.instance.SendMetrics(address + "t=3&d=" + id, 3);
+				MetricManager.instance.SendMetrics(address + "t=4", 2);
+				Until(() => Item(E.ORBS) == 350);
 				Assert.Empty(World.Errors);
 			}
 			finally { Console.SetOut(console); }

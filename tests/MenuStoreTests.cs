@@ -164,6 +164,20 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AStoreLoadedWithoutTheMenuStillSells()
+		{
+			// Loaded straight from the intro: no metric manager (the menu makes it), no device ID.
+			SetItem(E.ORBS, 300);
+			Run("load Store");
+			Run("click Soundwave Button");
+			Run("click Yes Button");
+			Assert.Null(Popup());
+			Assert.Equal("5 Owned", Text("Soundwave Button/Level"));
+			Assert.Equal(200, Item(E.ORBS));
+			Assert.Empty(World.Errors);
+		}
+
+		[Fact]
 		public void DebugLevelDownAndResetProfileChangeTheSavedItems()
 		{
 			ToMenu();
