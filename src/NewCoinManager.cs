@@ -13,7 +13,6 @@ public class NewCoinManager : MonoBehaviour{
 	public toggleGameObjects toggleButton;
 	public UILabel orbDoublerLabel;
 	public Material fontAtlas;
-	static bool fontAtlasRaised = false;
 	public StoreButton[] consumableButtons;
 	bool signInFromToggle = false;
 	EncryptionManager encryptionManager;
@@ -55,12 +54,9 @@ public class NewCoinManager : MonoBehaviour{
 		//this should always be off
 		toggleButton.toggle(PlayerPrefs.GetInt("InAppPurchaseSwitch"));
 		PlayerPrefs.SetInt("InAppPurchaseSwitch", 0);
-		// Raises this material's render queue by one, once a run: the material is a shared asset, so
-		// later scene loads leave it as it is.
-		if(!fontAtlasRaised){
-			fontAtlas.renderQueue++;
-			fontAtlasRaised = true;
-		}
+		// Raises this material's render queue by one while the store is shown; OnDestroy lowers it
+		// again.
+		fontAtlas.renderQueue++;
 		
 		//to get android purchases, string appropriate data
 		//check if ID is exists
@@ -127,6 +123,7 @@ public class NewCoinManager : MonoBehaviour{
 		toggleButton = null;
 		orbDoublerLabel = null;
 		goldLabelScript = null;
+		fontAtlas.renderQueue--;
 		fontAtlas = null;
 		instance = null;
 	}

@@ -84,11 +84,11 @@ public class ScoreManager : MonoBehaviour {
             }
 
 
-            // A leaderboard score of zero or less falls back to the locally stored best, so the
-            // high-score banner still has a target.
+            // The locally stored best is taken when it is above the leaderboard score (zero or less
+            // when there is none), so the high-score banner aims at the higher of the two.
             leaderboardScore = AndroidAchievements.instance.GetPlayerScore();
             //old high score
-            if(leaderboardScore <= 0 && PlayerPrefs.HasKey("BestScore")) {
+            if(PlayerPrefs.HasKey("BestScore")) {
                 if(encryptionManager.GetEncryptedItem(EncryptionManager.EncryptedItems.BESTSCORE) > leaderboardScore) {
                     leaderboardScore = encryptionManager.GetEncryptedItem(EncryptionManager.EncryptedItems.BESTSCORE);
                 }

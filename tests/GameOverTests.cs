@@ -58,6 +58,10 @@ namespace Tests
 			Run("load MainMenu");
 			Assert.Equal("500", Text("Best Score"));
 			Assert.Equal(500, Em().GetEncryptedItem(EncryptionManager.EncryptedItems.BESTSCORE));
+			// In a run, passing the board's 100 is no new high score while the best is 500.
+			StartGame();
+			ScoreManager.instance.AddScore(200);
+			Assert.NotEqual(Localization.instance.Get("NewHighScore"), Text("SlamTextLabel"));
 			Assert.Empty(World.Errors);
 		}
 
