@@ -115,6 +115,8 @@ public class KeyBindingsManager : MonoBehaviour {
 
 				flickerTime = 0.0f;
 				flickerOn = false;
+				// The capture is done: DisableInputCheck has no label left to put back.
+				currentLabel = null;
 			}
 		} else if (!checkForKeyInput && e.type == EventType.KeyDown && e.keyCode == KeyCode.Escape) {
 			exitButton.EscapePressed();

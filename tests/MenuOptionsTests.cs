@@ -143,6 +143,8 @@ namespace Tests
 			Assert.Equal("", PlayerPrefs.GetString("MusketKey"));
 			Run("click Restore Defaults Button");
 			Assert.Equal("Restore all key bindings?", Popup());
+			// Opening it leaves the cleared key's label as it is.
+			Assert.Equal("", Text("Musket Key/Label"));
 			Assert.False(Active("Message Popup/Yes Button") || Active("Message Popup/Confirm Button"));
 			Run("click Restore Button");
 			Assert.Null(Popup());
