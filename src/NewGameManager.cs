@@ -283,7 +283,7 @@ public class NewGameManager : MonoBehaviour
 		{
 			PlayerPrefs.SetInt("Tutorial", 2);
 			currentState = gameState.PlayTutorial;
-			if ((bool)tutorialText)
+			if (tutorialText)
 			{
 				tutorialText.gameObject.SetActive(true);
 			}
@@ -293,7 +293,7 @@ public class NewGameManager : MonoBehaviour
 		else if (PlayerPrefs.HasKey("TutorialShotgun") && PlayerPrefs.GetInt("TutorialShotgun") == 1)
 		{
 			currentState = gameState.PlayTutorial;
-			if ((bool)tutorialText)
+			if (tutorialText)
 			{
 				tutorialText.gameObject.SetActive(true);
 			}
@@ -303,7 +303,7 @@ public class NewGameManager : MonoBehaviour
 		else if (PlayerPrefs.HasKey("TutorialRaygun") && PlayerPrefs.GetInt("TutorialRaygun") == 1)
 		{
 			currentState = gameState.PlayTutorial;
-			if ((bool)tutorialText)
+			if (tutorialText)
 			{
 				tutorialText.gameObject.SetActive(true);
 			}
@@ -339,13 +339,13 @@ public class NewGameManager : MonoBehaviour
 			playingSavedGame = true;
 			pauseButtonScript.PauseWithoutSaving();
 		}
-		if ((bool)orbsLabel)
+		if (orbsLabel)
 		{
 			orbsLabel.text = goldTotalThisSession.ToString();
 			orbsTotalDisplayed = goldTotalThisSession;
 			orbsCurrentDisplayed = orbsTotalDisplayed;
 		}
-		if ((bool)houseHealthLabel)
+		if (houseHealthLabel)
 		{
 			houseHealthLabel.text = houseHP.ToString();
 		}
@@ -370,7 +370,7 @@ public class NewGameManager : MonoBehaviour
 	{
 		// The miss achievement fires only when exactly 8 consecutive misses are reached.
 		// ZeroMisses resets the streak on any hit, and the flag keeps it from registering twice.
-		if (!missesReported && (bool)AndroidAchievements.instance && Application.platform != RuntimePlatform.OSXEditor && Application.platform != RuntimePlatform.WindowsEditor && numMisses == 8)
+		if (!missesReported && AndroidAchievements.instance && Application.platform != RuntimePlatform.OSXEditor && Application.platform != RuntimePlatform.WindowsEditor && numMisses == 8)
 		{
 			AndroidAchievements.instance.RegisterAchievementIfNotComplete(MISS_8, 0);
 			missesReported = true;
@@ -484,7 +484,7 @@ public class NewGameManager : MonoBehaviour
 					SlamText.playSlamText(Localization.instance.Get("UppercaseLevel") + " " + (20 + extraLevelCount), 2, true);
 				}
 			}
-			if ((bool)AndroidAchievements.instance && Application.platform != RuntimePlatform.OSXEditor && Application.platform != RuntimePlatform.WindowsEditor)
+			if (AndroidAchievements.instance && Application.platform != RuntimePlatform.OSXEditor && Application.platform != RuntimePlatform.WindowsEditor)
 			{
 				// currentLevel is zero-based, so index 4 is level 5 and so on.
 				if (currentLevel == 4)
@@ -515,7 +515,7 @@ public class NewGameManager : MonoBehaviour
 		case gameState.inWave:
 			if (houseHP <= 0)
 			{
-				if ((bool)houseDeathClip)
+				if (houseDeathClip)
 				{
 					float volume = 1f;
 					if (PlayerPrefs.HasKey("SoundEffectVolume"))
@@ -566,7 +566,7 @@ public class NewGameManager : MonoBehaviour
 			}
 			break;
 		case gameState.PlayTutorial:
-			if ((bool)ufoScript)
+			if (ufoScript)
 			{
 				ufoScript.PlaySpinAnim();
 			}
@@ -666,7 +666,7 @@ public class NewGameManager : MonoBehaviour
 			currentWave = (currentFormation = 0);
 			playingSavedGame = false;
 			currentState = gameState.PlayTutorial;
-			if ((bool)tutorialText)
+			if (tutorialText)
 			{
 				tutorialText.gameObject.SetActive(true);
 			}
@@ -675,7 +675,7 @@ public class NewGameManager : MonoBehaviour
 		}
 		else
 		{
-			if ((bool)ufoScript)
+			if (ufoScript)
 			{
 				ufoScript.StopAnims();
 				ufoScript.PlayRunAnim();
@@ -706,7 +706,7 @@ public class NewGameManager : MonoBehaviour
 			{
 				houseHP = 0;
 			}
-			if ((bool)houseHealthLabel)
+			if (houseHealthLabel)
 			{
 				houseHealthLabel.text = houseHP.ToString();
 			}
@@ -727,7 +727,7 @@ public class NewGameManager : MonoBehaviour
 				GameObject.Find("Porch_Dmg2").GetComponent<MeshRenderer>().enabled = false;
 				GameObject.Find("Lawn_Dmg0").GetComponent<MeshRenderer>().material = LawnDamageMaterials[1];
 			}
-			if ((bool)GameObject.Find("HealthDisplaySprite"))
+			if (GameObject.Find("HealthDisplaySprite"))
 			{
 				GameObject.Find("HealthDisplaySprite").GetComponent<UISpriteAnimation>().enabled = true;
 				GameObject.Find("HealthDisplaySprite").GetComponent<UISpriteAnimation>().Reset();
@@ -785,7 +785,7 @@ public class NewGameManager : MonoBehaviour
 		{
 			for (int j = 0; j < numRows; j++)
 			{
-				if ((bool)enemyLocations[i][j])
+				if (enemyLocations[i][j])
 				{
 					enemyLocations[i][j].GetComponent<EnemyStatus>().PlayCheer();
 				}
@@ -797,7 +797,7 @@ public class NewGameManager : MonoBehaviour
 		{
 			PlayerPrefs.SetInt("TutorialDeath", 0);
 			currentState = gameState.PlayTutorial;
-			if ((bool)tutorialText)
+			if (tutorialText)
 			{
 				tutorialText.gameObject.SetActive(true);
 			}
@@ -820,7 +820,7 @@ public class NewGameManager : MonoBehaviour
 				{
 					PlayerPrefs.SetInt("TutorialLastStand", 0);
 					currentState = gameState.PlayTutorial;
-					if ((bool)tutorialText)
+					if (tutorialText)
 					{
 						tutorialText.gameObject.SetActive(true);
 					}
@@ -871,7 +871,7 @@ public class NewGameManager : MonoBehaviour
 		repairTimeUp = 0f;
 		repairPanel.SetActive(false);
 		protipsPanel.SetActive(true);
-		if ((bool)abductionClip)
+		if (abductionClip)
 		{
 			MusicManager.instance.PlaySoundClip(abductionClip, abductionClipVolume);
 		}
@@ -880,7 +880,7 @@ public class NewGameManager : MonoBehaviour
 		// animation ends.
 		PauseBetweenWave = Time.time + playerScript.GetGameOverAnimationLength() - 0.5f;
 		spawner.stopWave();
-		if ((bool)AndroidAchievements.instance && Application.platform != RuntimePlatform.OSXEditor && Application.platform != RuntimePlatform.WindowsEditor && !bulletFired)
+		if (AndroidAchievements.instance && Application.platform != RuntimePlatform.OSXEditor && Application.platform != RuntimePlatform.WindowsEditor && !bulletFired)
 		{
 			AndroidAchievements.instance.RegisterAchievementIfNotComplete(DONT_FIRE, 0);
 		}
@@ -919,11 +919,11 @@ public class NewGameManager : MonoBehaviour
 		repairTimeUp = 0f;
 		repairPanel.SetActive(false);
 		houseHP = porchLevelHP[porchLevel];
-		if ((bool)houseHealthLabel)
+		if (houseHealthLabel)
 		{
 			houseHealthLabel.text = houseHP.ToString();
 		}
-		if ((bool)lastStandClip)
+		if (lastStandClip)
 		{
 			MusicManager.instance.PlaySoundClip(lastStandClip, lastStandClipVolume);
 		}
@@ -939,7 +939,7 @@ public class NewGameManager : MonoBehaviour
 		{
 			for (int j = 0; j < numRows; j++)
 			{
-				if ((bool)enemyLocations[i][j])
+				if (enemyLocations[i][j])
 				{
 					enemyLocations[i][j].GetComponent<EnemyStatus>().StopCheer(true);
 				}
@@ -961,7 +961,7 @@ public class NewGameManager : MonoBehaviour
 		{
 			return;
 		}
-		if (Application.platform != RuntimePlatform.WindowsEditor && Application.platform != RuntimePlatform.OSXEditor && (bool)MetricManager.instance)
+		if (Application.platform != RuntimePlatform.WindowsEditor && Application.platform != RuntimePlatform.OSXEditor && MetricManager.instance)
 		{
 			string url = MetricManager.instance.GetNextURL(0);
 			int deviceInfoMissing = 0;
@@ -1566,7 +1566,7 @@ public class NewGameManager : MonoBehaviour
 			{
 				if (PlayerPrefs.HasKey("TutorialRaygun") && PlayerPrefs.GetInt("TutorialRaygun") == 1)
 				{
-					if ((bool)tutorialText)
+					if (tutorialText)
 					{
 						tutorialText.gameObject.SetActive(true);
 					}
@@ -1713,14 +1713,14 @@ public class NewGameManager : MonoBehaviour
 		ScoreManager.instance.SetCurrentMultiplierLevel(PlayerPrefs.GetInt("SavedGameCurrentCombo"));
 		ScoreManager.instance.SetScore(PlayerPrefs.GetInt("SavedGameCurrentScore"));
 		goldTotalThisSession = PlayerPrefs.GetInt("SavedGameCurrentGold");
-		if ((bool)orbsLabel)
+		if (orbsLabel)
 		{
 			orbsLabel.text = goldTotalThisSession.ToString();
 			orbsTotalDisplayed = goldTotalThisSession;
 			orbsCurrentDisplayed = orbsTotalDisplayed;
 		}
 		houseHP = PlayerPrefs.GetInt("SavedGameCurrentHealth");
-		if ((bool)houseHealthLabel)
+		if (houseHealthLabel)
 		{
 			houseHealthLabel.text = houseHP.ToString();
 		}
@@ -1868,7 +1868,7 @@ public class NewGameManager : MonoBehaviour
 
 	public void UpdateOrbsLabel()
 	{
-		if ((bool)orbsLabel)
+		if (orbsLabel)
 		{
 			orbsLabel.text = orbsTotalDisplayed.ToString();
 		}
@@ -1876,11 +1876,11 @@ public class NewGameManager : MonoBehaviour
 
 	public void UpdateOrbsLabelByValue(int increaseBy)
 	{
-		if ((bool)orbsLabel)
+		if (orbsLabel)
 		{
 			orbsTotalDisplayed += increaseBy;
 			// Only the highest orb threshold reached is registered on each call.
-			if ((bool)AndroidAchievements.instance && Application.platform != RuntimePlatform.OSXEditor && Application.platform != RuntimePlatform.WindowsEditor)
+			if (AndroidAchievements.instance && Application.platform != RuntimePlatform.OSXEditor && Application.platform != RuntimePlatform.WindowsEditor)
 			{
 				if (goldTotalThisSession >= 2500)
 				{
@@ -2016,7 +2016,7 @@ public class NewGameManager : MonoBehaviour
 
 	public bool IsEnemyAtLocation(int lane, int row)
 	{
-		if (lane >= 0 && lane < enemyLocations.Length && row >= 0 && row < enemyLocations[lane].Length && (bool)enemyLocations[lane][row])
+		if (lane >= 0 && lane < enemyLocations.Length && row >= 0 && row < enemyLocations[lane].Length && enemyLocations[lane][row])
 		{
 			return true;
 		}
@@ -2025,7 +2025,7 @@ public class NewGameManager : MonoBehaviour
 
 	public bool IsBlockableEnemyAtLocation(Behemoth blockerScript, int lane, int row)
 	{
-		if (lane >= 0 && lane < enemyLocations.Length && row >= 0 && row < enemyLocations[lane].Length && (bool)enemyLocations[lane][row])
+		if (lane >= 0 && lane < enemyLocations.Length && row >= 0 && row < enemyLocations[lane].Length && enemyLocations[lane][row])
 		{
 			EnemyStatus component = enemyLocations[lane][row].GetComponent<EnemyStatus>();
 			if (!(component is Behemoth) && !(component is Splitter) && blockerScript.gameObject.transform.localPosition.z < enemyLocations[lane][row].transform.localPosition.z)
@@ -2151,7 +2151,7 @@ public class NewGameManager : MonoBehaviour
 	public void IncrementBulletTimeKills()
 	{
 		bulletTimeKills++;
-		if ((bool)AndroidAchievements.instance && Application.platform != RuntimePlatform.OSXEditor && Application.platform != RuntimePlatform.WindowsEditor)
+		if (AndroidAchievements.instance && Application.platform != RuntimePlatform.OSXEditor && Application.platform != RuntimePlatform.WindowsEditor)
 		{
 			// The achievements fire on exact counts, so each triggers once per streak, at 3, 5 and
 			// 7 kills.
