@@ -433,7 +433,7 @@ public class NewGameManager : MonoBehaviour
 			}
 			// Music intensity follows remaining health as a fraction of this porch level's
 			// maximum. For example, 6 of 10 HP gives 0.6.
-			float amountOfHealth = (float)houseHP / (float)porchLevelHP[porchLevel];
+			float amountOfHealth = (float)houseHP / porchLevelHP[porchLevel];
 			((InGameMusicManager)MusicManager.instance).SetMusicLevel(currentLevel + 1, amountOfHealth, true);
 			for (int j = 0; j < levels[currentLevel].numberOfWaves; j++)
 			{
@@ -623,7 +623,7 @@ public class NewGameManager : MonoBehaviour
 			// Later levels shorten the gap between formations by waitReduction per level. With
 			// timeBetweenWaves 2 and waitReduction 0.2, level index 3 waits 2 - 0.2*2 = 1.6s.
 			// Level index 0 adds 0.2s, because (currentLevel - 1) is -1 there.
-			PauseBetweenWave = Time.time + formationWait - waitReduction * (float)(currentLevel - 1);
+			PauseBetweenWave = Time.time + formationWait - waitReduction * (currentLevel - 1);
 			return;
 		}
 		if (currentWave < levels[currentLevel].NumWaves() - 1)
@@ -644,7 +644,7 @@ public class NewGameManager : MonoBehaviour
 			currentState = gameState.WaitingForNextWave;
 			// The same per-level reduction applies to the wave gap: base 1s at level index 4 gives
 			// 1 - 0.2*3 = 0.4s.
-			PauseBetweenWave = Time.time + waveWait - waitReduction * (float)(currentLevel - 1);
+			PauseBetweenWave = Time.time + waveWait - waitReduction * (currentLevel - 1);
 			return;
 		}
 		// Past the last configured level, the last level repeats and only extraLevelCount grows.
@@ -701,7 +701,7 @@ public class NewGameManager : MonoBehaviour
 		if (Time.time > invincibleTime)
 		{
 			houseHP -= damageAmount;
-			invincibleTime = Time.time + (float)timeInvincibleAfterDamage;
+			invincibleTime = Time.time + timeInvincibleAfterDamage;
 			if (houseHP < 0)
 			{
 				houseHP = 0;
@@ -710,7 +710,7 @@ public class NewGameManager : MonoBehaviour
 			{
 				houseHealthLabel.text = houseHP.ToString();
 			}
-			float amountOfHealth = (float)houseHP / (float)porchLevelHP[porchLevel];
+			float amountOfHealth = (float)houseHP / porchLevelHP[porchLevel];
 			// Damage visuals use thirds of max health: at or below 34% the heaviest porch and lawn
 			// set shows, and at or below 67% the middle set.
 			if (amountOfHealth <= 0.34f)
@@ -1174,12 +1174,12 @@ public class NewGameManager : MonoBehaviour
 					{
 						if (((Splitter)component).ShouldMove(position))
 						{
-							enemyLocations[i][j].transform.position = new Vector3(enemyLocations[i][j].transform.position.x, enemyLocations[i][j].transform.position.y, 2.25f - 0.5f * (float)position);
+							enemyLocations[i][j].transform.position = new Vector3(enemyLocations[i][j].transform.position.x, enemyLocations[i][j].transform.position.y, 2.25f - 0.5f * position);
 						}
 					}
 					else
 					{
-						enemyLocations[i][j].transform.position = new Vector3(enemyLocations[i][j].transform.position.x, enemyLocations[i][j].transform.position.y, 2.25f - 0.5f * (float)position);
+						enemyLocations[i][j].transform.position = new Vector3(enemyLocations[i][j].transform.position.x, enemyLocations[i][j].transform.position.y, 2.25f - 0.5f * position);
 					}
 					component.HitWithSoundwave(stunTime, position);
 					position++;
@@ -1380,14 +1380,14 @@ public class NewGameManager : MonoBehaviour
 				{
 					// i = 1 gives x = -1.25 and i = 2 gives -0.75. Index 3 is left without a
 					// highlight.
-					float x = -1.75f + 0.5f * (float)i;
+					float x = -1.75f + 0.5f * i;
 					position = new Vector3(x, playerScript.gameObject.transform.position.y, playerScript.gameObject.transform.position.z - 0.1f);
 					tutorialLaneHighlights[i] = (GameObject)UnityEngine.Object.Instantiate(tutorialLaneHighlight, position, Quaternion.identity);
 				}
 				for (int j = 4; j < 6; j++)
 				{
 					// j = 4 gives x = 0.25 and j = 5 gives 0.75.
-					float x2 = 0.25f + 0.5f * (float)(j - 4);
+					float x2 = 0.25f + 0.5f * (j - 4);
 					position = new Vector3(x2, playerScript.gameObject.transform.position.y, playerScript.gameObject.transform.position.z - 0.1f);
 					tutorialLaneHighlights[j] = (GameObject)UnityEngine.Object.Instantiate(tutorialLaneHighlight, position, Quaternion.identity);
 				}
