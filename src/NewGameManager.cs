@@ -137,7 +137,7 @@ public class NewGameManager : MonoBehaviour
 
 	private int numEnemiesOnField;
 
-	private NewGameManager.gameState currentState;
+	private gameState currentState;
 
 	private bool GamePaused;
 
@@ -264,8 +264,7 @@ public class NewGameManager : MonoBehaviour
 			houseHP = porchLevelHP[porchLevel];
 		}
 		enemyLocations = new GameObject[numLanes][];
-		int i;
-		for (i = 0; i < numLanes; i++)
+		for (int i = 0; i < numLanes; i++)
 		{
 			enemyLocations[i] = new GameObject[numRows];
 		}
@@ -316,15 +315,14 @@ public class NewGameManager : MonoBehaviour
 			currentTutorialStage = tutorialStage.None;
 		}
 		LoadGame();
-		spawner = base.gameObject.GetComponentInChildren<EnemySpawner>();
+		spawner = gameObject.GetComponentInChildren<EnemySpawner>();
 		SlamText = GameObject.Find("SlamTextLabel").GetComponent<UISlamText>();
 		repairScript = repairPanel.GetComponent<RepairPanelStatus>();
 		// There is one slot per grid cell (7 lanes x 8 rows = 56). Each slot holds {lane, row},
 		// and {-1, -1} marks a free slot. The slot index is the handle enemies keep through
 		// GetListIndex.
 		enemyList = new int[numLanes * numRows][];
-		int j;
-		for (j = 0; j < enemyList.Length; j++)
+		for (int j = 0; j < enemyList.Length; j++)
 		{
 			enemyList[j] = new int[2];
 			enemyList[j][0] = -1;
@@ -522,7 +520,7 @@ public class NewGameManager : MonoBehaviour
 					{
 						volume = PlayerPrefs.GetInt("SoundEffectVolume");
 					}
-					AudioSource.PlayClipAtPoint(houseDeathClip, base.transform.position, volume);
+					AudioSource.PlayClipAtPoint(houseDeathClip, transform.position, volume);
 				}
 				levelLost = true;
 				currentState = gameState.GameOver;
@@ -1375,24 +1373,24 @@ public class NewGameManager : MonoBehaviour
 			{
 				tutorialLaneHighlights = new GameObject[numLanes];
 				Vector3 position = new Vector3(-1.7f, playerScript.gameObject.transform.position.y, playerScript.gameObject.transform.position.z - 0.1f);
-				tutorialLaneHighlights[0] = (GameObject)UnityEngine.Object.Instantiate(tutorialLaneHighlight, position, Quaternion.identity);
+				tutorialLaneHighlights[0] = (GameObject)Instantiate(tutorialLaneHighlight, position, Quaternion.identity);
 				for (int i = 1; i < 3; i++)
 				{
 					// i = 1 gives x = -1.25 and i = 2 gives -0.75. Index 3 is left without a
 					// highlight.
 					float x = -1.75f + 0.5f * i;
 					position = new Vector3(x, playerScript.gameObject.transform.position.y, playerScript.gameObject.transform.position.z - 0.1f);
-					tutorialLaneHighlights[i] = (GameObject)UnityEngine.Object.Instantiate(tutorialLaneHighlight, position, Quaternion.identity);
+					tutorialLaneHighlights[i] = (GameObject)Instantiate(tutorialLaneHighlight, position, Quaternion.identity);
 				}
 				for (int j = 4; j < 6; j++)
 				{
 					// j = 4 gives x = 0.25 and j = 5 gives 0.75.
 					float x2 = 0.25f + 0.5f * (j - 4);
 					position = new Vector3(x2, playerScript.gameObject.transform.position.y, playerScript.gameObject.transform.position.z - 0.1f);
-					tutorialLaneHighlights[j] = (GameObject)UnityEngine.Object.Instantiate(tutorialLaneHighlight, position, Quaternion.identity);
+					tutorialLaneHighlights[j] = (GameObject)Instantiate(tutorialLaneHighlight, position, Quaternion.identity);
 				}
 				position = new Vector3(1.2f, playerScript.gameObject.transform.position.y, playerScript.gameObject.transform.position.z - 0.1f);
-				tutorialLaneHighlights[6] = (GameObject)UnityEngine.Object.Instantiate(tutorialLaneHighlight, position, Quaternion.identity);
+				tutorialLaneHighlights[6] = (GameObject)Instantiate(tutorialLaneHighlight, position, Quaternion.identity);
 			}
 			tutorialMenu.transform.localScale = new Vector3(550f, 120f, 1f);
 			string text = Localization.instance.Get("TutorialMove");
@@ -1422,10 +1420,10 @@ public class NewGameManager : MonoBehaviour
 			{
 				for (int k = 0; k < tutorialLaneHighlights.Length; k++)
 				{
-					UnityEngine.Object.Destroy(tutorialLaneHighlights[k]);
+					Destroy(tutorialLaneHighlights[k]);
 				}
 				Vector3 position2 = new Vector3(playerScript.gameObject.transform.position.x, playerScript.gameObject.transform.position.y, playerScript.gameObject.transform.position.z - 0.1f);
-				currentLaneHighlight = (GameObject)UnityEngine.Object.Instantiate(tutorialLaneHighlight, position2, Quaternion.identity);
+				currentLaneHighlight = (GameObject)Instantiate(tutorialLaneHighlight, position2, Quaternion.identity);
 				currentLaneHighlight.transform.parent = playerScript.transform;
 			}
 			string text2 = Localization.instance.Get("TutorialShoot");
@@ -1451,7 +1449,7 @@ public class NewGameManager : MonoBehaviour
 		{
 			if (currentLaneHighlight != null)
 			{
-				UnityEngine.Object.Destroy(currentLaneHighlight);
+				Destroy(currentLaneHighlight);
 			}
 			tutorialMenu.SetActive(false);
 			tutorialText.text = string.Empty;
