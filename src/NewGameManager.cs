@@ -1165,7 +1165,7 @@ public class NewGameManager : MonoBehaviour
 			}
 			for (int j = 0; j < numRows; j++)
 			{
-				if (!(enemyLocations[i][j] == null))
+				if (enemyLocations[i][j] != null)
 				{
 					EnemyStatus component = enemyLocations[i][j].GetComponent<EnemyStatus>();
 					if (component is Splitter)
@@ -1192,7 +1192,7 @@ public class NewGameManager : MonoBehaviour
 		// and those behind it move 0.5.
 		for (int row = numRows - 1; row >= lastRow; row--)
 		{
-			if (!(enemyLocations[lane][row] == null))
+			if (enemyLocations[lane][row] != null)
 			{
 				EnemyStatus component = enemyLocations[lane][row].GetComponent<EnemyStatus>();
 				if (row == lastRow)
@@ -1277,7 +1277,7 @@ public class NewGameManager : MonoBehaviour
 		// first enemy. The same ordering is used by GetFirstEnemyInLane.
 		for (int row = enemyLocations[lane].Length - 1; row > -1; row--)
 		{
-			if (!(enemyLocations[lane][row] == null))
+			if (enemyLocations[lane][row] != null)
 			{
 				enemyLocations[lane][row] = null;
 				numEnemiesOnField--;
