@@ -896,13 +896,11 @@ public class NewGameManager : MonoBehaviour
 		{
 			return parent;
 		}
-		Transform[] componentsInChildren = parent.GetComponentsInChildren<Transform>();
-		Transform[] array = componentsInChildren;
-		foreach (Transform transform in array)
+		foreach (Transform child in parent.GetComponentsInChildren<Transform>())
 		{
-			if (transform.name == name)
+			if (child.name == name)
 			{
-				return transform;
+				return child;
 			}
 		}
 		return null;
