@@ -452,7 +452,6 @@ public class NewGameManager : MonoBehaviour
 						levels[currentLevel].GetWave(currentWave).AddFormation(formationNumber);
 					}
 					levels[currentLevel].GetWave(currentWave).SetSpecificFormation(k, formationNumber, specificDifficultiy);
-					Formation formation = levels[currentLevel].GetWave(currentWave).GetFormation(k);
 					PlayerPrefs.DeleteKey("SavedGameFormation" + k);
 					PlayerPrefs.DeleteKey("SavedGameFormation" + k + "Difficulty");
 				}
