@@ -1382,8 +1382,8 @@ public class NewGameManager : MonoBehaviour
 				for (int j = 4; j < 6; j++)
 				{
 					// j = 4 gives x = 0.25 and j = 5 gives 0.75.
-					float x2 = 0.25f + 0.5f * (j - 4);
-					position = new Vector3(x2, playerScript.gameObject.transform.position.y, playerScript.gameObject.transform.position.z - 0.1f);
+					float x = 0.25f + 0.5f * (j - 4);
+					position = new Vector3(x, playerScript.gameObject.transform.position.y, playerScript.gameObject.transform.position.z - 0.1f);
 					tutorialLaneHighlights[j] = (GameObject)Instantiate(tutorialLaneHighlight, position, Quaternion.identity);
 				}
 				position = new Vector3(1.2f, playerScript.gameObject.transform.position.y, playerScript.gameObject.transform.position.z - 0.1f);
@@ -1419,20 +1419,20 @@ public class NewGameManager : MonoBehaviour
 				{
 					Destroy(tutorialLaneHighlights[k]);
 				}
-				Vector3 position2 = new Vector3(playerScript.gameObject.transform.position.x, playerScript.gameObject.transform.position.y, playerScript.gameObject.transform.position.z - 0.1f);
-				currentLaneHighlight = (GameObject)Instantiate(tutorialLaneHighlight, position2, Quaternion.identity);
+				Vector3 position = new Vector3(playerScript.gameObject.transform.position.x, playerScript.gameObject.transform.position.y, playerScript.gameObject.transform.position.z - 0.1f);
+				currentLaneHighlight = (GameObject)Instantiate(tutorialLaneHighlight, position, Quaternion.identity);
 				currentLaneHighlight.transform.parent = playerScript.transform;
 			}
-			string text2 = Localization.instance.Get("TutorialShoot");
+			string text = Localization.instance.Get("TutorialShoot");
 			if (PlayerPrefs.HasKey("FireKey"))
 			{
-				text2 = text2.Replace("*", PlayerPrefs.GetString("FireKey"));
+				text = text.Replace("*", PlayerPrefs.GetString("FireKey"));
 			}
 			else
 			{
-				text2 = text2.Replace("*", "Space");
+				text = text.Replace("*", "Space");
 			}
-			tutorialText.text = text2;
+			tutorialText.text = text;
 			if (Localization.instance.currentLanguage == "Russian" || Localization.instance.currentLanguage == "Turkish")
 			{
 				tutorialMenu.transform.localScale = new Vector3(550f, 100f, 1f);
@@ -2056,18 +2056,18 @@ public class NewGameManager : MonoBehaviour
 			// that row.
 			if (lane < 6 && enemyLocations[lane + 1][row] != null && enemyLocations[lane + 1][row].GetComponent<Behemoth>() != null)
 			{
-				Behemoth component = enemyLocations[lane + 1][row].GetComponent<Behemoth>();
-				if (component.CheckEnemiesBehind(BehemothReachCollider.laneDirection.left))
+				Behemoth behemoth = enemyLocations[lane + 1][row].GetComponent<Behemoth>();
+				if (behemoth.CheckEnemiesBehind(BehemothReachCollider.laneDirection.left))
 				{
-					return component.leftCollider.gameObject;
+					return behemoth.leftCollider.gameObject;
 				}
 			}
 			if (lane > 0 && enemyLocations[lane - 1][row] != null && enemyLocations[lane - 1][row].GetComponent<Behemoth>() != null)
 			{
-				Behemoth component2 = enemyLocations[lane - 1][row].GetComponent<Behemoth>();
-				if (component2.CheckEnemiesBehind(BehemothReachCollider.laneDirection.right))
+				Behemoth behemoth = enemyLocations[lane - 1][row].GetComponent<Behemoth>();
+				if (behemoth.CheckEnemiesBehind(BehemothReachCollider.laneDirection.right))
 				{
-					return component2.rightCollider.gameObject;
+					return behemoth.rightCollider.gameObject;
 				}
 			}
 			if (enemyLocations[lane][row] != null)
@@ -2089,18 +2089,18 @@ public class NewGameManager : MonoBehaviour
 			}
 			if (checkRight && lane < 6 && enemyLocations[lane + 1][row] != null && enemyLocations[lane + 1][row].GetComponent<Behemoth>() != null)
 			{
-				Behemoth component = enemyLocations[lane + 1][row].GetComponent<Behemoth>();
-				if (component.CheckEnemiesBehindInShotgunRange(BehemothReachCollider.laneDirection.left))
+				Behemoth behemoth = enemyLocations[lane + 1][row].GetComponent<Behemoth>();
+				if (behemoth.CheckEnemiesBehindInShotgunRange(BehemothReachCollider.laneDirection.left))
 				{
-					return component.leftCollider.gameObject;
+					return behemoth.leftCollider.gameObject;
 				}
 			}
 			if (checkLeft && lane > 0 && enemyLocations[lane - 1][row] != null && enemyLocations[lane - 1][row].GetComponent<Behemoth>() != null)
 			{
-				Behemoth component2 = enemyLocations[lane - 1][row].GetComponent<Behemoth>();
-				if (component2.CheckEnemiesBehindInShotgunRange(BehemothReachCollider.laneDirection.right))
+				Behemoth behemoth = enemyLocations[lane - 1][row].GetComponent<Behemoth>();
+				if (behemoth.CheckEnemiesBehindInShotgunRange(BehemothReachCollider.laneDirection.right))
 				{
-					return component2.rightCollider.gameObject;
+					return behemoth.rightCollider.gameObject;
 				}
 			}
 		}
