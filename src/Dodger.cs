@@ -370,19 +370,19 @@ public class Dodger : EnemyStatus {
 				string weapon = playerScript.GetCurrentWeaponType();
 
 				//musket
-				if(weaponHitBy == 0){
+				if(weaponHitBy == (int)PlayerStatus.gunTypes.Musket){
 					AndroidAchievements.instance.RegisterAchievementIfNotComplete(DODGER_MUSKET_1, 1);
 					AndroidAchievements.instance.RegisterAchievementIfNotComplete(DODGER_MUSKET_2, 1);
 					AndroidAchievements.instance.RegisterAchievementIfNotComplete(DODGER_MUSKET_3, 1);
 				}
 				//shotgun
-				else if(weaponHitBy == 1){
+				else if(weaponHitBy == (int)PlayerStatus.gunTypes.Shotgun){
 					AndroidAchievements.instance.RegisterAchievementIfNotComplete(DODGER_SHOTGUN_1, 1);
 					AndroidAchievements.instance.RegisterAchievementIfNotComplete(DODGER_SHOTGUN_2, 1);
 					AndroidAchievements.instance.RegisterAchievementIfNotComplete(DODGER_SHOTGUN_3, 1);
 				}
 				//raygun
-				else if(weaponHitBy == 2){
+				else if(weaponHitBy == (int)PlayerStatus.gunTypes.Raygun){
 					AndroidAchievements.instance.RegisterAchievementIfNotComplete(DODGER_RAYGUN_1, 1);
 					AndroidAchievements.instance.RegisterAchievementIfNotComplete(DODGER_RAYGUN_2, 1);
 					AndroidAchievements.instance.RegisterAchievementIfNotComplete(DODGER_RAYGUN_3, 1);

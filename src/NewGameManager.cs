@@ -1133,7 +1133,7 @@ public class NewGameManager : MonoBehaviour
 			// hits it.
 			if (component.GetSpawned() && component.hitPoints > 0 && (currentLane == component.GetLane() || (component is Splitter && currentLane == component.GetLane() + 1)))
 			{
-				component.SetWeaponHitBy(2);
+				component.SetWeaponHitBy((int)PlayerStatus.gunTypes.Raygun);
 				component.TakeDamage(damage);
 				hitAny = true;
 				ScoreManager.instance.incrementHits();
@@ -1247,7 +1247,7 @@ public class NewGameManager : MonoBehaviour
 		{
 			// The bounds check guards the grid lookup only. The list slot is always reset to -1,
 			// whether or not a grid cell was cleared.
-			if (enemyList[enemyIndex][0] < 7 && enemyList[enemyIndex][1] < 8)
+			if (enemyList[enemyIndex][0] < numLanes && enemyList[enemyIndex][1] < numRows)
 			{
 				enemyLocations[enemyList[enemyIndex][0]][enemyList[enemyIndex][1]] = null;
 			}
