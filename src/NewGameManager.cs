@@ -1074,22 +1074,22 @@ public class NewGameManager : MonoBehaviour
 				{
 					return;
 				}
-				EnemyStatus component = enemyLocations[newLane][newPos].GetComponent<EnemyStatus>();
+				EnemyStatus enemyScript = enemyLocations[newLane][newPos].GetComponent<EnemyStatus>();
 				// A zero direction means the new arrival pushes the occupant one row forward,
 				// recursively, so a column of enemies shifts together. A non-zero direction bumps
 				// the occupant back instead.
 				if (direction == Vector3.zero)
 				{
-					int listIndex = component.GetListIndex();
+					int listIndex = enemyScript.GetListIndex();
 					if (listIndex >= 0 && listIndex < enemyList.Length)
 					{
 						// A Splitter spans two lanes. Its list entry is moved only when the pushed
 						// cell is its own lane, not its right half.
-						if (component is Splitter)
+						if (enemyScript is Splitter)
 						{
-							((Splitter)component).SetPreadvanced(true, newLane);
+							((Splitter)enemyScript).SetPreadvanced(true, newLane);
 							UpdateEnemyPosition(enemyLocations[newLane][newPos], newPos + 1, newPos, newLane, newLane, direction, true);
-							if (component.GetLane() == newLane)
+							if (enemyScript.GetLane() == newLane)
 							{
 								enemyList[listIndex][0] = newLane;
 								enemyList[listIndex][1] = newPos + 1;
@@ -1097,7 +1097,7 @@ public class NewGameManager : MonoBehaviour
 						}
 						else
 						{
-							component.SetPreadvanced(true);
+							enemyScript.SetPreadvanced(true);
 							UpdateEnemyPosition(enemyLocations[newLane][newPos], newPos + 1, newPos, newLane, newLane, direction, true);
 							enemyList[listIndex][0] = newLane;
 							enemyList[listIndex][1] = newPos + 1;
@@ -1106,7 +1106,7 @@ public class NewGameManager : MonoBehaviour
 				}
 				else
 				{
-					component.BumpEnemyBack(direction);
+					enemyScript.BumpEnemyBack(direction);
 				}
 				// The arriving enemy always takes the cell after the occupant is displaced.
 				enemyLocations[newLane][newPos] = enemy;
@@ -1128,13 +1128,13 @@ public class NewGameManager : MonoBehaviour
 			{
 				continue;
 			}
-			EnemyStatus component = enemyLocations[currentLane][i].GetComponent<EnemyStatus>();
+			EnemyStatus enemyScript = enemyLocations[currentLane][i].GetComponent<EnemyStatus>();
 			// A Splitter occupies its own lane and the lane to its right, so a shot in lane+1 also
 			// hits it.
-			if (component.GetSpawned() && component.hitPoints > 0 && (currentLane == component.GetLane() || (component is Splitter && currentLane == component.GetLane() + 1)))
+			if (enemyScript.GetSpawned() && enemyScript.hitPoints > 0 && (currentLane == enemyScript.GetLane() || (enemyScript is Splitter && currentLane == enemyScript.GetLane() + 1)))
 			{
-				component.SetWeaponHitBy((int)PlayerStatus.gunTypes.Raygun);
-				component.TakeDamage(damage);
+				enemyScript.SetWeaponHitBy((int)PlayerStatus.gunTypes.Raygun);
+				enemyScript.TakeDamage(damage);
 				hitAny = true;
 				ScoreManager.instance.incrementHits();
 				ZeroMisses();
@@ -1164,10 +1164,10 @@ public class NewGameManager : MonoBehaviour
 			{
 				if (enemyLocations[i][j] != null)
 				{
-					EnemyStatus component = enemyLocations[i][j].GetComponent<EnemyStatus>();
-					if (component is Splitter)
+					EnemyStatus enemyScript = enemyLocations[i][j].GetComponent<EnemyStatus>();
+					if (enemyScript is Splitter)
 					{
-						if (((Splitter)component).ShouldMove(position))
+						if (((Splitter)enemyScript).ShouldMove(position))
 						{
 							enemyLocations[i][j].transform.position = new Vector3(enemyLocations[i][j].transform.position.x, enemyLocations[i][j].transform.position.y, 2.25f - 0.5f * position);
 						}
@@ -1176,7 +1176,7 @@ public class NewGameManager : MonoBehaviour
 					{
 						enemyLocations[i][j].transform.position = new Vector3(enemyLocations[i][j].transform.position.x, enemyLocations[i][j].transform.position.y, 2.25f - 0.5f * position);
 					}
-					component.HitWithSoundwave(stunTime, position);
+					enemyScript.HitWithSoundwave(stunTime, position);
 					position++;
 				}
 			}
@@ -1191,7 +1191,7 @@ public class NewGameManager : MonoBehaviour
 		{
 			if (enemyLocations[lane][row] != null)
 			{
-				EnemyStatus component = enemyLocations[lane][row].GetComponent<EnemyStatus>();
+				EnemyStatus enemyScript = enemyLocations[lane][row].GetComponent<EnemyStatus>();
 				if (row == lastRow)
 				{
 					enemyLocations[lane][row].transform.position = new Vector3(enemyLocations[lane][row].transform.position.x, enemyLocations[lane][row].transform.position.y, enemyLocations[lane][row].transform.position.z - 0.6f);
@@ -1201,7 +1201,7 @@ public class NewGameManager : MonoBehaviour
 					enemyLocations[lane][row].transform.position = new Vector3(enemyLocations[lane][row].transform.position.x, enemyLocations[lane][row].transform.position.y, enemyLocations[lane][row].transform.position.z - 0.5f);
 				}
 				// Each is stunned with its row index + 1 as its position value.
-				component.HitWithSoundwave(stunTime, row + 1);
+				enemyScript.HitWithSoundwave(stunTime, row + 1);
 			}
 		}
 	}
@@ -1656,17 +1656,17 @@ public class NewGameManager : MonoBehaviour
 			{
 				continue;
 			}
-			EnemyStatus component = enemyLocations[enemyList[i][0]][enemyList[i][1]].GetComponent<EnemyStatus>();
-			PlayerPrefs.SetInt("SavedGameEnemy" + savedCount + "Health", component.hitPoints);
-			if (component is Dodger)
+			EnemyStatus enemyScript = enemyLocations[enemyList[i][0]][enemyList[i][1]].GetComponent<EnemyStatus>();
+			PlayerPrefs.SetInt("SavedGameEnemy" + savedCount + "Health", enemyScript.hitPoints);
+			if (enemyScript is Dodger)
 			{
 				PlayerPrefs.SetString("SavedGameEnemy" + savedCount + "Type", "Dodger");
 			}
-			else if (component is Behemoth)
+			else if (enemyScript is Behemoth)
 			{
 				PlayerPrefs.SetString("SavedGameEnemy" + savedCount + "Type", "Behemoth");
 			}
-			else if (component is Splitter)
+			else if (enemyScript is Splitter)
 			{
 				PlayerPrefs.SetString("SavedGameEnemy" + savedCount + "Type", "Splitter");
 			}
@@ -1674,9 +1674,9 @@ public class NewGameManager : MonoBehaviour
 			{
 				PlayerPrefs.SetString("SavedGameEnemy" + savedCount + "Type", "Grunt");
 			}
-			PlayerPrefs.SetInt("SavedGameEnemy" + savedCount + "Level", component.level);
-			PlayerPrefs.SetFloat("SavedGameEnemy" + savedCount + "PosX", component.gameObject.transform.localPosition.x);
-			PlayerPrefs.SetFloat("SavedGameEnemy" + savedCount + "PosZ", component.gameObject.transform.localPosition.z);
+			PlayerPrefs.SetInt("SavedGameEnemy" + savedCount + "Level", enemyScript.level);
+			PlayerPrefs.SetFloat("SavedGameEnemy" + savedCount + "PosX", enemyScript.gameObject.transform.localPosition.x);
+			PlayerPrefs.SetFloat("SavedGameEnemy" + savedCount + "PosZ", enemyScript.gameObject.transform.localPosition.z);
 			PlayerPrefs.SetInt("SavedGameEnemy" + savedCount + "Lane", enemyList[i][0]);
 			PlayerPrefs.SetInt("SavedGameEnemy" + savedCount + "Row", enemyList[i][1]);
 			savedCount++;
@@ -1760,16 +1760,16 @@ public class NewGameManager : MonoBehaviour
 				enemy = EnemyManager.instance.GetNextAvaialableGrunt();
 				y = -999.375f;
 			}
-			EnemyStatus component = enemy.GetComponent<EnemyStatus>();
-			component.SetSpawning(false);
+			EnemyStatus enemyScript = enemy.GetComponent<EnemyStatus>();
+			enemyScript.SetSpawning(false);
 			enemy.SetActive(true);
-			component.hitPoints = PlayerPrefs.GetInt("SavedGameEnemy" + i + "Health");
-			component.SetLevel(PlayerPrefs.GetInt("SavedGameEnemy" + i + "Level"));
+			enemyScript.hitPoints = PlayerPrefs.GetInt("SavedGameEnemy" + i + "Health");
+			enemyScript.SetLevel(PlayerPrefs.GetInt("SavedGameEnemy" + i + "Level"));
 			enemy.transform.localPosition = new Vector3(PlayerPrefs.GetFloat("SavedGameEnemy" + i + "PosX"), y, PlayerPrefs.GetFloat("SavedGameEnemy" + i + "PosZ"));
-			component.SetCurrentRow(PlayerPrefs.GetInt("SavedGameEnemy" + i + "Row"));
-			component.SetLane(PlayerPrefs.GetInt("SavedGameEnemy" + i + "Lane"));
-			enemyLocations[component.GetLane()][component.GetCurrentRow()] = enemy;
-			component.InitializeFromSave();
+			enemyScript.SetCurrentRow(PlayerPrefs.GetInt("SavedGameEnemy" + i + "Row"));
+			enemyScript.SetLane(PlayerPrefs.GetInt("SavedGameEnemy" + i + "Lane"));
+			enemyLocations[enemyScript.GetLane()][enemyScript.GetCurrentRow()] = enemy;
+			enemyScript.InitializeFromSave();
 			PlayerPrefs.DeleteKey("SavedGameEnemy" + i + "Type");
 			PlayerPrefs.DeleteKey("SavedGameEnemy" + i + "Health");
 			PlayerPrefs.DeleteKey("SavedGameEnemy" + i + "PosX");
@@ -2022,8 +2022,8 @@ public class NewGameManager : MonoBehaviour
 	{
 		if (lane >= 0 && lane < enemyLocations.Length && row >= 0 && row < enemyLocations[lane].Length && enemyLocations[lane][row])
 		{
-			EnemyStatus component = enemyLocations[lane][row].GetComponent<EnemyStatus>();
-			if (!(component is Behemoth) && !(component is Splitter) && blockerScript.gameObject.transform.localPosition.z < enemyLocations[lane][row].transform.localPosition.z)
+			EnemyStatus enemyScript = enemyLocations[lane][row].GetComponent<EnemyStatus>();
+			if (!(enemyScript is Behemoth) && !(enemyScript is Splitter) && blockerScript.gameObject.transform.localPosition.z < enemyLocations[lane][row].transform.localPosition.z)
 			{
 				return true;
 			}
