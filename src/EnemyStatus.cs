@@ -412,10 +412,10 @@ public class EnemyStatus : MonoBehaviour
 						!behindBehemoth && !enemyInFrontScript.GetStalledByBehemoth())
 					{
 						// Set the value to alter the z position, in a negative direction because the camera is facing down the negative t axis
-						float moveX = speed * moveInterval * -1;
+						float moveZ = speed * moveInterval * -1;
 					
 						// Move enemy forward in its row by a set speed, adjusting for the time interval
-						transform.position += new Vector3(0, 0, moveX);
+						transform.position += new Vector3(0, 0, moveZ);
 					}
 				}
 			}
@@ -847,7 +847,7 @@ public class EnemyStatus : MonoBehaviour
 			// Any pending hit marker is cleared once the hit lands.
 			willBeHit = false;
 			// Save the current hitpoints value
-			int tempHitpoints = hitPoints;
+			int hpBefore = hitPoints;
 			
 			// Reduce the units health by the supplied amount
 			hitPoints -= damage;
@@ -897,7 +897,7 @@ public class EnemyStatus : MonoBehaviour
 			{
 				// Play damage sound if the temporary hit points variable is greater than the first value of this unit's...
 				// hit points value for the various levels, i.e. it is still not in its damaged state
-				if(tempHitpoints > hitPointsPerLevel[0])
+				if(hpBefore > hitPointsPerLevel[0])
 				{
 					// Play a random clip out of an array of possible damage hit sounds
 					int randomClip = Random.Range(0, armorDamageClips.Length);
@@ -928,7 +928,7 @@ public class EnemyStatus : MonoBehaviour
 			
 			// See if the unit has fallen below the damage thresholds
 			// where the materials change, or the unit is destroyed
-			bool gunLostAnyParts = false;
+			bool armorBroke = false;
 			// Thresholds are checked from the second-highest down. Every one that the new hit
 			// points reach or pass is applied in turn, so a single big hit can drop several
 			// stages. For example, with thresholds {10,20,30,40} and 40 going to 5, stages 2, 1
@@ -950,7 +950,7 @@ public class EnemyStatus : MonoBehaviour
 							// Note whether any armour piece was still attached
 							if(damagedMaterials[i].armourPieces[j].gameObject.active)
 							{
-								gunLostAnyParts = true;
+								armorBroke = true;
 							}
 							
 							damagedMaterials[i].armourPieces[j].Detach();
@@ -969,7 +969,7 @@ public class EnemyStatus : MonoBehaviour
 					}
 				}
 				
-				if(gunLostAnyParts && armorDetachClip)
+				if(armorBroke && armorDetachClip)
 				{
 					MusicManager.instance.PlaySoundClip(armorDetachClip, armorDetachClipVolume);
 				}
