@@ -205,12 +205,12 @@ public class Dodger : EnemyStatus {
 				}
 				//else if the enemy has been flinched and is jumping
 				else if(isJumping){
-					float num;
+					float sideStep;
 					// Sideways step per tick, e.g. sideSpeed 0.5 with moveInterval 0.2 moves 0.1
 					// units.
-					num = sideSpeed*moveInterval;
+					sideStep = sideSpeed*moveInterval;
 					if(jumpDirection == 0){
-						transform.Translate(Vector3.right*num);
+						transform.Translate(Vector3.right*sideStep);
 						if(transform.position.x >= endPos){
 							// Snaps to the target lane so overshoot from the fixed step does not
 							// build up before the lane index changes.
@@ -224,7 +224,7 @@ public class Dodger : EnemyStatus {
 						}
 					}
 					else if(jumpDirection == 1){
-						transform.Translate(Vector3.left*num);
+						transform.Translate(Vector3.left*sideStep);
 						if(transform.position.x <= endPos){
 							transform.position = new Vector3(endPos, transform.position.y, transform.position.z);
 							lane -= moveSide;
