@@ -449,8 +449,7 @@ public class Dodger : EnemyStatus {
 		}
 		else{
 			if(spoilsValue >= 10){
-				GameObject tempPrefab = spoils.spoilsPrefab[0];
-				GameObject dodgerCoin = Instantiate(tempPrefab, new Vector3(transform.position.x, transform.position.y + 0.05f , transform.position.z),
+				GameObject dodgerCoin = Instantiate(spoils.spoilsPrefab[0], new Vector3(transform.position.x, transform.position.y + 0.05f , transform.position.z),
 				                                    Quaternion.identity) as GameObject;
 				OrbStatus dodgerCoinOrbStatus = dodgerCoin.GetComponent<OrbStatus>();
 				dodgerCoinOrbStatus.SetWaitLength(1.0f);
@@ -458,8 +457,7 @@ public class Dodger : EnemyStatus {
 				dodgerCoinOrbStatus.SetSpoilsValue(spoilsValue);
 			}
 			else if(spoilsValue >= 5){
-				GameObject tempPrefab = spoils.spoilsPrefab[1];
-				GameObject dodgerCoin = Instantiate(tempPrefab, new Vector3(transform.position.x, transform.position.y + 0.05f , transform.position.z),
+				GameObject dodgerCoin = Instantiate(spoils.spoilsPrefab[1], new Vector3(transform.position.x, transform.position.y + 0.05f , transform.position.z),
 				                                    Quaternion.identity) as GameObject;
 				OrbStatus dodgerCoinOrbStatus = dodgerCoin.GetComponent<OrbStatus>();
 				dodgerCoinOrbStatus.SetWaitLength(1.0f);
@@ -467,8 +465,7 @@ public class Dodger : EnemyStatus {
 				dodgerCoinOrbStatus.SetSpoilsValue(spoilsValue);
 			}
 			else{
-				GameObject tempPrefab = spoils.spoilsPrefab[2];
-				GameObject dodgerCoin = Instantiate(tempPrefab, new Vector3(transform.position.x, transform.position.y + 0.05f , transform.position.z),
+				GameObject dodgerCoin = Instantiate(spoils.spoilsPrefab[2], new Vector3(transform.position.x, transform.position.y + 0.05f , transform.position.z),
 				                                    Quaternion.identity) as GameObject;
 				OrbStatus dodgerCoinOrbStatus = dodgerCoin.GetComponent<OrbStatus>();
 				dodgerCoinOrbStatus.SetWaitLength(1.0f);
