@@ -2,20 +2,20 @@ using UnityEngine;
 
 public class DisplayHP : MonoBehaviour
 {
-	private Status instance;
+	private Status status;
 	
 	/// <summary>
 	/// The parent must carry Status, and its hit points are redrawn every frame.
 	/// </summary>
 	void Start()
 	{
-		instance = transform.parent.GetComponent<Status>();
+		status = transform.parent.GetComponent<Status>();
 	}
 
 	// Update is called once per frame
 	void Update()
 	{
-		TextMesh temp = gameObject.GetComponent<TextMesh>();
-		temp.text = instance.HitPoints.ToString();	
+		TextMesh hpText = gameObject.GetComponent<TextMesh>();
+		hpText.text = status.HitPoints.ToString();	
 	}
 }

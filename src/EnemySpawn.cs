@@ -4,7 +4,7 @@ using UnityEngine;
 [RequireComponent (typeof (SoundController))]
 
 public class EnemyBehaviour : MonoBehaviour {
-	private Status Instance;
+	private Status status;
 	private SoundController soundcontroller;
 	public OldSpoils spoils;
 	public DropItem[] dropItems;
@@ -14,7 +14,7 @@ public class EnemyBehaviour : MonoBehaviour {
 
 	void Start () {
 		//getting the EnemyTile component, setting the tile starting location if the anchor tile exists
-		Instance = gameObject.GetComponent <Status>();
+		status = gameObject.GetComponent <Status>();
 		soundcontroller = GetComponent<SoundController>();
 		soundcontroller.PlayClip(soundcontroller.spawningClip, false, gameObject);
 	}
@@ -28,15 +28,15 @@ public class EnemyBehaviour : MonoBehaviour {
 		if (target.tag == "House"){
 			// damage the house
 			Status houseStatus = target.GetComponent<Status>();
-			int damageTaken = Instance.AttackStrength;
+			int damageTaken = status.AttackStrength;
 			houseStatus.HitPoints -= damageTaken;
 			StatTracker.instance.houseDamage += damageTaken;			
 			ScoreManager.instance.ResetComboLevels();
 			Instantiate(houseStatus.HitEffect, houseStatus.HitEffect.transform.position, Quaternion.identity);
 			// Dying at the house gives no spoils; setting HitPoints to 0 leaves the death handling
 			// to Status.
-			Instance.generateSpoils = false;
-			Instance.HitPoints = 0;
+			status.generateSpoils = false;
+			status.HitPoints = 0;
 		}
 	}
 	

@@ -6,13 +6,13 @@ using UnityEngine;
 public class burningEnemy : MonoBehaviour {
 
 	public BurningAffect burningAffect;
-	private Status instance;
+	private Status status;
 	private float killEffectTime;
 	private float nextDamage;
 	private GameObject parentedFireEffect;
 	// Use this for initialization
 	void Awake () {
-		instance = gameObject.GetComponent<Status>();
+		status = gameObject.GetComponent<Status>();
 	}
 	
 	// Update is called once per frame
@@ -21,7 +21,7 @@ public class burningEnemy : MonoBehaviour {
 		// With defaults (1 damage, 0.5s interval, 5s length) about 10 damage is dealt; hit points
 		// may drop below zero here.
 		if(Time.time >= nextDamage){
-			instance.HitPoints -= burningAffect.burningDamage;
+			status.HitPoints -= burningAffect.burningDamage;
 			nextDamage = Time.time + burningAffect.damageInterval;		
 		}
 		
