@@ -13,7 +13,7 @@ public class OrbStatus : MonoBehaviour {
 	
 	Vector3 endPos;
 	float waitTime;
-	bool stage2 = false;
+	bool flyingToPlayer = false;
 
 	int spoilsValue;
 	
@@ -32,7 +32,7 @@ public class OrbStatus : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		endPos = GameObject.Find ("Player").transform.position;
-		if(stage2){
+		if(flyingToPlayer){
 			transform.position = Vector3.Lerp(transform.position,endPos,speed);
 			if(CheckComplete()){
 				NewGameManager.instance.UpdateOrbsLabelByValue(spoilsValue);
@@ -43,7 +43,7 @@ public class OrbStatus : MonoBehaviour {
 			}
 		}else{
 			if(waitTime<=Time.time){
-				stage2 = true;
+				flyingToPlayer = true;
 			}
 		}
 	}
@@ -62,20 +62,20 @@ public class OrbStatus : MonoBehaviour {
 	}
 
 	public bool CheckComplete(){
-		float comp;
-		comp = 0.02f;
+		float margin;
+		margin = 0.02f;
 		// Arrival test is per axis with a 0.02 margin; the first block takes x reached from below,
 		// the second from above, and both need y and z within the margin on either side.
-		if(transform.position.x + comp>=endPos.x && transform.position.x<=endPos.x){
-			if(transform.position.y +comp>=endPos.y && transform.position.y - comp<=endPos.y){
-				if(transform.position.z+comp>=endPos.z && transform.position.z - comp<=endPos.z){
+		if(transform.position.x + margin>=endPos.x && transform.position.x<=endPos.x){
+			if(transform.position.y +margin>=endPos.y && transform.position.y - margin<=endPos.y){
+				if(transform.position.z+margin>=endPos.z && transform.position.z - margin<=endPos.z){
 					return true;
 				}
 			}		
 		}
-		if(transform.position.x - comp<= endPos.x && transform.position.x>=endPos.x){
-			if(transform.position.y + comp>=endPos.y && transform.position.y - comp<=endPos.y){
-				if(transform.position.z+comp>=endPos.z && transform.position.z - comp<=endPos.z){
+		if(transform.position.x - margin<= endPos.x && transform.position.x>=endPos.x){
+			if(transform.position.y + margin>=endPos.y && transform.position.y - margin<=endPos.y){
+				if(transform.position.z+margin>=endPos.z && transform.position.z - margin<=endPos.z){
 					return true;
 				}
 			}		
