@@ -57,17 +57,17 @@ public class EnvironmentManager : MonoBehaviour {
         {
             // carSoundsVolume is indexed the same way, so it must be at least as long as
             // carSounds.
-            int rand = Random.Range(0, carSounds.Length);
-            if (carSounds[rand])
-                MusicManager.instance.PlaySoundClip(carSounds[rand], carSoundsVolume[rand]);
-            int car = Random.Range(0, carStartingTransforms.Length);
-            GameObject temp = (GameObject)Instantiate(carPrefabs[Random.Range(0, carPrefabs.Length)],
-                carStartingTransforms[car].position, carStartingTransforms[car].rotation);
+            int soundIndex = Random.Range(0, carSounds.Length);
+            if (carSounds[soundIndex])
+                MusicManager.instance.PlaySoundClip(carSounds[soundIndex], carSoundsVolume[soundIndex]);
+            int startIndex = Random.Range(0, carStartingTransforms.Length);
+            GameObject newCar = (GameObject)Instantiate(carPrefabs[Random.Range(0, carPrefabs.Length)],
+                carStartingTransforms[startIndex].position, carStartingTransforms[startIndex].rotation);
             // The component is added before its speed is set, since a new CarMovementManager has
             // no speed of its own.
-            temp.AddComponent<CarMovementManager>();
+            newCar.AddComponent<CarMovementManager>();
             float moveSpeed = Random.Range(minCarSpeed, maxCarSpeed);
-            temp.GetComponent<CarMovementManager>().carSpeed = moveSpeed;
+            newCar.GetComponent<CarMovementManager>().carSpeed = moveSpeed;
             timeSinceLastCar = timeBetweenCars;
         }
 
