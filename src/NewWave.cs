@@ -85,11 +85,11 @@ public class NewWave {
             minDifficultyInLevel = totalDifficulty;
         }
         formations = new ArrayList();
-        int tempDiffecultyLeft = totalDifficulty;
+        int difficultyLeft = totalDifficulty;
 
         // The loop ends when the picked formations use up the difficulty or the leftover is below
         // the floor.
-        while(tempDiffecultyLeft > 0) {
+        while(difficultyLeft > 0) {
 
             Formation tempFormation;
 
@@ -114,42 +114,42 @@ public class NewWave {
             // A formation is accepted when its minimum fits the difficulty left. Repeat mode
             // accepts it even if its minimum doesn't fit, so difficulty left can go negative and
             // end the loop.
-            if(tempFormation.minDifficultyValue <= tempDiffecultyLeft || NewGameManager.instance.repeatSameFormation) {
-                int tempValue = 0;
+            if(tempFormation.minDifficultyValue <= difficultyLeft || NewGameManager.instance.repeatSameFormation) {
+                int formationDifficulty = 0;
                 
                 // When the whole formation range fits, it rolls within [floor, max]. Otherwise it
                 // rolls up to the difficulty left so the total is not overshot.
-                if(tempFormation.maxDifficultyValue <= tempDiffecultyLeft || NewGameManager.instance.repeatSameFormation) { //formation difficulty between the formation min and the difficulty left
+                if(tempFormation.maxDifficultyValue <= difficultyLeft || NewGameManager.instance.repeatSameFormation) { //formation difficulty between the formation min and the difficulty left
 
                     // Make sure that the formations are not too weak lol
                     if(tempFormation.minDifficultyValue < minDifficultyInLevel) {
-                        tempValue = Random.Range(minDifficultyInLevel, tempFormation.maxDifficultyValue + 1); //max value of the formation is exclusive so max value must be incremented
+                        formationDifficulty = Random.Range(minDifficultyInLevel, tempFormation.maxDifficultyValue + 1); //max value of the formation is exclusive so max value must be incremented
                     }
                     else {
-                        tempValue = Random.Range(tempFormation.minDifficultyValue, tempFormation.maxDifficultyValue + 1); //max value of the formation is exclusive so max value must be incremented
+                        formationDifficulty = Random.Range(tempFormation.minDifficultyValue, tempFormation.maxDifficultyValue + 1); //max value of the formation is exclusive so max value must be incremented
                     }
                 }
                 else { //difficulty in the formation is between min (any) and the difficulty left overall
                    // Make sure that the formations are not too weak lol
                     if(tempFormation.minDifficultyValue < minDifficultyInLevel) {
-                        tempValue = Random.Range(minDifficultyInLevel, tempDiffecultyLeft + 1); //max value of the formation is exclusive so max value must be incremented
+                        formationDifficulty = Random.Range(minDifficultyInLevel, difficultyLeft + 1); //max value of the formation is exclusive so max value must be incremented
                     }
                     else {
-                        tempValue = Random.Range(tempFormation.minDifficultyValue, tempDiffecultyLeft + 1); //max value of the formation is exclusive so max value must be incremented
+                        formationDifficulty = Random.Range(tempFormation.minDifficultyValue, difficultyLeft + 1); //max value of the formation is exclusive so max value must be incremented
                     }
                 }
-                tempFormation.difficultyValue = tempValue;
+                tempFormation.difficultyValue = formationDifficulty;
                 
                 formations.Add(tempFormation);
                 
-                tempDiffecultyLeft -= tempFormation.difficultyValue;
+                difficultyLeft -= tempFormation.difficultyValue;
                 
             }
 
             // Move into the next formation if the difficulty left is less than the min required for formation
-            if(tempDiffecultyLeft > 0 && tempDiffecultyLeft < minDifficultyInLevel) {
-                totalDifficulty = totalDifficulty - tempDiffecultyLeft;
-                tempDiffecultyLeft = 0;
+            if(difficultyLeft > 0 && difficultyLeft < minDifficultyInLevel) {
+                totalDifficulty = totalDifficulty - difficultyLeft;
+                difficultyLeft = 0;
             }
             
 
