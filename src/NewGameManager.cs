@@ -660,7 +660,7 @@ public class NewGameManager : MonoBehaviour
 		if ((!PlayerPrefs.HasKey("Tutorial") || PlayerPrefs.GetInt("Tutorial") == 2) && currentLevel == 1)
 		{
 			PlayerPrefs.SetInt("Tutorial", 0);
-			currentWave = (currentFormation = 0);
+			currentWave = currentFormation = 0;
 			playingSavedGame = false;
 			currentState = gameState.PlayTutorial;
 			if (tutorialText)
@@ -679,7 +679,7 @@ public class NewGameManager : MonoBehaviour
 			}
 			// The wave and formation restart at 0 for the new level. Clearing playingSavedGame
 			// lets level banners play again after a restored run.
-			currentWave = (currentFormation = 0);
+			currentWave = currentFormation = 0;
 			playingSavedGame = false;
 			// Stage 1 makes StartLevel wait for the run animation before the landing sequence.
 			ufoAnimatingWaitStage = 1;
