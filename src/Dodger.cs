@@ -205,12 +205,12 @@ public class Dodger : EnemyStatus {
 				}
 				//else if the enemy has been flinched and is jumping
 				else if(isJumping){
-					float num;
+					float sideStep;
 					// Sideways step per tick, e.g. sideSpeed 0.5 with moveInterval 0.2 moves 0.1
 					// units.
-					num = sideSpeed*moveInterval;
+					sideStep = sideSpeed*moveInterval;
 					if(jumpDirection == 0){
-						transform.Translate(Vector3.right*num);
+						transform.Translate(Vector3.right*sideStep);
 						if(transform.position.x >= endPos){
 							// Snaps to the target lane so overshoot from the fixed step does not
 							// build up before the lane index changes.
@@ -224,7 +224,7 @@ public class Dodger : EnemyStatus {
 						}
 					}
 					else if(jumpDirection == 1){
-						transform.Translate(Vector3.left*num);
+						transform.Translate(Vector3.left*sideStep);
 						if(transform.position.x <= endPos){
 							transform.position = new Vector3(endPos, transform.position.y, transform.position.z);
 							lane -= moveSide;
@@ -370,19 +370,19 @@ public class Dodger : EnemyStatus {
 				string weapon = playerScript.GetCurrentWeaponType();
 
 				//musket
-				if(weaponHitBy == 0){
+				if(weaponHitBy == (int)PlayerStatus.gunTypes.Musket){
 					AndroidAchievements.instance.RegisterAchievementIfNotComplete(DODGER_MUSKET_1, 1);
 					AndroidAchievements.instance.RegisterAchievementIfNotComplete(DODGER_MUSKET_2, 1);
 					AndroidAchievements.instance.RegisterAchievementIfNotComplete(DODGER_MUSKET_3, 1);
 				}
 				//shotgun
-				else if(weaponHitBy == 1){
+				else if(weaponHitBy == (int)PlayerStatus.gunTypes.Shotgun){
 					AndroidAchievements.instance.RegisterAchievementIfNotComplete(DODGER_SHOTGUN_1, 1);
 					AndroidAchievements.instance.RegisterAchievementIfNotComplete(DODGER_SHOTGUN_2, 1);
 					AndroidAchievements.instance.RegisterAchievementIfNotComplete(DODGER_SHOTGUN_3, 1);
 				}
 				//raygun
-				else if(weaponHitBy == 2){
+				else if(weaponHitBy == (int)PlayerStatus.gunTypes.Raygun){
 					AndroidAchievements.instance.RegisterAchievementIfNotComplete(DODGER_RAYGUN_1, 1);
 					AndroidAchievements.instance.RegisterAchievementIfNotComplete(DODGER_RAYGUN_2, 1);
 					AndroidAchievements.instance.RegisterAchievementIfNotComplete(DODGER_RAYGUN_3, 1);
@@ -449,8 +449,7 @@ public class Dodger : EnemyStatus {
 		}
 		else{
 			if(spoilsValue >= 10){
-				GameObject tempPrefab = spoils.spoilsPrefab[0];
-				GameObject dodgerCoin = Instantiate(tempPrefab, new Vector3(transform.position.x, transform.position.y + 0.05f , transform.position.z),
+				GameObject dodgerCoin = Instantiate(spoils.spoilsPrefab[0], new Vector3(transform.position.x, transform.position.y + 0.05f , transform.position.z),
 				                                    Quaternion.identity) as GameObject;
 				OrbStatus dodgerCoinOrbStatus = dodgerCoin.GetComponent<OrbStatus>();
 				dodgerCoinOrbStatus.SetWaitLength(1.0f);
@@ -458,8 +457,7 @@ public class Dodger : EnemyStatus {
 				dodgerCoinOrbStatus.SetSpoilsValue(spoilsValue);
 			}
 			else if(spoilsValue >= 5){
-				GameObject tempPrefab = spoils.spoilsPrefab[1];
-				GameObject dodgerCoin = Instantiate(tempPrefab, new Vector3(transform.position.x, transform.position.y + 0.05f , transform.position.z),
+				GameObject dodgerCoin = Instantiate(spoils.spoilsPrefab[1], new Vector3(transform.position.x, transform.position.y + 0.05f , transform.position.z),
 				                                    Quaternion.identity) as GameObject;
 				OrbStatus dodgerCoinOrbStatus = dodgerCoin.GetComponent<OrbStatus>();
 				dodgerCoinOrbStatus.SetWaitLength(1.0f);
@@ -467,8 +465,7 @@ public class Dodger : EnemyStatus {
 				dodgerCoinOrbStatus.SetSpoilsValue(spoilsValue);
 			}
 			else{
-				GameObject tempPrefab = spoils.spoilsPrefab[2];
-				GameObject dodgerCoin = Instantiate(tempPrefab, new Vector3(transform.position.x, transform.position.y + 0.05f , transform.position.z),
+				GameObject dodgerCoin = Instantiate(spoils.spoilsPrefab[2], new Vector3(transform.position.x, transform.position.y + 0.05f , transform.position.z),
 				                                    Quaternion.identity) as GameObject;
 				OrbStatus dodgerCoinOrbStatus = dodgerCoin.GetComponent<OrbStatus>();
 				dodgerCoinOrbStatus.SetWaitLength(1.0f);

@@ -137,7 +137,7 @@ public class NewGameManager : MonoBehaviour
 
 	private int numEnemiesOnField;
 
-	private NewGameManager.gameState currentState;
+	private gameState currentState;
 
 	private bool GamePaused;
 
@@ -264,8 +264,7 @@ public class NewGameManager : MonoBehaviour
 			houseHP = porchLevelHP[porchLevel];
 		}
 		enemyLocations = new GameObject[numLanes][];
-		int i;
-		for (i = 0; i < numLanes; i++)
+		for (int i = 0; i < numLanes; i++)
 		{
 			enemyLocations[i] = new GameObject[numRows];
 		}
@@ -283,7 +282,7 @@ public class NewGameManager : MonoBehaviour
 		{
 			PlayerPrefs.SetInt("Tutorial", 2);
 			currentState = gameState.PlayTutorial;
-			if ((bool)tutorialText)
+			if (tutorialText)
 			{
 				tutorialText.gameObject.SetActive(true);
 			}
@@ -293,7 +292,7 @@ public class NewGameManager : MonoBehaviour
 		else if (PlayerPrefs.HasKey("TutorialShotgun") && PlayerPrefs.GetInt("TutorialShotgun") == 1)
 		{
 			currentState = gameState.PlayTutorial;
-			if ((bool)tutorialText)
+			if (tutorialText)
 			{
 				tutorialText.gameObject.SetActive(true);
 			}
@@ -303,7 +302,7 @@ public class NewGameManager : MonoBehaviour
 		else if (PlayerPrefs.HasKey("TutorialRaygun") && PlayerPrefs.GetInt("TutorialRaygun") == 1)
 		{
 			currentState = gameState.PlayTutorial;
-			if ((bool)tutorialText)
+			if (tutorialText)
 			{
 				tutorialText.gameObject.SetActive(true);
 			}
@@ -316,15 +315,14 @@ public class NewGameManager : MonoBehaviour
 			currentTutorialStage = tutorialStage.None;
 		}
 		LoadGame();
-		spawner = base.gameObject.GetComponentInChildren<EnemySpawner>();
+		spawner = gameObject.GetComponentInChildren<EnemySpawner>();
 		SlamText = GameObject.Find("SlamTextLabel").GetComponent<UISlamText>();
 		repairScript = repairPanel.GetComponent<RepairPanelStatus>();
 		// There is one slot per grid cell (7 lanes x 8 rows = 56). Each slot holds {lane, row},
 		// and {-1, -1} marks a free slot. The slot index is the handle enemies keep through
 		// GetListIndex.
 		enemyList = new int[numLanes * numRows][];
-		int j;
-		for (j = 0; j < enemyList.Length; j++)
+		for (int j = 0; j < enemyList.Length; j++)
 		{
 			enemyList[j] = new int[2];
 			enemyList[j][0] = -1;
@@ -339,13 +337,13 @@ public class NewGameManager : MonoBehaviour
 			playingSavedGame = true;
 			pauseButtonScript.PauseWithoutSaving();
 		}
-		if ((bool)orbsLabel)
+		if (orbsLabel)
 		{
 			orbsLabel.text = goldTotalThisSession.ToString();
 			orbsTotalDisplayed = goldTotalThisSession;
 			orbsCurrentDisplayed = orbsTotalDisplayed;
 		}
-		if ((bool)houseHealthLabel)
+		if (houseHealthLabel)
 		{
 			houseHealthLabel.text = houseHP.ToString();
 		}
@@ -370,7 +368,7 @@ public class NewGameManager : MonoBehaviour
 	{
 		// The miss achievement fires only when exactly 8 consecutive misses are reached.
 		// ZeroMisses resets the streak on any hit, and the flag keeps it from registering twice.
-		if (!missesReported && (bool)AndroidAchievements.instance && Application.platform != RuntimePlatform.OSXEditor && Application.platform != RuntimePlatform.WindowsEditor && numMisses == 8)
+		if (!missesReported && AndroidAchievements.instance && Application.platform != RuntimePlatform.OSXEditor && Application.platform != RuntimePlatform.WindowsEditor && numMisses == 8)
 		{
 			AndroidAchievements.instance.RegisterAchievementIfNotComplete(MISS_8, 0);
 			missesReported = true;
@@ -433,7 +431,7 @@ public class NewGameManager : MonoBehaviour
 			}
 			// Music intensity follows remaining health as a fraction of this porch level's
 			// maximum. For example, 6 of 10 HP gives 0.6.
-			float amountOfHealth = (float)houseHP / (float)porchLevelHP[porchLevel];
+			float amountOfHealth = (float)houseHP / porchLevelHP[porchLevel];
 			((InGameMusicManager)MusicManager.instance).SetMusicLevel(currentLevel + 1, amountOfHealth, true);
 			for (int j = 0; j < levels[currentLevel].numberOfWaves; j++)
 			{
@@ -454,7 +452,6 @@ public class NewGameManager : MonoBehaviour
 						levels[currentLevel].GetWave(currentWave).AddFormation(formationNumber);
 					}
 					levels[currentLevel].GetWave(currentWave).SetSpecificFormation(k, formationNumber, specificDifficultiy);
-					Formation formation = levels[currentLevel].GetWave(currentWave).GetFormation(k);
 					PlayerPrefs.DeleteKey("SavedGameFormation" + k);
 					PlayerPrefs.DeleteKey("SavedGameFormation" + k + "Difficulty");
 				}
@@ -484,7 +481,7 @@ public class NewGameManager : MonoBehaviour
 					SlamText.playSlamText(Localization.instance.Get("UppercaseLevel") + " " + (20 + extraLevelCount), 2, true);
 				}
 			}
-			if ((bool)AndroidAchievements.instance && Application.platform != RuntimePlatform.OSXEditor && Application.platform != RuntimePlatform.WindowsEditor)
+			if (AndroidAchievements.instance && Application.platform != RuntimePlatform.OSXEditor && Application.platform != RuntimePlatform.WindowsEditor)
 			{
 				// currentLevel is zero-based, so index 4 is level 5 and so on.
 				if (currentLevel == 4)
@@ -515,14 +512,14 @@ public class NewGameManager : MonoBehaviour
 		case gameState.inWave:
 			if (houseHP <= 0)
 			{
-				if ((bool)houseDeathClip)
+				if (houseDeathClip)
 				{
 					float volume = 1f;
 					if (PlayerPrefs.HasKey("SoundEffectVolume"))
 					{
 						volume = PlayerPrefs.GetInt("SoundEffectVolume");
 					}
-					AudioSource.PlayClipAtPoint(houseDeathClip, base.transform.position, volume);
+					AudioSource.PlayClipAtPoint(houseDeathClip, transform.position, volume);
 				}
 				levelLost = true;
 				currentState = gameState.GameOver;
@@ -566,7 +563,7 @@ public class NewGameManager : MonoBehaviour
 			}
 			break;
 		case gameState.PlayTutorial:
-			if ((bool)ufoScript)
+			if (ufoScript)
 			{
 				ufoScript.PlaySpinAnim();
 			}
@@ -623,7 +620,7 @@ public class NewGameManager : MonoBehaviour
 			// Later levels shorten the gap between formations by waitReduction per level. With
 			// timeBetweenWaves 2 and waitReduction 0.2, level index 3 waits 2 - 0.2*2 = 1.6s.
 			// Level index 0 adds 0.2s, because (currentLevel - 1) is -1 there.
-			PauseBetweenWave = Time.time + formationWait - waitReduction * (float)(currentLevel - 1);
+			PauseBetweenWave = Time.time + formationWait - waitReduction * (currentLevel - 1);
 			return;
 		}
 		if (currentWave < levels[currentLevel].NumWaves() - 1)
@@ -644,7 +641,7 @@ public class NewGameManager : MonoBehaviour
 			currentState = gameState.WaitingForNextWave;
 			// The same per-level reduction applies to the wave gap: base 1s at level index 4 gives
 			// 1 - 0.2*3 = 0.4s.
-			PauseBetweenWave = Time.time + waveWait - waitReduction * (float)(currentLevel - 1);
+			PauseBetweenWave = Time.time + waveWait - waitReduction * (currentLevel - 1);
 			return;
 		}
 		// Past the last configured level, the last level repeats and only extraLevelCount grows.
@@ -663,10 +660,10 @@ public class NewGameManager : MonoBehaviour
 		if ((!PlayerPrefs.HasKey("Tutorial") || PlayerPrefs.GetInt("Tutorial") == 2) && currentLevel == 1)
 		{
 			PlayerPrefs.SetInt("Tutorial", 0);
-			currentWave = (currentFormation = 0);
+			currentWave = currentFormation = 0;
 			playingSavedGame = false;
 			currentState = gameState.PlayTutorial;
-			if ((bool)tutorialText)
+			if (tutorialText)
 			{
 				tutorialText.gameObject.SetActive(true);
 			}
@@ -675,14 +672,14 @@ public class NewGameManager : MonoBehaviour
 		}
 		else
 		{
-			if ((bool)ufoScript)
+			if (ufoScript)
 			{
 				ufoScript.StopAnims();
 				ufoScript.PlayRunAnim();
 			}
 			// The wave and formation restart at 0 for the new level. Clearing playingSavedGame
 			// lets level banners play again after a restored run.
-			currentWave = (currentFormation = 0);
+			currentWave = currentFormation = 0;
 			playingSavedGame = false;
 			// Stage 1 makes StartLevel wait for the run animation before the landing sequence.
 			ufoAnimatingWaitStage = 1;
@@ -701,16 +698,16 @@ public class NewGameManager : MonoBehaviour
 		if (Time.time > invincibleTime)
 		{
 			houseHP -= damageAmount;
-			invincibleTime = Time.time + (float)timeInvincibleAfterDamage;
+			invincibleTime = Time.time + timeInvincibleAfterDamage;
 			if (houseHP < 0)
 			{
 				houseHP = 0;
 			}
-			if ((bool)houseHealthLabel)
+			if (houseHealthLabel)
 			{
 				houseHealthLabel.text = houseHP.ToString();
 			}
-			float amountOfHealth = (float)houseHP / (float)porchLevelHP[porchLevel];
+			float amountOfHealth = (float)houseHP / porchLevelHP[porchLevel];
 			// Damage visuals use thirds of max health: at or below 34% the heaviest porch and lawn
 			// set shows, and at or below 67% the middle set.
 			if (amountOfHealth <= 0.34f)
@@ -727,7 +724,7 @@ public class NewGameManager : MonoBehaviour
 				GameObject.Find("Porch_Dmg2").GetComponent<MeshRenderer>().enabled = false;
 				GameObject.Find("Lawn_Dmg0").GetComponent<MeshRenderer>().material = LawnDamageMaterials[1];
 			}
-			if ((bool)GameObject.Find("HealthDisplaySprite"))
+			if (GameObject.Find("HealthDisplaySprite"))
 			{
 				GameObject.Find("HealthDisplaySprite").GetComponent<UISpriteAnimation>().enabled = true;
 				GameObject.Find("HealthDisplaySprite").GetComponent<UISpriteAnimation>().Reset();
@@ -785,7 +782,7 @@ public class NewGameManager : MonoBehaviour
 		{
 			for (int j = 0; j < numRows; j++)
 			{
-				if ((bool)enemyLocations[i][j])
+				if (enemyLocations[i][j])
 				{
 					enemyLocations[i][j].GetComponent<EnemyStatus>().PlayCheer();
 				}
@@ -797,7 +794,7 @@ public class NewGameManager : MonoBehaviour
 		{
 			PlayerPrefs.SetInt("TutorialDeath", 0);
 			currentState = gameState.PlayTutorial;
-			if ((bool)tutorialText)
+			if (tutorialText)
 			{
 				tutorialText.gameObject.SetActive(true);
 			}
@@ -820,7 +817,7 @@ public class NewGameManager : MonoBehaviour
 				{
 					PlayerPrefs.SetInt("TutorialLastStand", 0);
 					currentState = gameState.PlayTutorial;
-					if ((bool)tutorialText)
+					if (tutorialText)
 					{
 						tutorialText.gameObject.SetActive(true);
 					}
@@ -871,7 +868,7 @@ public class NewGameManager : MonoBehaviour
 		repairTimeUp = 0f;
 		repairPanel.SetActive(false);
 		protipsPanel.SetActive(true);
-		if ((bool)abductionClip)
+		if (abductionClip)
 		{
 			MusicManager.instance.PlaySoundClip(abductionClip, abductionClipVolume);
 		}
@@ -880,7 +877,7 @@ public class NewGameManager : MonoBehaviour
 		// animation ends.
 		PauseBetweenWave = Time.time + playerScript.GetGameOverAnimationLength() - 0.5f;
 		spawner.stopWave();
-		if ((bool)AndroidAchievements.instance && Application.platform != RuntimePlatform.OSXEditor && Application.platform != RuntimePlatform.WindowsEditor && !bulletFired)
+		if (AndroidAchievements.instance && Application.platform != RuntimePlatform.OSXEditor && Application.platform != RuntimePlatform.WindowsEditor && !bulletFired)
 		{
 			AndroidAchievements.instance.RegisterAchievementIfNotComplete(DONT_FIRE, 0);
 		}
@@ -898,13 +895,11 @@ public class NewGameManager : MonoBehaviour
 		{
 			return parent;
 		}
-		Transform[] componentsInChildren = parent.GetComponentsInChildren<Transform>();
-		Transform[] array = componentsInChildren;
-		foreach (Transform transform in array)
+		foreach (Transform child in parent.GetComponentsInChildren<Transform>())
 		{
-			if (transform.name == name)
+			if (child.name == name)
 			{
-				return transform;
+				return child;
 			}
 		}
 		return null;
@@ -919,11 +914,11 @@ public class NewGameManager : MonoBehaviour
 		repairTimeUp = 0f;
 		repairPanel.SetActive(false);
 		houseHP = porchLevelHP[porchLevel];
-		if ((bool)houseHealthLabel)
+		if (houseHealthLabel)
 		{
 			houseHealthLabel.text = houseHP.ToString();
 		}
-		if ((bool)lastStandClip)
+		if (lastStandClip)
 		{
 			MusicManager.instance.PlaySoundClip(lastStandClip, lastStandClipVolume);
 		}
@@ -939,7 +934,7 @@ public class NewGameManager : MonoBehaviour
 		{
 			for (int j = 0; j < numRows; j++)
 			{
-				if ((bool)enemyLocations[i][j])
+				if (enemyLocations[i][j])
 				{
 					enemyLocations[i][j].GetComponent<EnemyStatus>().StopCheer(true);
 				}
@@ -961,7 +956,7 @@ public class NewGameManager : MonoBehaviour
 		{
 			return;
 		}
-		if (Application.platform != RuntimePlatform.WindowsEditor && Application.platform != RuntimePlatform.OSXEditor && (bool)MetricManager.instance)
+		if (Application.platform != RuntimePlatform.WindowsEditor && Application.platform != RuntimePlatform.OSXEditor && MetricManager.instance)
 		{
 			string url = MetricManager.instance.GetNextURL(0);
 			int deviceInfoMissing = 0;
@@ -1079,22 +1074,22 @@ public class NewGameManager : MonoBehaviour
 				{
 					return;
 				}
-				EnemyStatus component = enemyLocations[newLane][newPos].GetComponent<EnemyStatus>();
+				EnemyStatus enemyScript = enemyLocations[newLane][newPos].GetComponent<EnemyStatus>();
 				// A zero direction means the new arrival pushes the occupant one row forward,
 				// recursively, so a column of enemies shifts together. A non-zero direction bumps
 				// the occupant back instead.
 				if (direction == Vector3.zero)
 				{
-					int listIndex = component.GetListIndex();
+					int listIndex = enemyScript.GetListIndex();
 					if (listIndex >= 0 && listIndex < enemyList.Length)
 					{
 						// A Splitter spans two lanes. Its list entry is moved only when the pushed
 						// cell is its own lane, not its right half.
-						if (component is Splitter)
+						if (enemyScript is Splitter)
 						{
-							((Splitter)component).SetPreadvanced(true, newLane);
+							((Splitter)enemyScript).SetPreadvanced(true, newLane);
 							UpdateEnemyPosition(enemyLocations[newLane][newPos], newPos + 1, newPos, newLane, newLane, direction, true);
-							if (component.GetLane() == newLane)
+							if (enemyScript.GetLane() == newLane)
 							{
 								enemyList[listIndex][0] = newLane;
 								enemyList[listIndex][1] = newPos + 1;
@@ -1102,7 +1097,7 @@ public class NewGameManager : MonoBehaviour
 						}
 						else
 						{
-							component.SetPreadvanced(true);
+							enemyScript.SetPreadvanced(true);
 							UpdateEnemyPosition(enemyLocations[newLane][newPos], newPos + 1, newPos, newLane, newLane, direction, true);
 							enemyList[listIndex][0] = newLane;
 							enemyList[listIndex][1] = newPos + 1;
@@ -1111,7 +1106,7 @@ public class NewGameManager : MonoBehaviour
 				}
 				else
 				{
-					component.BumpEnemyBack(direction);
+					enemyScript.BumpEnemyBack(direction);
 				}
 				// The arriving enemy always takes the cell after the occupant is displaced.
 				enemyLocations[newLane][newPos] = enemy;
@@ -1133,13 +1128,13 @@ public class NewGameManager : MonoBehaviour
 			{
 				continue;
 			}
-			EnemyStatus component = enemyLocations[currentLane][i].GetComponent<EnemyStatus>();
+			EnemyStatus enemyScript = enemyLocations[currentLane][i].GetComponent<EnemyStatus>();
 			// A Splitter occupies its own lane and the lane to its right, so a shot in lane+1 also
 			// hits it.
-			if (component.GetSpawned() && component.hitPoints > 0 && (currentLane == component.GetLane() || (component is Splitter && currentLane == component.GetLane() + 1)))
+			if (enemyScript.GetSpawned() && enemyScript.hitPoints > 0 && (currentLane == enemyScript.GetLane() || (enemyScript is Splitter && currentLane == enemyScript.GetLane() + 1)))
 			{
-				component.SetWeaponHitBy(2);
-				component.TakeDamage(damage);
+				enemyScript.SetWeaponHitBy((int)PlayerStatus.gunTypes.Raygun);
+				enemyScript.TakeDamage(damage);
 				hitAny = true;
 				ScoreManager.instance.incrementHits();
 				ZeroMisses();
@@ -1167,21 +1162,21 @@ public class NewGameManager : MonoBehaviour
 			}
 			for (int j = 0; j < numRows; j++)
 			{
-				if (!(enemyLocations[i][j] == null))
+				if (enemyLocations[i][j] != null)
 				{
-					EnemyStatus component = enemyLocations[i][j].GetComponent<EnemyStatus>();
-					if (component is Splitter)
+					EnemyStatus enemyScript = enemyLocations[i][j].GetComponent<EnemyStatus>();
+					if (enemyScript is Splitter)
 					{
-						if (((Splitter)component).ShouldMove(position))
+						if (((Splitter)enemyScript).ShouldMove(position))
 						{
-							enemyLocations[i][j].transform.position = new Vector3(enemyLocations[i][j].transform.position.x, enemyLocations[i][j].transform.position.y, 2.25f - 0.5f * (float)position);
+							enemyLocations[i][j].transform.position = new Vector3(enemyLocations[i][j].transform.position.x, enemyLocations[i][j].transform.position.y, 2.25f - 0.5f * position);
 						}
 					}
 					else
 					{
-						enemyLocations[i][j].transform.position = new Vector3(enemyLocations[i][j].transform.position.x, enemyLocations[i][j].transform.position.y, 2.25f - 0.5f * (float)position);
+						enemyLocations[i][j].transform.position = new Vector3(enemyLocations[i][j].transform.position.x, enemyLocations[i][j].transform.position.y, 2.25f - 0.5f * position);
 					}
-					component.HitWithSoundwave(stunTime, position);
+					enemyScript.HitWithSoundwave(stunTime, position);
 					position++;
 				}
 			}
@@ -1194,9 +1189,9 @@ public class NewGameManager : MonoBehaviour
 		// and those behind it move 0.5.
 		for (int row = numRows - 1; row >= lastRow; row--)
 		{
-			if (!(enemyLocations[lane][row] == null))
+			if (enemyLocations[lane][row] != null)
 			{
-				EnemyStatus component = enemyLocations[lane][row].GetComponent<EnemyStatus>();
+				EnemyStatus enemyScript = enemyLocations[lane][row].GetComponent<EnemyStatus>();
 				if (row == lastRow)
 				{
 					enemyLocations[lane][row].transform.position = new Vector3(enemyLocations[lane][row].transform.position.x, enemyLocations[lane][row].transform.position.y, enemyLocations[lane][row].transform.position.z - 0.6f);
@@ -1206,7 +1201,7 @@ public class NewGameManager : MonoBehaviour
 					enemyLocations[lane][row].transform.position = new Vector3(enemyLocations[lane][row].transform.position.x, enemyLocations[lane][row].transform.position.y, enemyLocations[lane][row].transform.position.z - 0.5f);
 				}
 				// Each is stunned with its row index + 1 as its position value.
-				component.HitWithSoundwave(stunTime, row + 1);
+				enemyScript.HitWithSoundwave(stunTime, row + 1);
 			}
 		}
 	}
@@ -1252,7 +1247,7 @@ public class NewGameManager : MonoBehaviour
 		{
 			// The bounds check guards the grid lookup only. The list slot is always reset to -1,
 			// whether or not a grid cell was cleared.
-			if (enemyList[enemyIndex][0] < 7 && enemyList[enemyIndex][1] < 8)
+			if (enemyList[enemyIndex][0] < numLanes && enemyList[enemyIndex][1] < numRows)
 			{
 				enemyLocations[enemyList[enemyIndex][0]][enemyList[enemyIndex][1]] = null;
 			}
@@ -1279,7 +1274,7 @@ public class NewGameManager : MonoBehaviour
 		// first enemy. The same ordering is used by GetFirstEnemyInLane.
 		for (int row = enemyLocations[lane].Length - 1; row > -1; row--)
 		{
-			if (!(enemyLocations[lane][row] == null))
+			if (enemyLocations[lane][row] != null)
 			{
 				enemyLocations[lane][row] = null;
 				numEnemiesOnField--;
@@ -1375,24 +1370,24 @@ public class NewGameManager : MonoBehaviour
 			{
 				tutorialLaneHighlights = new GameObject[numLanes];
 				Vector3 position = new Vector3(-1.7f, playerScript.gameObject.transform.position.y, playerScript.gameObject.transform.position.z - 0.1f);
-				tutorialLaneHighlights[0] = (GameObject)UnityEngine.Object.Instantiate(tutorialLaneHighlight, position, Quaternion.identity);
+				tutorialLaneHighlights[0] = (GameObject)Instantiate(tutorialLaneHighlight, position, Quaternion.identity);
 				for (int i = 1; i < 3; i++)
 				{
 					// i = 1 gives x = -1.25 and i = 2 gives -0.75. Index 3 is left without a
 					// highlight.
-					float x = -1.75f + 0.5f * (float)i;
+					float x = -1.75f + 0.5f * i;
 					position = new Vector3(x, playerScript.gameObject.transform.position.y, playerScript.gameObject.transform.position.z - 0.1f);
-					tutorialLaneHighlights[i] = (GameObject)UnityEngine.Object.Instantiate(tutorialLaneHighlight, position, Quaternion.identity);
+					tutorialLaneHighlights[i] = (GameObject)Instantiate(tutorialLaneHighlight, position, Quaternion.identity);
 				}
 				for (int j = 4; j < 6; j++)
 				{
 					// j = 4 gives x = 0.25 and j = 5 gives 0.75.
-					float x2 = 0.25f + 0.5f * (float)(j - 4);
-					position = new Vector3(x2, playerScript.gameObject.transform.position.y, playerScript.gameObject.transform.position.z - 0.1f);
-					tutorialLaneHighlights[j] = (GameObject)UnityEngine.Object.Instantiate(tutorialLaneHighlight, position, Quaternion.identity);
+					float x = 0.25f + 0.5f * (j - 4);
+					position = new Vector3(x, playerScript.gameObject.transform.position.y, playerScript.gameObject.transform.position.z - 0.1f);
+					tutorialLaneHighlights[j] = (GameObject)Instantiate(tutorialLaneHighlight, position, Quaternion.identity);
 				}
 				position = new Vector3(1.2f, playerScript.gameObject.transform.position.y, playerScript.gameObject.transform.position.z - 0.1f);
-				tutorialLaneHighlights[6] = (GameObject)UnityEngine.Object.Instantiate(tutorialLaneHighlight, position, Quaternion.identity);
+				tutorialLaneHighlights[6] = (GameObject)Instantiate(tutorialLaneHighlight, position, Quaternion.identity);
 			}
 			tutorialMenu.transform.localScale = new Vector3(550f, 120f, 1f);
 			string text = Localization.instance.Get("TutorialMove");
@@ -1422,22 +1417,22 @@ public class NewGameManager : MonoBehaviour
 			{
 				for (int k = 0; k < tutorialLaneHighlights.Length; k++)
 				{
-					UnityEngine.Object.Destroy(tutorialLaneHighlights[k]);
+					Destroy(tutorialLaneHighlights[k]);
 				}
-				Vector3 position2 = new Vector3(playerScript.gameObject.transform.position.x, playerScript.gameObject.transform.position.y, playerScript.gameObject.transform.position.z - 0.1f);
-				currentLaneHighlight = (GameObject)UnityEngine.Object.Instantiate(tutorialLaneHighlight, position2, Quaternion.identity);
+				Vector3 position = new Vector3(playerScript.gameObject.transform.position.x, playerScript.gameObject.transform.position.y, playerScript.gameObject.transform.position.z - 0.1f);
+				currentLaneHighlight = (GameObject)Instantiate(tutorialLaneHighlight, position, Quaternion.identity);
 				currentLaneHighlight.transform.parent = playerScript.transform;
 			}
-			string text2 = Localization.instance.Get("TutorialShoot");
+			string text = Localization.instance.Get("TutorialShoot");
 			if (PlayerPrefs.HasKey("FireKey"))
 			{
-				text2 = text2.Replace("*", PlayerPrefs.GetString("FireKey"));
+				text = text.Replace("*", PlayerPrefs.GetString("FireKey"));
 			}
 			else
 			{
-				text2 = text2.Replace("*", "Space");
+				text = text.Replace("*", "Space");
 			}
-			tutorialText.text = text2;
+			tutorialText.text = text;
 			if (Localization.instance.currentLanguage == "Russian" || Localization.instance.currentLanguage == "Turkish")
 			{
 				tutorialMenu.transform.localScale = new Vector3(550f, 100f, 1f);
@@ -1451,7 +1446,7 @@ public class NewGameManager : MonoBehaviour
 		{
 			if (currentLaneHighlight != null)
 			{
-				UnityEngine.Object.Destroy(currentLaneHighlight);
+				Destroy(currentLaneHighlight);
 			}
 			tutorialMenu.SetActive(false);
 			tutorialText.text = string.Empty;
@@ -1566,7 +1561,7 @@ public class NewGameManager : MonoBehaviour
 			{
 				if (PlayerPrefs.HasKey("TutorialRaygun") && PlayerPrefs.GetInt("TutorialRaygun") == 1)
 				{
-					if ((bool)tutorialText)
+					if (tutorialText)
 					{
 						tutorialText.gameObject.SetActive(true);
 					}
@@ -1661,17 +1656,17 @@ public class NewGameManager : MonoBehaviour
 			{
 				continue;
 			}
-			EnemyStatus component = enemyLocations[enemyList[i][0]][enemyList[i][1]].GetComponent<EnemyStatus>();
-			PlayerPrefs.SetInt("SavedGameEnemy" + savedCount + "Health", component.hitPoints);
-			if (component is Dodger)
+			EnemyStatus enemyScript = enemyLocations[enemyList[i][0]][enemyList[i][1]].GetComponent<EnemyStatus>();
+			PlayerPrefs.SetInt("SavedGameEnemy" + savedCount + "Health", enemyScript.hitPoints);
+			if (enemyScript is Dodger)
 			{
 				PlayerPrefs.SetString("SavedGameEnemy" + savedCount + "Type", "Dodger");
 			}
-			else if (component is Behemoth)
+			else if (enemyScript is Behemoth)
 			{
 				PlayerPrefs.SetString("SavedGameEnemy" + savedCount + "Type", "Behemoth");
 			}
-			else if (component is Splitter)
+			else if (enemyScript is Splitter)
 			{
 				PlayerPrefs.SetString("SavedGameEnemy" + savedCount + "Type", "Splitter");
 			}
@@ -1679,9 +1674,9 @@ public class NewGameManager : MonoBehaviour
 			{
 				PlayerPrefs.SetString("SavedGameEnemy" + savedCount + "Type", "Grunt");
 			}
-			PlayerPrefs.SetInt("SavedGameEnemy" + savedCount + "Level", component.level);
-			PlayerPrefs.SetFloat("SavedGameEnemy" + savedCount + "PosX", component.gameObject.transform.localPosition.x);
-			PlayerPrefs.SetFloat("SavedGameEnemy" + savedCount + "PosZ", component.gameObject.transform.localPosition.z);
+			PlayerPrefs.SetInt("SavedGameEnemy" + savedCount + "Level", enemyScript.level);
+			PlayerPrefs.SetFloat("SavedGameEnemy" + savedCount + "PosX", enemyScript.gameObject.transform.localPosition.x);
+			PlayerPrefs.SetFloat("SavedGameEnemy" + savedCount + "PosZ", enemyScript.gameObject.transform.localPosition.z);
 			PlayerPrefs.SetInt("SavedGameEnemy" + savedCount + "Lane", enemyList[i][0]);
 			PlayerPrefs.SetInt("SavedGameEnemy" + savedCount + "Row", enemyList[i][1]);
 			savedCount++;
@@ -1713,14 +1708,14 @@ public class NewGameManager : MonoBehaviour
 		ScoreManager.instance.SetCurrentMultiplierLevel(PlayerPrefs.GetInt("SavedGameCurrentCombo"));
 		ScoreManager.instance.SetScore(PlayerPrefs.GetInt("SavedGameCurrentScore"));
 		goldTotalThisSession = PlayerPrefs.GetInt("SavedGameCurrentGold");
-		if ((bool)orbsLabel)
+		if (orbsLabel)
 		{
 			orbsLabel.text = goldTotalThisSession.ToString();
 			orbsTotalDisplayed = goldTotalThisSession;
 			orbsCurrentDisplayed = orbsTotalDisplayed;
 		}
 		houseHP = PlayerPrefs.GetInt("SavedGameCurrentHealth");
-		if ((bool)houseHealthLabel)
+		if (houseHealthLabel)
 		{
 			houseHealthLabel.text = houseHP.ToString();
 		}
@@ -1765,16 +1760,16 @@ public class NewGameManager : MonoBehaviour
 				enemy = EnemyManager.instance.GetNextAvaialableGrunt();
 				y = -999.375f;
 			}
-			EnemyStatus component = enemy.GetComponent<EnemyStatus>();
-			component.SetSpawning(false);
+			EnemyStatus enemyScript = enemy.GetComponent<EnemyStatus>();
+			enemyScript.SetSpawning(false);
 			enemy.SetActive(true);
-			component.hitPoints = PlayerPrefs.GetInt("SavedGameEnemy" + i + "Health");
-			component.SetLevel(PlayerPrefs.GetInt("SavedGameEnemy" + i + "Level"));
+			enemyScript.hitPoints = PlayerPrefs.GetInt("SavedGameEnemy" + i + "Health");
+			enemyScript.SetLevel(PlayerPrefs.GetInt("SavedGameEnemy" + i + "Level"));
 			enemy.transform.localPosition = new Vector3(PlayerPrefs.GetFloat("SavedGameEnemy" + i + "PosX"), y, PlayerPrefs.GetFloat("SavedGameEnemy" + i + "PosZ"));
-			component.SetCurrentRow(PlayerPrefs.GetInt("SavedGameEnemy" + i + "Row"));
-			component.SetLane(PlayerPrefs.GetInt("SavedGameEnemy" + i + "Lane"));
-			enemyLocations[component.GetLane()][component.GetCurrentRow()] = enemy;
-			component.InitializeFromSave();
+			enemyScript.SetCurrentRow(PlayerPrefs.GetInt("SavedGameEnemy" + i + "Row"));
+			enemyScript.SetLane(PlayerPrefs.GetInt("SavedGameEnemy" + i + "Lane"));
+			enemyLocations[enemyScript.GetLane()][enemyScript.GetCurrentRow()] = enemy;
+			enemyScript.InitializeFromSave();
 			PlayerPrefs.DeleteKey("SavedGameEnemy" + i + "Type");
 			PlayerPrefs.DeleteKey("SavedGameEnemy" + i + "Health");
 			PlayerPrefs.DeleteKey("SavedGameEnemy" + i + "PosX");
@@ -1868,7 +1863,7 @@ public class NewGameManager : MonoBehaviour
 
 	public void UpdateOrbsLabel()
 	{
-		if ((bool)orbsLabel)
+		if (orbsLabel)
 		{
 			orbsLabel.text = orbsTotalDisplayed.ToString();
 		}
@@ -1876,11 +1871,11 @@ public class NewGameManager : MonoBehaviour
 
 	public void UpdateOrbsLabelByValue(int increaseBy)
 	{
-		if ((bool)orbsLabel)
+		if (orbsLabel)
 		{
 			orbsTotalDisplayed += increaseBy;
 			// Only the highest orb threshold reached is registered on each call.
-			if ((bool)AndroidAchievements.instance && Application.platform != RuntimePlatform.OSXEditor && Application.platform != RuntimePlatform.WindowsEditor)
+			if (AndroidAchievements.instance && Application.platform != RuntimePlatform.OSXEditor && Application.platform != RuntimePlatform.WindowsEditor)
 			{
 				if (goldTotalThisSession >= 2500)
 				{
@@ -2016,7 +2011,7 @@ public class NewGameManager : MonoBehaviour
 
 	public bool IsEnemyAtLocation(int lane, int row)
 	{
-		if (lane >= 0 && lane < enemyLocations.Length && row >= 0 && row < enemyLocations[lane].Length && (bool)enemyLocations[lane][row])
+		if (lane >= 0 && lane < enemyLocations.Length && row >= 0 && row < enemyLocations[lane].Length && enemyLocations[lane][row])
 		{
 			return true;
 		}
@@ -2025,10 +2020,10 @@ public class NewGameManager : MonoBehaviour
 
 	public bool IsBlockableEnemyAtLocation(Behemoth blockerScript, int lane, int row)
 	{
-		if (lane >= 0 && lane < enemyLocations.Length && row >= 0 && row < enemyLocations[lane].Length && (bool)enemyLocations[lane][row])
+		if (lane >= 0 && lane < enemyLocations.Length && row >= 0 && row < enemyLocations[lane].Length && enemyLocations[lane][row])
 		{
-			EnemyStatus component = enemyLocations[lane][row].GetComponent<EnemyStatus>();
-			if (!(component is Behemoth) && !(component is Splitter) && blockerScript.gameObject.transform.localPosition.z < enemyLocations[lane][row].transform.localPosition.z)
+			EnemyStatus enemyScript = enemyLocations[lane][row].GetComponent<EnemyStatus>();
+			if (!(enemyScript is Behemoth) && !(enemyScript is Splitter) && blockerScript.gameObject.transform.localPosition.z < enemyLocations[lane][row].transform.localPosition.z)
 			{
 				return true;
 			}
@@ -2061,18 +2056,18 @@ public class NewGameManager : MonoBehaviour
 			// that row.
 			if (lane < 6 && enemyLocations[lane + 1][row] != null && enemyLocations[lane + 1][row].GetComponent<Behemoth>() != null)
 			{
-				Behemoth component = enemyLocations[lane + 1][row].GetComponent<Behemoth>();
-				if (component.CheckEnemiesBehind(BehemothReachCollider.laneDirection.left))
+				Behemoth behemoth = enemyLocations[lane + 1][row].GetComponent<Behemoth>();
+				if (behemoth.CheckEnemiesBehind(BehemothReachCollider.laneDirection.left))
 				{
-					return component.leftCollider.gameObject;
+					return behemoth.leftCollider.gameObject;
 				}
 			}
 			if (lane > 0 && enemyLocations[lane - 1][row] != null && enemyLocations[lane - 1][row].GetComponent<Behemoth>() != null)
 			{
-				Behemoth component2 = enemyLocations[lane - 1][row].GetComponent<Behemoth>();
-				if (component2.CheckEnemiesBehind(BehemothReachCollider.laneDirection.right))
+				Behemoth behemoth = enemyLocations[lane - 1][row].GetComponent<Behemoth>();
+				if (behemoth.CheckEnemiesBehind(BehemothReachCollider.laneDirection.right))
 				{
-					return component2.rightCollider.gameObject;
+					return behemoth.rightCollider.gameObject;
 				}
 			}
 			if (enemyLocations[lane][row] != null)
@@ -2094,18 +2089,18 @@ public class NewGameManager : MonoBehaviour
 			}
 			if (checkRight && lane < 6 && enemyLocations[lane + 1][row] != null && enemyLocations[lane + 1][row].GetComponent<Behemoth>() != null)
 			{
-				Behemoth component = enemyLocations[lane + 1][row].GetComponent<Behemoth>();
-				if (component.CheckEnemiesBehindInShotgunRange(BehemothReachCollider.laneDirection.left))
+				Behemoth behemoth = enemyLocations[lane + 1][row].GetComponent<Behemoth>();
+				if (behemoth.CheckEnemiesBehindInShotgunRange(BehemothReachCollider.laneDirection.left))
 				{
-					return component.leftCollider.gameObject;
+					return behemoth.leftCollider.gameObject;
 				}
 			}
 			if (checkLeft && lane > 0 && enemyLocations[lane - 1][row] != null && enemyLocations[lane - 1][row].GetComponent<Behemoth>() != null)
 			{
-				Behemoth component2 = enemyLocations[lane - 1][row].GetComponent<Behemoth>();
-				if (component2.CheckEnemiesBehindInShotgunRange(BehemothReachCollider.laneDirection.right))
+				Behemoth behemoth = enemyLocations[lane - 1][row].GetComponent<Behemoth>();
+				if (behemoth.CheckEnemiesBehindInShotgunRange(BehemothReachCollider.laneDirection.right))
 				{
-					return component2.rightCollider.gameObject;
+					return behemoth.rightCollider.gameObject;
 				}
 			}
 		}
@@ -2151,7 +2146,7 @@ public class NewGameManager : MonoBehaviour
 	public void IncrementBulletTimeKills()
 	{
 		bulletTimeKills++;
-		if ((bool)AndroidAchievements.instance && Application.platform != RuntimePlatform.OSXEditor && Application.platform != RuntimePlatform.WindowsEditor)
+		if (AndroidAchievements.instance && Application.platform != RuntimePlatform.OSXEditor && Application.platform != RuntimePlatform.WindowsEditor)
 		{
 			// The achievements fire on exact counts, so each triggers once per streak, at 3, 5 and
 			// 7 kills.
