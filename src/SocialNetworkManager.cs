@@ -88,17 +88,17 @@ public class SocialNetworkManager : MonoBehaviour {
 		// With the default 30 minutes, the gap must exceed 1800 seconds, e.g. last 1000 and next
 		// 2801.
 		if(potentialNextTime > lastPostTime + (60 * minutesToWait)) {
-			GameObject temp = GameObject.Find("Game Over Menu Manager");
+			GameObject gameOverMenuManager = GameObject.Find("Game Over Menu Manager");
 			// With no game-over menu yet, only the first value is kept for retry on the next load.
 			// Later calls before that are dropped.
-			if(temp == null) {
+			if(gameOverMenuManager == null) {
 				if(!checkAgain) {
 					checkAgain = true;
 					savedSet = setTo;
 				}
 			}
-			else if(temp.GetComponent<GameOverMenu>() != null) {
-				temp.GetComponent<GameOverMenu>().ActiveSocialButtons();
+			else if(gameOverMenuManager.GetComponent<GameOverMenu>() != null) {
+				gameOverMenuManager.GetComponent<GameOverMenu>().ActiveSocialButtons();
 			}
 		}
 	}
