@@ -89,25 +89,25 @@ public class NewCoinManager : MonoBehaviour{
 			// total when no shed purchase was made, and "NUL" stands for the currency when it is
 			// unknown or when there were no orb purchases.
 			if(shedPurchaseAdded || orbsPurchaseAdded){
-				string storedURL2 = "&totalorbs=";
+				string storedURLTotalOrbs = "&totalorbs=";
 				if(shedPurchaseAdded){
-					storedURL2 += goldTotal.ToString();
+					storedURLTotalOrbs += goldTotal.ToString();
 				}
 				else{
-					storedURL2 += "-1";
+					storedURLTotalOrbs += "-1";
 				}
-				string temp2 = "&currency=";
+				string storedURLCurrency = "&currency=";
 				if(orbsPurchaseAdded){
 					string currency = AndroidInAppBillingInitialize.instance.GetCurrency();
 					if(currency != null){
-						temp2 += System.Uri.EscapeUriString(currency);
+						storedURLCurrency += System.Uri.EscapeUriString(currency);
 					}	
 					else{
-						temp2 += "NUL";
+						storedURLCurrency += "NUL";
 					}
 				}
 				else{
-					temp2 += "NUL";
+					storedURLCurrency += "NUL";
 				}
 				
 				// The ID may have been created after Awake, so it is appended here if it has not
@@ -115,7 +115,7 @@ public class NewCoinManager : MonoBehaviour{
 				if(!IDFlag){
 					storedURL += "&d=" + System.Uri.EscapeUriString(PlayerPrefs.GetString("ID"));
 				}
-				MetricManager.instance.SendMetrics(storedURL + storedURLPurchases + storedURL2 + temp2, 1);
+				MetricManager.instance.SendMetrics(storedURL + storedURLPurchases + storedURLTotalOrbs + storedURLCurrency, 1);
 			}
 		}
 		
