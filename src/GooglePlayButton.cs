@@ -21,9 +21,7 @@ public class GooglePlayButton : MonoBehaviour {
 	/* Handle button click event. */
 	void OnClick()
 	{
-		// Double negation uses Unity's object truth test, so a destroyed MusicManager also counts
-		// as absent.
-		if (!!MusicManager.instance)
+		if (MusicManager.instance)
 		{
 			MusicManager.instance.PlayButtonClip();
 		}
