@@ -296,15 +296,15 @@ public class EncryptionManager : MonoBehaviour
 
         if ((n & val) > 0)
         {
-            int temp = vals[2 * pos];
-            temp &= ~val;
-            return n ^ temp;
+            int mask = vals[2 * pos];
+            mask &= ~val;
+            return n ^ mask;
         }
         else
         {
-            int temp2 = vals[2 * pos + 1];
-            temp2 &= ~val;
-            return n ^ temp2;
+            int mask = vals[2 * pos + 1];
+            mask &= ~val;
+            return n ^ mask;
         }
     }
     //just pads zeros when converting  from integers to strings
