@@ -28,13 +28,13 @@ public class EncryptionManager : MonoBehaviour
         FACEBOOKTIME
     };
 
-    /// <summary>
-    /// Each of the four scramble keys belongs to the file at the same index in EncryptedFiles.
-    /// </summary>
     public BoostLevel [] SkipLevels;        // Used to make sure the player can skip the correct level find the level nother and set the encryption manager value
                                             // which should be used to let the player play the level
 
     //determines what keys to encrypt items with - the one place we can actually hardcode strings
+    /// <summary>
+    /// Each of the four scramble keys belongs to the file at the same index in EncryptedFiles.
+    /// </summary>
     private int[][] scrambleKeys = new int[4][];
     //determines the names of the files each encryption is written to
     private string[] EncryptedFiles = new string[] { "GOML.dat", 
