@@ -90,9 +90,9 @@ public class MetricManager : MonoBehaviour {
 		}
 	}
 
-	public void SetURLData(string setTo, int flag){
+	public void SetURLData(string setTo, int type){
 		dataForURL = setTo;
-		sendStatsFlag = flag;
+		sendStatsFlag = type;
 	}
 	
 	public void SendMetrics(string url, int type){
