@@ -351,8 +351,8 @@ public class EncryptionManager : MonoBehaviour
             vals += padZero(temp.ToString("X"), 2);
         }
         // 10 hex characters of data plus 2 of checksum make 12 characters, split as 4-4-4 below.
-        string params1 = vals + padZero(chksum.ToString("X"), 2);
-        string result = params1.ToUpper();
+        string hexCode = vals + padZero(chksum.ToString("X"), 2);
+        string result = hexCode.ToUpper();
         //format it how we like
         return result.Substring(0, 4) + '-' + result.Substring(4, 4) + '-' + result.Substring(8, 4);
     }
@@ -364,22 +364,22 @@ public class EncryptionManager : MonoBehaviour
     public int decryptuic(string uic)
     {
         // Everything except the last two hex characters is the data. Those two are the checksum.
-        string params1 = uic.Replace("-", string.Empty).Substring(0, uic.Replace("-", string.Empty).Length - 2);
-        int chksum1 = int.Parse(uic.Substring(uic.Length - 2, 2), System.Globalization.NumberStyles.HexNumber);
+        string dataHex = uic.Replace("-", string.Empty).Substring(0, uic.Replace("-", string.Empty).Length - 2);
+        int storedChksum = int.Parse(uic.Substring(uic.Length - 2, 2), System.Globalization.NumberStyles.HexNumber);
       
         string tempVal = string.Empty;
-        int chksum2 = 0;
+        int pairSum = 0;
         for (int j = 0; j < 10; j += 2)
         {
             // XOR with the stored checksum gives back each decimal pair. The sum of the pairs is
             // then compared against the checksum.
-            int tempInt = int.Parse(params1.Substring(j, 2), System.Globalization.NumberStyles.HexNumber) ^ chksum1;
+            int tempInt = int.Parse(dataHex.Substring(j, 2), System.Globalization.NumberStyles.HexNumber) ^ storedChksum;
             tempVal += padZero(tempInt.ToString(), 2);
-            chksum2 += tempInt;
+            pairSum += tempInt;
         }
 
         // A mismatch means the string was altered or damaged. It returns 0 rather than throwing.
-        if (chksum1 == chksum2 % 256)
+        if (storedChksum == pairSum % 256)
         {
             int returnVal = System.Convert.ToInt32(tempVal);
             for (int i = 19; i >= 0; i--)
