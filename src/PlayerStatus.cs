@@ -928,7 +928,7 @@ public class PlayerStatus : MonoBehaviour {
             // Sound and prefab arrays are indexed by the enum value, so they must follow the enum
             // order Soundwave, CaneTime, Infuriate, Repair.
             MusicManager.instance.PlaySound(consumableSoundNames[(int)consumableType]);
-			GameObject gameObject = Instantiate(consumablePrefabs[(int)consumableType], transform.position, Quaternion.identity) as GameObject;
+			Instantiate(consumablePrefabs[(int)consumableType], transform.position, Quaternion.identity);
 			DecreaseConsumableCount(consumableType);
 		}
 	}
