@@ -858,13 +858,13 @@ public class PlayerStatus : MonoBehaviour {
         
         gameOverAnimation = true;
         gameOverAnimationStartTime = Time.time;
-        Transform currentGun = NewGameManager.instance.FindTransform(transform, GunManager.instance.GetCurrentGun().name);
-        if(currentGun)
+        Transform heldGun = NewGameManager.instance.FindTransform(transform, GunManager.instance.GetCurrentGun().name);
+        if(heldGun)
         {
-            currentGun.position = transform.position + Vector3.up * .25f;
-            currentGun.rotation = new Quaternion(transform.localRotation.x + 0.3f, transform.localRotation.y, transform.localRotation.z, transform.localRotation.w);
-            currentGun.gameObject.AddComponent<Rigidbody>();
-            currentGun.parent = null;
+            heldGun.position = transform.position + Vector3.up * .25f;
+            heldGun.rotation = new Quaternion(transform.localRotation.x + 0.3f, transform.localRotation.y, transform.localRotation.z, transform.localRotation.w);
+            heldGun.gameObject.AddComponent<Rigidbody>();
+            heldGun.parent = null;
         }
         GunManager.instance.GetCurrentGun().SetActive(false);
         if(gameOverParticle != null)
