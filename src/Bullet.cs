@@ -29,9 +29,7 @@ public class Bullet : MonoBehaviour
 	void Awake()
 	{
 		killTime = Time.time + life;
-		// The new Rigidbody is replaced at once by the attached component; a bullet using
-		// RigidBody movement must have one.
-		rigidBody = new Rigidbody();
+		// A bullet using RigidBody movement must have a Rigidbody.
 		rigidBody = GetComponent<Rigidbody>();
 		
 		// for rigid body movement
