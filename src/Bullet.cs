@@ -77,19 +77,18 @@ public class Bullet : MonoBehaviour
 	{
 		// Start and end of the linecast are the same point.
 		Vector3 smallestHitPoint = transform.position;
-		RaycastHit ray;
-		ray = new RaycastHit();
+		RaycastHit hit;
 		
-        if (Physics.Linecast(smallestHitPoint, transform.position, out ray))
+        if (Physics.Linecast(smallestHitPoint, transform.position, out hit))
         {
-			if(ray.collider.tag == "Enemy")
+			if(hit.collider.tag == "Enemy")
 			{
-				Debug.Log("I hit: "+ray.collider.name);
-				ApplyDamage(ray.collider.gameObject);
+				Debug.Log("I hit: "+hit.collider.name);
+				ApplyDamage(hit.collider.gameObject);
 				ScoreManager.instance.incrementHits();
-				if(ray.collider.GetComponent<EnemyBehaviour>().BouncesBack)
+				if(hit.collider.GetComponent<EnemyBehaviour>().BouncesBack)
 				{
-					BounceBackTarget(ray.collider.gameObject);
+					BounceBackTarget(hit.collider.gameObject);
 				}
 				if(tag!="Piercing"){
 					Destroy(this.gameObject);	
