@@ -57,14 +57,14 @@ public class BulletManager : MonoBehaviour
         if (musketBulletsAvaialable[nextMusketBulletIndex])
         {
             SetMusketBulletsAvaialable(nextMusketBulletIndex, false);
-            GameObject gameObject = musketBulletList[nextMusketBulletIndex];
+            GameObject bullet = musketBulletList[nextMusketBulletIndex];
             // Wraps to 0 after the last bullet, e.g. a pool of 5 hands out 3, 4, 0, 1.
             nextMusketBulletIndex++;
             if (nextMusketBulletIndex >= musketBulletList.Length)
             {
                 nextMusketBulletIndex = 0;
             }
-            return gameObject;
+            return bullet;
         }
         else
             return null;
@@ -74,13 +74,13 @@ public class BulletManager : MonoBehaviour
         if (shotgunBulletsAvaialable[nextShotgunBulletIndex])
         {
             SetShotgunBulletsAvaialable(nextShotgunBulletIndex, false);
-            GameObject gameObject = shotgunBulletList[nextShotgunBulletIndex];
+            GameObject bullet = shotgunBulletList[nextShotgunBulletIndex];
             nextShotgunBulletIndex++;
             if (nextShotgunBulletIndex >= shotgunBulletList.Length)
             {
                 nextShotgunBulletIndex = 0;
             }
-            return gameObject;
+            return bullet;
         }
         else
             return null;
