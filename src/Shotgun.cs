@@ -64,7 +64,7 @@ public class Shotgun : Weapon
 				shoutgunBulletDestination[i] = bulletStartPos + Vector3.forward *1.5f;
 				// Each pellet is taken from the shared pool and set active before its lane and
 				// start point are assigned.
-				shotgunBulletObject[i] = (GameObject)BulletManager.instance.GetNextAvaialableShotgunBullet();
+				shotgunBulletObject[i] = BulletManager.instance.GetNextAvaialableShotgunBullet();
 				shotgunBulletObject[i].transform.position = bulletStartPos;
 				shotgunBulletObject[i].transform.rotation = rotation;
 				shotgunBulletObject[i].SetActive(true);
@@ -173,7 +173,7 @@ public class Shotgun : Weapon
 			
 			// A new tracker per shot receives copies of these arrays, so the next shot can reuse
 			// the fields.
-			GameObject trackingObject = (GameObject)Instantiate(tracker, transform.position, Quaternion.identity) as GameObject;
+			GameObject trackingObject = (GameObject)Instantiate(tracker, transform.position, Quaternion.identity);
 			
 			ShotgunBulletTracker trackingScript = trackingObject.GetComponent<ShotgunBulletTracker>();
 			trackingScript.SetBulletObjects(shotgunBulletObject);

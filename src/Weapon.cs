@@ -146,7 +146,7 @@ public class Weapon : MonoBehaviour
 			
 			
             //Spawn the bullet from the bullet pool
-			bulletObject = (GameObject)BulletManager.instance.GetNextAvaialableMusketBullet();
+			bulletObject = BulletManager.instance.GetNextAvaialableMusketBullet();
 			bulletObject.transform.position = bulletStartPos;
 			bulletObject.SetActive(true);
 			
