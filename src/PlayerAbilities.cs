@@ -8,9 +8,9 @@ public class PlayerAbilities : MonoBehaviour {
 	void Awake(){
 	}
 	
-	public void InstantiateAbility(GameObject Ability){
-		GameObject _EB = Instantiate(Ability, transform.position, Quaternion.identity) as GameObject;
+	public void InstantiateAbility(GameObject abilityPrefab){
+		GameObject ability = Instantiate(abilityPrefab, transform.position, Quaternion.identity) as GameObject;
 		// Parenting makes the spawned ability follow the player as it changes lanes.
-		_EB.transform.parent = transform;
+		ability.transform.parent = transform;
 	}
 }
