@@ -143,19 +143,19 @@ public class ScoreManager : MonoBehaviour {
 
     public void AddScore(int value) {
         if(!NewGameManager.instance || !NewGameManager.instance.GetLost()) {
-            int temp = score;
+            int previousScore = score;
             // The multiplier is applied per call. With level multiplier 3, an add of 50 gives 150.
             score += value * comboLevels[currentLevel].multiplier;
             if(AndroidAchievements.instance && Application.platform != RuntimePlatform.OSXEditor && Application.platform != RuntimePlatform.WindowsEditor) {
                 // Each threshold is checked on its own, so a single jump past several thresholds
                 // unlocks all of them, e.g. 900 to 6000 registers SCORE_1000 and SCORE_5000.
-                if(temp < 1000 && score >= 1000) {
+                if(previousScore < 1000 && score >= 1000) {
                     AndroidAchievements.instance.RegisterAchievementIfNotComplete(SCORE_1000, 0);
                 }
-                if(temp < 5000 && score >= 5000) {
+                if(previousScore < 5000 && score >= 5000) {
                     AndroidAchievements.instance.RegisterAchievementIfNotComplete(SCORE_5000, 0);
                 }
-                if(temp < 20000 && score >= 20000) {
+                if(previousScore < 20000 && score >= 20000) {
                     AndroidAchievements.instance.RegisterAchievementIfNotComplete(SCORE_20000, 0);
                 }
             }
