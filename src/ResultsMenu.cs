@@ -23,9 +23,9 @@ public class ResultsMenu : MonoBehaviour {
 		// slots.
 		if(!GameObject.Find("_StatTracker"))
 		{
-			GameObject temp = new GameObject("_StatTracker");
-			temp.AddComponent<StatTracker>();
-			StatTracker.instance = temp.GetComponent<StatTracker>();
+			GameObject statTrackerObject = new GameObject("_StatTracker");
+			statTrackerObject.AddComponent<StatTracker>();
+			StatTracker.instance = statTrackerObject.GetComponent<StatTracker>();
 			StatTracker.instance.Guns = new ItemTracker[3];
 			StatTracker.instance.Abilities = new ItemTracker[10];
 		}
