@@ -27,7 +27,6 @@ public abstract class Consumable : MonoBehaviour {
 		// ActivateEffect runs after the active flag is set, so subclasses see the power-up as
 		// active.
 		ActivateEffect();
-		return;
 	}
 	
 	// Update is called once per frame
@@ -41,7 +40,6 @@ public abstract class Consumable : MonoBehaviour {
 			
 			Destroy(this.gameObject);
 		}
-		return;
 	}
 
 	/// <summary>
