@@ -26,8 +26,7 @@ public class NewInfuriate : Consumable {
 			weaponScript.muzzleFlash[0] = muzzleFlare;	
 		}
 		
-		GameObject effect;
-		effect = (GameObject)Instantiate(visual, transform.position, Quaternion.identity);
+		GameObject effect = (GameObject)Instantiate(visual, transform.position, Quaternion.identity);
 		effect.transform.parent = gameObject.transform;
 	}
 	
