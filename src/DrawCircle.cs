@@ -41,7 +41,7 @@ public class DrawCircle : MonoBehaviour
         for(int i=0; i<coolDownIndex; i++)
         {
             // start at 90DEGREES (in radians first, so thats 90 times DEG2RAD, which is 0.0174532925F)
-            theta = i * 15 * 0.0174532925F + Mathf.PI/2f;
+            theta = i * 15 * Mathf.Deg2Rad + Mathf.PI/2f;
             circle.SetPosition(i, new Vector3(centre.x + radius * Mathf.Cos(theta), centre.y + radius * Mathf.Sin(theta), 0));
         }
     }
