@@ -26,8 +26,8 @@ public class AnimScore : MonoBehaviour
 		if(Time.time <= killTime)
 		{
 			transform.Translate(Vector3.up * speed * Time.deltaTime);
-			float clr=Mathf.Lerp(1f,0f,(Time.time-birthTime)/life);
-			renderer.material.SetColor("_Color", new Color(renderer.material.color.r,renderer.material.color.g,renderer.material.color.b,clr));
+			float alpha=Mathf.Lerp(1f,0f,(Time.time-birthTime)/life);
+			renderer.material.SetColor("_Color", new Color(renderer.material.color.r,renderer.material.color.g,renderer.material.color.b,alpha));
 		}
 		else
 		{
