@@ -5,9 +5,9 @@ public class InstaDeathTower : MonoBehaviour {
 	/// <summary>
 	/// Any trigger contact destroys both objects, whatever its tag.
 	/// </summary>
-	void OnTriggerEnter(Collider Enemy)
+	void OnTriggerEnter(Collider collided)
 	{
-		Destroy(Enemy.gameObject);
+		Destroy(collided.gameObject);
 		Destroy(gameObject);
 	}
 }
