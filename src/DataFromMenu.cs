@@ -67,7 +67,7 @@ public class DataFromMenu : MonoBehaviour
             }
         }
 
-        if ((bool)MetricManager.instance)
+        if (MetricManager.instance)
             MetricManager.instance.CreateDeviceInfo();
     }
 
@@ -97,8 +97,7 @@ public class DataFromMenu : MonoBehaviour
 
     public void SetOrbsLabel(int orbs)
     {
-        int test = encryptionManager.GetEncryptedItem(EncryptionManager.EncryptedItems.ORBS);
-        orbsLabel.text = test.ToString();
+        orbsLabel.text = encryptionManager.GetEncryptedItem(EncryptionManager.EncryptedItems.ORBS).ToString();
     }
 
 }
