@@ -29,12 +29,12 @@ public class FadeLogo : MonoBehaviour {
 				
 		logoImage = gameObject.GetComponent<UISprite>();
 		
-		float screenX = Screen.height;
-		float screenY;
+		float screenHeight = Screen.height;
+		float logoWidth;
 		// Width is a third wider than the height; a 768-high screen gives 1024 by 768.
-		screenY = (float) screenX / 3.0f + screenX;
+		logoWidth = screenHeight / 3.0f + screenHeight;
 		
-		gameObject.transform.localScale = new Vector3(screenY, screenX, 1);
+		gameObject.transform.localScale = new Vector3(logoWidth, screenHeight, 1);
 		
 		/* Start fade-in tween. */
 	    TweenAlpha.Begin(gameObject, completionTime, 1.0F);
