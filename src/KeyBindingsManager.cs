@@ -67,7 +67,7 @@ public class KeyBindingsManager : MonoBehaviour {
 		if (checkForKeyInput) {
 			if (e.type == EventType.KeyDown) {
 				string key = e.keyCode.ToString();
-				string saveURL = key;
+				string keyCodeName = key;
 				//Filter Key Strings - F1 and beyond types not included
 				if (key == "None" || key == "LeftApple" || key == "RightApple" || key == "F1" || key == "F2" || key == "F3" || 
 					key == "F4" || key == "F5" || key == "F6" || key == "F7" || key == "F8" || key == "F9" || key == "F10" || key == "F11" || 
@@ -96,7 +96,7 @@ public class KeyBindingsManager : MonoBehaviour {
 						if (keyButtons [i].playerPrefsKey == keyCheck) {
 							keyButtons [i].button.GetComponentInChildren<UILabel> ().text = key;
 							keyStrings [i] = key;
-							PlayerPrefs.SetString (keyButtons [i].playerPrefsKey, saveURL);
+							PlayerPrefs.SetString (keyButtons [i].playerPrefsKey, keyCodeName);
 			
 						} else if (keyStrings [i] != null && keyStrings [i] == key) {
 							keyButtons [i].button.GetComponentInChildren<UILabel> ().text = string.Empty;
