@@ -28,13 +28,13 @@ public class KeyBindingsManager : MonoBehaviour {
 			}
 			
 			if (keyStrings [i] != null) {
-				int n = keyStrings [i].IndexOf ("Alpha");
-				int p = keyStrings[i].IndexOf("Keypad");
-				if (n >= 0) {
-					string newString = keyStrings[i].Remove(n, n + 5);
+				int alphaIndex = keyStrings [i].IndexOf ("Alpha");
+				int keypadIndex = keyStrings[i].IndexOf("Keypad");
+				if (alphaIndex >= 0) {
+					string newString = keyStrings[i].Remove(alphaIndex, alphaIndex + 5);
 					keyButtons [i].button.GetComponentInChildren<UILabel> ().text = newString;
-				} else if(p >= 0){
-					string newString = keyStrings[i].Remove(p, p + 6);
+				} else if(keypadIndex >= 0){
+					string newString = keyStrings[i].Remove(keypadIndex, keypadIndex + 6);
 					keyButtons [i].button.GetComponentInChildren<UILabel> ().text = newString;
 				}
 				else {
@@ -207,9 +207,9 @@ public class KeyBindingsManager : MonoBehaviour {
 		for (int i = 0; i < keyButtons.Length; i++) {
 			string defaultKeyString = loadDefaultKey(keyButtons[i].playerPrefsKey);
 			if (defaultKeyString != null) {
-				int n = defaultKeyString.IndexOf("Alpha");
-				if (n >= 0) {
-					string newString = defaultKeyString.Remove (n, n + 5);
+				int alphaIndex = defaultKeyString.IndexOf("Alpha");
+				if (alphaIndex >= 0) {
+					string newString = defaultKeyString.Remove (alphaIndex, alphaIndex + 5);
 					keyButtons [i].button.GetComponentInChildren<UILabel> ().text = newString;
 				} else {
 					keyButtons [i].button.GetComponentInChildren<UILabel> ().text = defaultKeyString;
@@ -225,16 +225,16 @@ public class KeyBindingsManager : MonoBehaviour {
 	private string ConvertKeyCodeToDisplayString(string key){
 		//Remove any numeric text
 		string newKey = string.Empty;
-		int i = key.IndexOf("Alpha");
-		int j = key.IndexOf("Keypad");
+		int alphaIndex = key.IndexOf("Alpha");
+		int keypadIndex = key.IndexOf("Keypad");
 		
-		if(i >= 0){
+		if(alphaIndex >= 0){
 			
-			newKey = key.Remove(i, i+5);
+			newKey = key.Remove(alphaIndex, alphaIndex+5);
 		}
 		//Keypad Check
-		else if(j >= 0){
-			newKey = key.Remove (j, j+6);
+		else if(keypadIndex >= 0){
+			newKey = key.Remove (keypadIndex, keypadIndex+6);
 		}
 		
 		//Symbol Check for some
