@@ -108,7 +108,7 @@ public class LoadSceneButton : MonoBehaviour {
 		if (sceneName != null && loadingScene == false)
 		{
 			/* Play click clip if necessary. */
-			if (!!MusicManager.instance)
+			if (MusicManager.instance)
 			{
 				MusicManager.instance.PlayButtonClip();
 			}

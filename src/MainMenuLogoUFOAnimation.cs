@@ -77,11 +77,11 @@ public class MainMenuLogoUFOAnimation : MonoBehaviour {
 		
 		// With animations off Hover is called directly as well as by the tween finishing, so it
 		// may start twice.
-		if (!!startClip && !!MainMenuAnimate.instance && MainMenuAnimate.instance.AllowAnimations())
+		if (startClip && MainMenuAnimate.instance && MainMenuAnimate.instance.AllowAnimations())
 		{
 			MusicManager.instance.PlaySoundClip(startClip, startClipVolume);
 		}
-		else if (!!MainMenuAnimate.instance && !MainMenuAnimate.instance.AllowAnimations())
+		else if (MainMenuAnimate.instance && !MainMenuAnimate.instance.AllowAnimations())
 		{
 			Hover ();
 		}
@@ -106,7 +106,7 @@ public class MainMenuLogoUFOAnimation : MonoBehaviour {
 	void Hover()
 	{
 		/* If we should play the hover clip. */
-		if (!!hoverClip && !!MainMenuAnimate.instance && MainMenuAnimate.instance.AllowAnimations() && !clipPlayed)
+		if (hoverClip && MainMenuAnimate.instance && MainMenuAnimate.instance.AllowAnimations() && !clipPlayed)
 		{
 			MusicManager.instance.PlaySoundClip(hoverClip, hoverClipVolume);	
 			clipPlayed = true;

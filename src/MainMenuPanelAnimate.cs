@@ -127,7 +127,7 @@ public class MainMenuPanelAnimate : MonoBehaviour {
 			// Plays at most once per object lifetime, since sound1Played is never reset.
 			if (MainMenuAnimate.instance.AllowAnimations() && positionTween.playSound && !sound1Played)
 			{
-				if (!!bounceSound)
+				if (bounceSound)
 				{
 					MusicManager.instance.PlaySoundClip(bounceSound, bounceSoundVolume);
 				}
