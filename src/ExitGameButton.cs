@@ -42,9 +42,8 @@ public class ExitGameButton : MonoBehaviour {
 		
 		/* Button click audio. */
 		MusicManager.instance.PlayButtonClip();
-		// The music toggle state is stored inverted as MusicVolume 1 when muted and 0 otherwise.
-		bool muted = musicBox.ToggleState;
-		if (muted)
+		// The music toggle's state is stored as MusicVolume: 1 when the music is on, 0 when it is off.
+		if (musicBox.ToggleState)
 		{
 			PlayerPrefs.SetInt("MusicVolume", 1);
 		}
