@@ -13,14 +13,14 @@ public class ResolutionManager : MonoBehaviour {
 
     public void AdjustForAspectRatio()
     {
-        float x, y, a;
-        x = (float)Screen.width;
-        y = (float)Screen.height;
-        a = x / y;
+        float width, height, aspectRatio;
+        width = Screen.width;
+        height = Screen.height;
+        aspectRatio = width / height;
         root = GetComponent<UIRoot>();
         // An exact float comparison, so only ratios whose float times 3 equals exactly 4 (e.g.
         // 1024x768) get the 4:3 height; near ratios fall through.
-        if ((a * 3) == 4)
+        if ((aspectRatio * 3) == 4)
         {
             root.manualHeight = height4x3;
         }
