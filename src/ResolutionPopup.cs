@@ -34,18 +34,18 @@ public class ResolutionPopup : MonoBehaviour
 		}
 		// Expects "WIDTHxHEIGHT", such as "1280x720"; any other format makes Convert.ToInt32
 		// throw.
-		string [] strings = list.selection.Split('x');
-		bool fullscreenBool = false;
+		string [] widthAndHeight = list.selection.Split('x');
+		bool fullscreen = false;
 		if(PlayerPrefs.HasKey("Fullscreen") && PlayerPrefs.GetInt("Fullscreen") > 0)
 		{
-			fullscreenBool = true;
+			fullscreen = true;
 		}
 		// In the editor the choice is neither applied nor stored.
 		if(Application.platform != RuntimePlatform.OSXEditor && Application.platform != RuntimePlatform.WindowsEditor)
 		{
-			Screen.SetResolution(System.Convert.ToInt32(strings[0]), System.Convert.ToInt32(strings[1]), fullscreenBool);
-			PlayerPrefs.SetInt("ScreenWidth", System.Convert.ToInt32(strings[0]));
-			PlayerPrefs.SetInt("ScreenHeight", System.Convert.ToInt32(strings[1]));
+			Screen.SetResolution(System.Convert.ToInt32(widthAndHeight[0]), System.Convert.ToInt32(widthAndHeight[1]), fullscreen);
+			PlayerPrefs.SetInt("ScreenWidth", System.Convert.ToInt32(widthAndHeight[0]));
+			PlayerPrefs.SetInt("ScreenHeight", System.Convert.ToInt32(widthAndHeight[1]));
 			if(resolutionManager)
 			{
 				resolutionManager.AdjustForAspectRatio();
