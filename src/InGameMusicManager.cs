@@ -64,8 +64,8 @@ public class InGameMusicManager : MusicManager {
 		if (Application.loadedLevel != currentScene) {
 			
 			//In-Game
-			GameObject au = GameObject.Find("Main Camera");
-			transform.position = au.transform.position;
+			GameObject cameraObj = GameObject.Find("Main Camera");
+			transform.position = cameraObj.transform.position;
 			
 			currentScene = Application.loadedLevel;
 		}
