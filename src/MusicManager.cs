@@ -177,7 +177,7 @@ public class MusicManager : MonoBehaviour{
 		//add filter for cane time
 		if(NewGameManager.instance && NewGameManager.instance.IsCaneTimeActive()){
 			//add low pass filter
-			AudioLowPassFilter filter = tempGO.AddComponent("AudioLowPassFilter") as AudioLowPassFilter;
+			tempGO.AddComponent("AudioLowPassFilter");
 		}
 		aSource.Play(); // start the sound
 		// The lifetime equals the clip length, so the object is removed once the sound has
