@@ -26,12 +26,12 @@ public class UIViewport : MonoBehaviour
 	{
 		if (topLeft != null && bottomRight != null)
 		{
-			var a = sourceCamera.WorldToScreenPoint(topLeft.position);
-			var b = sourceCamera.WorldToScreenPoint(bottomRight.position);
+			var topLeftScreen = sourceCamera.WorldToScreenPoint(topLeft.position);
+			var bottomRightScreen = sourceCamera.WorldToScreenPoint(bottomRight.position);
 
 			// Screen points become 0..1 fractions, y taken from bottomRight since screen y grows
-			// upward. E.g. a=(100,500), b=(500,100) on 1000x1000 gives (0.1,0.1,0.4,0.4).
-			var rect = new Rect(a.x / Screen.width, b.y / Screen.height, (b.x - a.x) / Screen.width, (a.y - b.y) / Screen.height);
+			// upward. E.g. topLeftScreen=(100,500), bottomRightScreen=(500,100) on 1000x1000 gives (0.1,0.1,0.4,0.4).
+			var rect = new Rect(topLeftScreen.x / Screen.width, bottomRightScreen.y / Screen.height, (bottomRightScreen.x - topLeftScreen.x) / Screen.width, (topLeftScreen.y - bottomRightScreen.y) / Screen.height);
 			// Scaling by rect height keeps the same world scale as a full-screen view.
 			var size = fullSize * rect.height;
 
