@@ -45,8 +45,8 @@ public class CenterMultipleUILabels : MonoBehaviour {
 
         // Moves the group so its width is centred on the frame, with OFFSET_FIX as a manual
         // correction.
-        float pos1 = (Start.localPosition.x + FrameLength / 2) - LabelLength/2 + OFFSET_FIX;
-        transform.localPosition = new Vector3(pos1, transform.localPosition.y, transform.localPosition.z);
+        float groupX = (Start.localPosition.x + FrameLength / 2) - LabelLength/2 + OFFSET_FIX;
+        transform.localPosition = new Vector3(groupX, transform.localPosition.y, transform.localPosition.z);
         Destroy(this);
 	}
 	
