@@ -268,12 +268,12 @@ public class MessagePopup : MonoBehaviour
 		OpenMessage(message, LoadScene, SceneLabel, bgOpacity);
 	}
 
-	public void OpenMessage(string message, System.Action item, float bgOpacity)
+	public void OpenMessage(string message, System.Action action, float bgOpacity)
 	{
 		showNoButtons = false;
 		
 		// Requires confirmPassed to carry a PerformPassedFunctionButton, otherwise this throws.
-		confirmPassed.gameObject.GetComponent <PerformPassedFunctionButton>().SetAction(item);
+		confirmPassed.gameObject.GetComponent <PerformPassedFunctionButton>().SetAction(action);
 
 		confirmPassed.gameObject.SetActive(true);
 		
