@@ -33,10 +33,10 @@ public class SwitchImageButtonClick : MonoBehaviour
 		// check player prefs for the stored state
 		if(PlayerPrefs.HasKey(key))
 		{
-			int prefs = PlayerPrefs.GetInt(key);
+			int storedValue = PlayerPrefs.GetInt(key);
 			
 			// Any stored value of 1 or more means on, and 0 or below means off.
-			if(prefs >= 1)
+			if(storedValue >= 1)
 			{
 				toggleState = true;
 				
