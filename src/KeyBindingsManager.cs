@@ -28,13 +28,13 @@ public class KeyBindingsManager : MonoBehaviour {
 			}
 			
 			if (keyStrings [i] != null) {
-				int n = keyStrings [i].IndexOf ("Alpha");
-				int p = keyStrings[i].IndexOf("Keypad");
-				if (n >= 0) {
-					string newString = keyStrings[i].Remove(n, n + 5);
+				int alphaIndex = keyStrings [i].IndexOf ("Alpha");
+				int keypadIndex = keyStrings[i].IndexOf("Keypad");
+				if (alphaIndex >= 0) {
+					string newString = keyStrings[i].Remove(alphaIndex, alphaIndex + 5);
 					keyButtons [i].button.GetComponentInChildren<UILabel> ().text = newString;
-				} else if(p >= 0){
-					string newString = keyStrings[i].Remove(p, p + 6);
+				} else if(keypadIndex >= 0){
+					string newString = keyStrings[i].Remove(keypadIndex, keypadIndex + 6);
 					keyButtons [i].button.GetComponentInChildren<UILabel> ().text = newString;
 				}
 				else {
@@ -67,7 +67,7 @@ public class KeyBindingsManager : MonoBehaviour {
 		if (checkForKeyInput) {
 			if (e.type == EventType.KeyDown) {
 				string key = e.keyCode.ToString();
-				string saveURL = key;
+				string keyCodeName = key;
 				//Filter Key Strings - F1 and beyond types not included
 				if (key == "None" || key == "LeftApple" || key == "RightApple" || key == "F1" || key == "F2" || key == "F3" || 
 					key == "F4" || key == "F5" || key == "F6" || key == "F7" || key == "F8" || key == "F9" || key == "F10" || key == "F11" || 
@@ -96,7 +96,7 @@ public class KeyBindingsManager : MonoBehaviour {
 						if (keyButtons [i].playerPrefsKey == keyCheck) {
 							keyButtons [i].button.GetComponentInChildren<UILabel> ().text = key;
 							keyStrings [i] = key;
-							PlayerPrefs.SetString (keyButtons [i].playerPrefsKey, saveURL);
+							PlayerPrefs.SetString (keyButtons [i].playerPrefsKey, keyCodeName);
 			
 						} else if (keyStrings [i] != null && keyStrings [i] == key) {
 							keyButtons [i].button.GetComponentInChildren<UILabel> ().text = string.Empty;
@@ -207,9 +207,9 @@ public class KeyBindingsManager : MonoBehaviour {
 		for (int i = 0; i < keyButtons.Length; i++) {
 			string defaultKeyString = loadDefaultKey(keyButtons[i].playerPrefsKey);
 			if (defaultKeyString != null) {
-				int n = defaultKeyString.IndexOf("Alpha");
-				if (n >= 0) {
-					string newString = defaultKeyString.Remove (n, n + 5);
+				int alphaIndex = defaultKeyString.IndexOf("Alpha");
+				if (alphaIndex >= 0) {
+					string newString = defaultKeyString.Remove (alphaIndex, alphaIndex + 5);
 					keyButtons [i].button.GetComponentInChildren<UILabel> ().text = newString;
 				} else {
 					keyButtons [i].button.GetComponentInChildren<UILabel> ().text = defaultKeyString;
@@ -225,16 +225,16 @@ public class KeyBindingsManager : MonoBehaviour {
 	private string ConvertKeyCodeToDisplayString(string key){
 		//Remove any numeric text
 		string newKey = string.Empty;
-		int i = key.IndexOf("Alpha");
-		int j = key.IndexOf("Keypad");
+		int alphaIndex = key.IndexOf("Alpha");
+		int keypadIndex = key.IndexOf("Keypad");
 		
-		if(i >= 0){
+		if(alphaIndex >= 0){
 			
-			newKey = key.Remove(i, i+5);
+			newKey = key.Remove(alphaIndex, alphaIndex+5);
 		}
 		//Keypad Check
-		else if(j >= 0){
-			newKey = key.Remove (j, j+6);
+		else if(keypadIndex >= 0){
+			newKey = key.Remove (keypadIndex, keypadIndex+6);
 		}
 		
 		//Symbol Check for some
